@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour; attaching it adds no effect.
+/// </summary>
+public class EmitIndicatorEffect : MonoBehaviour
+{
+	
+    void Start ()
+    {
+        
+    }
+	
+    void Update ()
+    {
+        
+	}
+}
