@@ -49,7 +49,8 @@ public enum LIGHTCOLOR
     White,
     Red,
     Green,
-    Blue
+    Blue,
+    Max
 }
 
 /// <summary>

@@ -53,7 +53,7 @@ public class FSMSystem
     //删除状态
     public void DeleteState(STATETYPE _stateType)
     {
-        if (_stateType == STATETYPE.STATEEMPTY)
+        if (_stateType == STATETYPE.NullStateType)
         {
             Debug.LogError("FSM ERROR: NullStateID is not allowed for a real state");
             return;

@@ -250,7 +250,7 @@ public class GameStateScore : FSMGameState
     public void ChangeFont()
     {
         // EN
-        if (UnitySingletonPersistent<ConfigManager>.Instance.Language == LANGUAGETYPE.en)
+        if (UnitySingletonPersistent<ConfigManager>.Instance.Language == LANGUAGETYPE.english)
         {
             // Unit
             foreach (Text unit in units)

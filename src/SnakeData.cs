@@ -93,6 +93,27 @@ public class PowerUpAbility
 	public float invincibleDelay = 1f;
 	public float invincibleDuration = 5f;
 
+	// Which power-ups the snake may pick up; a level line names only the ones it forbids.
+	public bool canChangeSkin = true;
+	public bool canGrowUp = true;
+	public bool canSpeedUp = true;
+	public bool canMouthUp = true;
+	public bool canCoin = true;
+	public bool canKey = true;
+	public bool canChest = true;
+	public bool canDiamond = true;
+	public bool canColorDiamond = true;
+	public bool canAddTime = true;
+	public bool canSpreadCandy = true;
+	public bool canLargeCandy = true;
+	public bool canMediumCandy = true;
+	public bool canFireFly = true;
+	public bool canLittleFireFly = true;
+	public bool canChangeLightRate = true;
+	public bool canNewSnake = true;
+	public bool canSpeedDown = true;
+	public bool canStrongMagnet = true;
+
     public PowerUpAbility() {
         Reset();
     }
@@ -114,6 +135,26 @@ public class PowerUpAbility
 
 		invincibleDelay = 1f;
 		invincibleDuration = 5f;
+
+		canChangeSkin = true;
+		canGrowUp = true;
+		canSpeedUp = true;
+		canMouthUp = true;
+		canCoin = true;
+		canKey = true;
+		canChest = true;
+		canDiamond = true;
+		canColorDiamond = true;
+		canAddTime = true;
+		canSpreadCandy = true;
+		canLargeCandy = true;
+		canMediumCandy = true;
+		canFireFly = true;
+		canLittleFireFly = true;
+		canChangeLightRate = true;
+		canNewSnake = true;
+		canSpeedDown = true;
+		canStrongMagnet = true;
 	}
 
 	/// <summary>
@@ -137,6 +178,26 @@ public class PowerUpAbility
 
 		this.invincibleDelay = _pua.invincibleDelay;
 		this.invincibleDuration = _pua.invincibleDuration;
+
+		this.canChangeSkin = _pua.canChangeSkin;
+		this.canGrowUp = _pua.canGrowUp;
+		this.canSpeedUp = _pua.canSpeedUp;
+		this.canMouthUp = _pua.canMouthUp;
+		this.canCoin = _pua.canCoin;
+		this.canKey = _pua.canKey;
+		this.canChest = _pua.canChest;
+		this.canDiamond = _pua.canDiamond;
+		this.canColorDiamond = _pua.canColorDiamond;
+		this.canAddTime = _pua.canAddTime;
+		this.canSpreadCandy = _pua.canSpreadCandy;
+		this.canLargeCandy = _pua.canLargeCandy;
+		this.canMediumCandy = _pua.canMediumCandy;
+		this.canFireFly = _pua.canFireFly;
+		this.canLittleFireFly = _pua.canLittleFireFly;
+		this.canChangeLightRate = _pua.canChangeLightRate;
+		this.canNewSnake = _pua.canNewSnake;
+		this.canSpeedDown = _pua.canSpeedDown;
+		this.canStrongMagnet = _pua.canStrongMagnet;
 	}
 }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class VectorTool
+public static class VectorTool
 {
     /// <summary>
     /// Flattens a point onto the z = 0 plane.
@@ -13,7 +13,7 @@ public class VectorTool
     /// <summary>
     /// Drops z for use with 2D physics.
     /// </summary>
-    public static Vector2 ToVector2(Vector3 _vector3)
+    public static Vector2 ToVector2(this Vector3 _vector3)
     {
         return new Vector2(_vector3.x, _vector3.y);
     }
