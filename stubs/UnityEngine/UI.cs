@@ -118,10 +118,19 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public string text = string.Empty;
+        bool activate;
 
+        /// <summary>The field takes the focus in the next frame, selecting itself again.</summary>
         public void ActivateInputField()
         {
-            Select();
+            activate = true;
+        }
+
+        void LateUpdate()
+        {
+            if (activate)
+                Select();
+            activate = false;
         }
     }
 
