@@ -131,7 +131,7 @@ public class GameHost
         string screen = null;
         foreach (GameObject logo in new[] { loading.publisherLogo, loading.studioLogo })
         {
-            if (logo != null && logo.activeSelf)
+            if (logo != null && logo.activeSelf && Get<SpriteRenderer>(logo) != null)
             {
                 float alpha = Get<SpriteRenderer>(logo).color.a;
                 screen = logo.name + (alpha >= 1f ? " shown" : alpha > logoAlpha ? " fades in" : " fades out");
@@ -259,7 +259,7 @@ public class GameHost
         return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
     }
 
-    /// <summary>Prints the game state, the texts on screen with their object paths, and the sounds playing.</summary>
+    /// <summary>Prints the game state, the texts on screen with their object paths, the sliders and toggles, the screen mode and the sounds playing.</summary>
     void Show()
     {
         output.WriteLine("Game state: " + (stateManager == null ? "loading" : lastState.ToString()));
@@ -267,11 +267,21 @@ public class GameHost
             foreach (KeyValuePair<GameObject, string> text in Texts(root))
                 if (!string.IsNullOrEmpty(text.Value))
                     output.WriteLine("Text " + Path(text.Key) + ": " + text.Value.Replace(Environment.NewLine, " | "));
+        // The controls on the dialogs; a loose inspector placeholder is not on screen.
+        foreach (GameObject go in EngineLoop.SceneObjects().Where(go => go.activeInHierarchy && go.transform.parent != null))
+        {
+            if (Get<Slider>(go) != null)
+                output.WriteLine("Slider " + Path(go) + ": " + Get<Slider>(go).value.ToString("0.00", CultureInfo.InvariantCulture));
+            if (Get<Toggle>(go) != null)
+                output.WriteLine("Toggle " + Path(go) + ": " + (Get<Toggle>(go).isOn ? "on" : "off"));
+        }
+        output.WriteLine("Screen: " + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " full screen" : " window"));
+        // The volume heard: the listener volume scales every source that does not ignore it.
         foreach (GameObject go in EngineLoop.SceneObjects())
         {
             AudioSource source = Get<AudioSource>(go);
             if (source != null && source.isPlaying)
-                output.WriteLine("Playing " + source.clip.name + " volume " + source.volume.ToString("0.00", CultureInfo.InvariantCulture));
+                output.WriteLine("Playing " + source.clip.name + " volume " + (source.volume * (source.ignoreListenerVolume ? 1f : AudioListener.volume)).ToString("0.00", CultureInfo.InvariantCulture));
         }
     }
 }
