@@ -157,6 +157,8 @@ public class GameHost
 
     GameObject Target(string name, string command)
     {
+        // What became active in the last frame has started before the event system reaches it.
+        EngineLoop.SendStarts();
         GameObject target = Find(name);
         if (target == null)
         {
