@@ -242,8 +242,9 @@ public class GameStateCutSceneSuccess : FSMGameState
         int candyNums = UnitySingletonPersistent<PlayerManager>.Instance.currentCandy;
         int killsNums = UnitySingletonPersistent<PlayerManager>.Instance.currentKill + UnitySingletonPersistent<PlayerManager>.Instance.currentKillBoss;
 
-        // The cast truncates toward zero, so 12.9 s yields 64 coins, not 64.5.
-        UnitySingletonPersistent<PlayerManager>.Instance.timeLeftCoins = (int)(timeLeft * 5f);
+        // Time left below zero (a level without a time goal, or one past it) earns none. The cast
+        // truncates toward zero, so 12.9 s yields 64 coins, not 64.5.
+        UnitySingletonPersistent<PlayerManager>.Instance.timeLeftCoins = (int)(Mathf.Max(timeLeft, 0f) * 5f);
         UnitySingletonPersistent<PlayerManager>.Instance.lengthCoins = (int)(playerLength * 3f);
         UnitySingletonPersistent<PlayerManager>.Instance.powerUpsCoins = powerUpsNums * 8 + UnitySingletonPersistent<PlayerManager>.Instance.currentCoins * 2;
         UnitySingletonPersistent<PlayerManager>.Instance.candyCoins = candyNums;

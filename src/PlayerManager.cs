@@ -107,6 +107,9 @@ public class PlayerManager : UnitySingletonPersistent<PlayerManager>
 		currentChests = 0;
 		currentDiamonds = 0;
 		currentColorDiamonds = 0;
+		currentChangeSkin = 0;
+		currentAddTime = 0;
+		currentSpreadCandy = 0;
 		
 		currentTeamPlayerLength = -1f;               
 		currentTeamTopNumber = -1;
@@ -142,6 +145,9 @@ public class PlayerManager : UnitySingletonPersistent<PlayerManager>
 		currentChests = 0;
 		currentDiamonds = 0;
 		currentColorDiamonds = 0;
+		currentChangeSkin = 0;
+		currentAddTime = 0;
+		currentSpreadCandy = 0;
 		
 		currentTeamPlayerLength = -1f;               
 		currentTeamTopNumber = -1;

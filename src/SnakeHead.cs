@@ -1493,6 +1493,7 @@ public class SnakeHead : MonoBehaviour
     {
     	UnitySingletonPersistent<PlayerManager>.Instance.currentLeftTime -= Time.deltaTime;
     	UnitySingletonPersistent<PlayerManager>.Instance.currentSpendTime += Time.deltaTime;
+    	UnitySingletonPersistent<PlayerManager>.Instance.currentPlayerLength = this.bodyList.Count;
 
     	if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode)
     	{
