@@ -157,6 +157,8 @@ public class GameHost
 
     GameObject Target(string name, string command)
     {
+        // The event system delivers events in a frame's updates, after the Start of objects just shown.
+        EngineLoop.SendStarts();
         GameObject target = Find(name);
         if (target == null)
         {
