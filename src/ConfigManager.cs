@@ -115,21 +115,8 @@ public class ConfigManager : UnitySingletonPersistent<ConfigManager>
 
 	void ReadConfigData()
 	{
-		string[] configLines;
-
-		string configPath = Path.Combine(configFolder, "Config.txt");
-		if (File.Exists(configPath))
-		{
-			configLines = File.ReadAllLines(configPath, System.Text.Encoding.Unicode);
-		}
-		else
-		{
-			TextAsset textAsset = (TextAsset)Resources.Load("Config/Config", typeof(TextAsset));
-			configLines = textAsset.text.Split(new string[] { System.Environment.NewLine, "\r\n", "\r", "\n" }, StringSplitOptions.None);
-		}
-
 		userList.Clear();
-		foreach (string line in configLines)
+		foreach (string line in LoadingManager.ReadConfigLines(configFolder))
 		{
 			// Only the first '=' separates, so a player name may hold one.
 			string[] wordArray = line.Trim().Split(new char[] { '=' }, 2);

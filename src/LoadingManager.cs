@@ -72,25 +72,7 @@ public class LoadingManager : UnitySingletonPersistent<LoadingManager>
 
     void ReadConfigData()
     {
-        string[] configLines;
-
-        string configPath = Path.Combine(configFolder, "Config.txt");
-
-        if (File.Exists(configPath))
-        {
-            // A local file overrides the bundled one and must be saved as UTF-16, which is what
-            // Encoding.Unicode reads.
-            configLines = File.ReadAllLines(configPath, System.Text.Encoding.Unicode);
-        }
-        else
-        {
-            TextAsset textAsset = (TextAsset)Resources.Load("Config/Config", typeof(TextAsset));
-            // The bundled asset may use any line ending, so every common separator is tried; empty
-            // entries from mixed endings are skipped by the blank-line check below.
-            configLines = textAsset.text.Split(new string[] { System.Environment.NewLine,"\r\n" ,"\r", "\n" }, StringSplitOptions.None);
-        }
-
-        foreach (string line in configLines)
+        foreach (string line in ReadConfigLines(configFolder))
         {
             string trimLine = line.Trim();
 
@@ -121,6 +103,32 @@ public class LoadingManager : UnitySingletonPersistent<LoadingManager>
                 language =(LANGUAGETYPE)System.Enum.Parse(typeof(LANGUAGETYPE), wordArray[1].Trim(), true);
             }
         }
+    }
+
+    /// <summary>
+    /// The lines of the local Config.txt in the config folder, or of the bundled config when there
+    /// is none. ConfigManager reads the same file.
+    /// </summary>
+    public static string[] ReadConfigLines(string configFolder)
+    {
+        string[] configLines;
+
+        string configPath = Path.Combine(configFolder, "Config.txt");
+
+        if (File.Exists(configPath))
+        {
+            // A local file overrides the bundled one and must be saved as UTF-16, which is what
+            // Encoding.Unicode reads.
+            configLines = File.ReadAllLines(configPath, System.Text.Encoding.Unicode);
+        }
+        else
+        {
+            TextAsset textAsset = (TextAsset)Resources.Load("Config/Config", typeof(TextAsset));
+            // The bundled asset may use any line ending, so every common separator is tried; empty
+            // entries from mixed endings are skipped by the blank-line check below.
+            configLines = textAsset.text.Split(new string[] { System.Environment.NewLine,"\r\n" ,"\r", "\n" }, StringSplitOptions.None);
+        }
+        return configLines;
     }
 
     /// <summary>

@@ -481,6 +481,7 @@ public class SoundManager : UnitySingletonPersistent<SoundManager>
 
 	public void PlayUIButtonWoodClick()
 	{
+		PlayAudio (uiButtonWoodClick);
 	}
 
 	public void PlayUIButtonBubbleHover()
@@ -491,6 +492,7 @@ public class SoundManager : UnitySingletonPersistent<SoundManager>
 
 	public void PlayUIButtonBubbleClick()
 	{
+		PlayAudio (uiButtonBubbleClick);
 	}
 
 	public void PlayUIButtonEggPop()

@@ -205,6 +205,7 @@ public class MenuJobTests
             Assert.Contains("Analytics: coinTextHover coins=0", output);
             Assert.Contains("ToolTipText: Your coins", output);
             Assert.Contains("Playing uiDialogPop", LastShow(output));
+            Assert.Contains("Playing uiButtonWoodClick", LastShow(output));
             Assert.Contains("Playing uiButtonBubbleHover", LastShow(output));
         }
     }
