@@ -28,7 +28,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         static readonly HashSet<int> buttonsUp = new HashSet<int>();
-        static float scroll;
 
         public static Vector3 mousePosition { get; set; }
 
@@ -37,9 +36,10 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static bool GetMouseButtonUp(int button) { return buttonsUp.Contains(button); }
 
+        /// <summary>No wheel turns here: the host has no scroll command.</summary>
         public static float GetAxis(string axisName)
         {
-            return axisName == "Mouse ScrollWheel" ? scroll : 0f;
+            return 0f;
         }
 
         public static void PressKey(KeyCode key)
@@ -55,14 +55,12 @@ namespace UnityEngine
         }
 
         public static void ReleaseMouseButton(int button) { buttonsUp.Add(button); }
-        public static void Scroll(float amount) { scroll = amount; }
 
         internal static void EndFrame()
         {
             down.Clear();
             up.Clear();
             buttonsUp.Clear();
-            scroll = 0f;
         }
 
         internal static void Clear()
@@ -110,7 +108,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { EngineLoop.Log.WriteLine(message); }
         public static void LogError(object message) { EngineLoop.Log.WriteLine("Error: " + message); }
-        public static void LogWarning(object message) { EngineLoop.Log.WriteLine("Warning: " + message); }
     }
 
     public enum CursorMode { Auto, ForceSoftware }
@@ -174,7 +171,6 @@ namespace UnityEngine
 
         /// <summary>The load is done at once; it waits at 0.9 while activation is held back.</summary>
         public float progress { get { return activation ? 1f : 0.9f; } }
-        public bool isDone { get { return activation; } }
 
         public bool allowSceneActivation
         {
