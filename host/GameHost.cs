@@ -51,11 +51,11 @@ public class GameHost
                 Frame();
                 break;
             case "hover":
-                Pointer<IPointerEnterHandler>(argument, h => h.OnPointerEnter(new PointerEventData()));
+                Pointer<IPointerEnterHandler>(argument, "hover", h => h.OnPointerEnter(new PointerEventData()));
                 Frame();
                 break;
             case "leave":
-                Pointer<IPointerExitHandler>(argument, h => h.OnPointerExit(new PointerEventData()));
+                Pointer<IPointerExitHandler>(argument, "leave", h => h.OnPointerExit(new PointerEventData()));
                 Frame();
                 break;
             case "slide":
@@ -165,12 +165,30 @@ public class GameHost
             bool exists = EngineLoop.SceneObjects().Any(go => go.name == name);
             output.WriteLine(command + " " + name + ": refused, " + (exists ? "it is not active" : "there is no such object"));
         }
+        else if (Covered(target))
+        {
+            output.WriteLine(command + " " + name + ": refused, the overlay covers it");
+            return null;
+        }
         return target;
     }
 
-    void Pointer<T>(string name, Action<T> send)
+    /// <summary>The event system's raycast stops at the dark overlay shown with every dialog.</summary>
+    static bool Covered(GameObject target)
     {
-        GameObject target = Target(name, "pointer");
+        UIManager ui = (UIManager)UnityEngine.Object.FindObjectOfType(typeof(UIManager));
+        if (ui == null || ui.uiBlack == null || !ui.uiBlack.activeInHierarchy)
+            return false;
+        GameObject[] beneath = { ui.dialogMainMenu, ui.dialogPlayLevelToolBar, ui.windowPlayLevel };
+        for (Transform t = target.transform; t != null; t = t.parent)
+            if (beneath.Contains(t.gameObject))
+                return true;
+        return false;
+    }
+
+    void Pointer<T>(string name, string command, Action<T> send)
+    {
+        GameObject target = Target(name, command);
         if (target == null)
             return;
         foreach (MonoBehaviour handler in Handlers<T>(target))

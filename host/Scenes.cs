@@ -174,8 +174,8 @@ public static class Scenes
     }
 
     /// <summary>
-    /// Fills each empty inspector reference with a placeholder named after its field. Dialogs and
-    /// windows start hidden, as the game shows them; prefab fields are left for ObjectManager.Init
+    /// Fills each empty inspector reference with a placeholder named after its field. Dialogs,
+    /// windows and the dark overlay start hidden, as the game shows them; prefab fields are left for ObjectManager.Init
     /// and transforms for the code that sets them.
     /// </summary>
     static void Fill(Component component)
@@ -191,7 +191,7 @@ public static class Scenes
                 if (field.Name.StartsWith("prefab", StringComparison.OrdinalIgnoreCase))
                     continue;
                 GameObject go = EngineLoop.Placeholder(field.Name);
-                go.SetActive(!field.Name.StartsWith("dialog") && !field.Name.StartsWith("window"));
+                go.SetActive(!field.Name.StartsWith("dialog") && !field.Name.StartsWith("window") && field.Name != "uiBlack");
                 field.SetValue(component, go);
             }
             else if (typeof(Component).IsAssignableFrom(type))

@@ -73,7 +73,9 @@ public class AdventureJobTests
     {
         using (Play play = new Play())
         {
-            play.Run("wait 7", "click MainMenu_BtnPlayAdventure", "type Anna", "key Return", "wait 1", "click LevelMessage_BtnOk", "mouse 800 384", "wait 1");
+            play.Run("wait 7", "click MainMenu_BtnPlayAdventure", "type Anna", "key Return", "wait 1");
+            Assert.Contains("click PlayLevelToolBar_BtnMenu: refused, the overlay covers it", play.Run("click PlayLevelToolBar_BtnMenu"));
+            play.Run("click LevelMessage_BtnOk", "mouse 800 384", "wait 1");
 
             string output = play.Run("key Escape", "show");
             Assert.Contains("State: GameStatePopMenu", output);
