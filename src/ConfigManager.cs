@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -197,7 +198,13 @@ public class ConfigManager : UnitySingletonPersistent<ConfigManager>
 			string[] wordArray = line.Trim().Split('=');
 			if (wordArray.Length == 2 && wordArray[0].Trim() == "expiredTime")
 			{
-				expiredTime = Convert.ToSingle(wordArray[1].Trim());
+				// More than the full trial counts as the full trial, and what is not a number as none left.
+				float left;
+				if (!float.TryParse(wordArray[1].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out left) || float.IsNaN(left))
+				{
+					left = 0f;
+				}
+				expiredTime = Mathf.Clamp(left, 0f, trialTime);
 			}
 		}
 	}
@@ -207,7 +214,7 @@ public class ConfigManager : UnitySingletonPersistent<ConfigManager>
 	/// </summary>
 	public void SaveTrailData()
 	{
-		string content = "expiredTime=" + expiredTime.ToString() + Environment.NewLine;
+		string content = "expiredTime=" + expiredTime.ToString(CultureInfo.InvariantCulture) + Environment.NewLine;
 		File.WriteAllText(Path.Combine(configFolder, "Trial.txt"), content, System.Text.Encoding.Unicode);
 	}
 }

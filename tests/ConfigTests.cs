@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -65,5 +66,25 @@ public class ConfigTests : IDisposable
 
         Assert.Equal(42.5f, config.expiredTime);
         Assert.False(config.sharewareUnlocked);
+
+        // The file gives no more than the full trial; what is not a number leaves nothing.
+        string trialPath = Path.Combine(dataPath, "Config", "Trial.txt");
+        foreach ((string value, float left) in new[] { ("NaN", 0f), ("abc", 0f), ("98,38299", 0f), ("-5", 0f),
+            ("Infinity", ConfigManager.trialTime), ("99999999", ConfigManager.trialTime), ("98.5", 98.5f) })
+        {
+            File.WriteAllText(trialPath, "expiredTime=" + value, System.Text.Encoding.Unicode);
+            Assert.Equal(left, StartConfig().expiredTime);
+        }
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            config.SaveTrailData();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Equal("expiredTime=42.5", File.ReadAllText(trialPath).Trim());
     }
 }
