@@ -175,8 +175,8 @@ public static class Scenes
 
     /// <summary>
     /// Fills each empty inspector reference with a placeholder named after its field. Dialogs,
-    /// windows and the dark overlay start hidden, as the game shows them; prefab fields are left for ObjectManager.Init
-    /// and transforms for the code that sets them.
+    /// windows and the dark overlay start hidden, as the game shows them; prefab fields are left
+    /// for ObjectManager.Init and transforms for the code that sets them.
     /// </summary>
     static void Fill(Component component)
     {

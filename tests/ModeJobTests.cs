@@ -104,7 +104,7 @@ public class ModeJobTests
 
     static float TrialLeft(Play play)
     {
-        return Convert.ToSingle(play.ReadConfigFile("Trial.txt").Trim().Split('=')[1]);
+        return float.Parse(play.ReadConfigFile("Trial.txt").Trim().Split('=')[1], CultureInfo.InvariantCulture);
     }
 
     [Fact]
