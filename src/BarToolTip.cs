@@ -51,6 +51,7 @@ public class BarToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     public void OnPointerExit(PointerEventData eventData)
     {
         mousePosition = Vector3.zero;
+        showingToolTip = false;
         // Stopping the timer here ends all polling until the next enter.
         waitTimer.SetActive(false);
         waitTimer.SetDuration(0.02f);

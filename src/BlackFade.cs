@@ -100,7 +100,7 @@ public class BlackFade : MonoBehaviour
             blackImage = this.GetComponent<Image>();
         }
         // Each start resets alpha to its opposite end, so a fade always runs its full range.
-        color = new Color(0, 0, 0, 1);
+        color.a = 1f;
         blackImage.color = color;
         fadeInTimer.SetActive(true);
     }
@@ -111,7 +111,7 @@ public class BlackFade : MonoBehaviour
         {
             blackImage = this.GetComponent<Image>();
         }
-        color = new Color(0, 0, 0, 0);
+        color.a = 0f;
         blackImage.color = color;
         fadeOutTimer.SetActive(true);
     }

@@ -316,7 +316,7 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
         // from staying behind.
         if (hoverSprite != null)
         {
-            if (this.gameObject.name == "MainMenu_BtnTimeTrial")
+            if (this.gameObject.name == "MainMenu_BtnTimeTrial" || this.gameObject.name == "MainMenu_BtnChallenge")
             {
                 if (enabled)
                     buttonImage.sprite = UnitySingletonPersistent<UIManager>.Instance.mainMenu_Button;

@@ -14,18 +14,15 @@ public class CameraLookat : MonoBehaviour {
 
     /// <summary>
     /// Following in LateUpdate keeps the player's own Update moves in this frame; z is kept so the
-    /// camera stays in front.
+    /// camera stays in front. The shake comes after following, around the followed position.
     /// </summary>
     private void LateUpdate()
     {
         if (player != null)
         {
             transform.position = new Vector3(player.position.x, player.position.y, transform.position.z);
+            originalPos = transform.localPosition;
         }
-    }
-
-    void Update()
-    {
         ProcessCameraShake();
     }
 

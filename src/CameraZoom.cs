@@ -18,8 +18,8 @@ public class CameraZoom : MonoBehaviour
     void Update()
     {
         float inputMouseScreenAxis = Input.GetAxis("Mouse ScrollWheel"); // mouse wheel
-        // One wheel step of 0.1 changes orthographic size by 10; the min, max and smoothing fields
-        // are not applied here.
-        Camera.main.orthographicSize += inputMouseScreenAxis * 100;
+        // One wheel step of 0.1 changes orthographic size by 10, never below minOrtho; the max and
+        // smoothing fields are not applied here.
+        Camera.main.orthographicSize = Mathf.Max(Camera.main.orthographicSize + inputMouseScreenAxis * 100, minOrtho);
     }
 }

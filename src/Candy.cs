@@ -220,15 +220,15 @@ public class Candy : MonoBehaviour
 
     public void FlyMove()
     {
-        // A different snakeID means the head object is now used by another snake, so the flight
-        // stops.
-        if (flySnakeID != flySnakeHead.snakeID)
+        if (flySnakeHead == null)
         {
             isFly = false;
             return;
         }
 
-        if (flySnakeHead == null)
+        // A different snakeID means the head object is now used by another snake, so the flight
+        // stops.
+        if (flySnakeID != flySnakeHead.snakeID)
         {
             isFly = false;
             return;

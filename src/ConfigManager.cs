@@ -134,7 +134,7 @@ public class ConfigManager : UnitySingletonPersistent<ConfigManager>
 			}
 			else if (key == "publisherDuration")
 			{
-				publisherDuration = Convert.ToSingle(value);
+				publisherDuration = Convert.ToSingle(value, CultureInfo.InvariantCulture);
 			}
 			else if (key == "isFullScreen")
 			{
@@ -154,11 +154,11 @@ public class ConfigManager : UnitySingletonPersistent<ConfigManager>
 			}
 			else if (key == "musicVolume")
 			{
-				musicVolume = Convert.ToSingle(value);
+				musicVolume = Convert.ToSingle(value, CultureInfo.InvariantCulture);
 			}
 			else if (key == "soundVolume")
 			{
-				soundVolume = Convert.ToSingle(value);
+				soundVolume = Convert.ToSingle(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -171,12 +171,12 @@ public class ConfigManager : UnitySingletonPersistent<ConfigManager>
 		string content = string.Empty;
 
 		content += "hasPublisher=" + hasPublisher.ToString() + Environment.NewLine;
-		content += "publisherDuration=" + publisherDuration.ToString() + Environment.NewLine;
+		content += "publisherDuration=" + publisherDuration.ToString(CultureInfo.InvariantCulture) + Environment.NewLine;
 		content += "isFullScreen=" + isFullScreen.ToString() + Environment.NewLine;
 		content += "language=" + language.ToString() + Environment.NewLine;
 		content += "playerName=" + PlayerName + Environment.NewLine;
-		content += "musicVolume=" + musicVolume.ToString() + Environment.NewLine;
-		content += "soundVolume=" + soundVolume.ToString() + Environment.NewLine;
+		content += "musicVolume=" + musicVolume.ToString(CultureInfo.InvariantCulture) + Environment.NewLine;
+		content += "soundVolume=" + soundVolume.ToString(CultureInfo.InvariantCulture) + Environment.NewLine;
 		foreach (string user in userList)
 		{
 			content += "user=" + user + Environment.NewLine;

@@ -6,6 +6,7 @@ using UnityEngine;
 public class ExtendGameObject : MonoBehaviour
 {
     public GROUPNAME groupName;
+    public int fetchCount;
     public bool isVisble;
     public bool isAlive;
     public OBJECTTYPE objectType;

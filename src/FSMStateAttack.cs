@@ -149,7 +149,7 @@ public class FSMStateAttack : FSMState
 
         snakeHead.lineSpeed = ConfigManager.Instance.lineSpeed;
         snakeHead.angleSpeed = ConfigManager.Instance.angleSpeed;
-        if (enemyHead != null)
+        if (enemyHead != null && enemyHead.snakeState != STATETYPE.StateDead)
         {
             enemyHead.snakeState = STATETYPE.StateWander;
         }

@@ -85,6 +85,9 @@ public class FSMStateRevenge : FSMState
 
 	public override void OnEnter()
 	{
+		// Revenge can end by losing the target, escape or avoidance with time left on the give-up
+		// timer, so it starts from 0 at each entry.
+		timeTaskGiveUp.Reset();
 		ActiveGiveUp();
 		
 		if (snakeHead.bodyList.Count > 5)

@@ -1386,10 +1386,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		}
 
 		//Detach all children
-		foreach (Transform checker in background.transform)
-		{
-			checker.SetParent(null);
-		}
+		background.transform.DetachChildren();
 
 		//Create grid
 		for(int nOuterIndex = 0 ; nOuterIndex < 28; ++nOuterIndex)

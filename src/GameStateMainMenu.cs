@@ -118,6 +118,29 @@ public class GameStateMainMenu : FSMGameState
 	public override void Update()
 	{
 		ProcessInput();
+
+		// An unlock animation ends with its unlock, which is saved at once.
+		if (animationUnlockTimeTrialTimer.GetActive())
+		{
+			animationUnlockTimeTrialTimer.AddTime();
+			if (animationUnlockTimeTrialTimer.IsTimeUp())
+			{
+				animationUnlockTimeTrialTimer.Reset();
+				animationUnlockTimeTrialTimer.SetActive(false);
+				UnlockTimeTrialMode();
+			}
+		}
+
+		if (animationUnlockChallengeTimer.GetActive())
+		{
+			animationUnlockChallengeTimer.AddTime();
+			if (animationUnlockChallengeTimer.IsTimeUp())
+			{
+				animationUnlockChallengeTimer.Reset();
+				animationUnlockChallengeTimer.SetActive(false);
+				UnlockChallengeGame();
+			}
+		}
 	}
 
 	// TimeTrial

@@ -767,7 +767,7 @@ public class GameStatePlayLevel : FSMGameState
         int iconCount = 0;
         float x = 0.0f;
 
-        for(int i = 1; i <= 8; ++i)
+        for(int i = 1; i <= 9; ++i)
         {            
             if(i == 1)
             {

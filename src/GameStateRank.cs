@@ -50,6 +50,12 @@ public class GameStateRank : FSMGameState
 
   public override void OnExit()
   {
+    // Timers still running are stopped, so the next entry starts its animation from the beginning.
+    foreach (TimedTask2 timer in new TimedTask2[] { windowAnimationTimer, numberChangeTimer, star1PopTimer, star2PopTimer, star3PopTimer })
+    {
+      timer.Reset();
+      timer.SetActive(false);
+    }
     UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(false);
     UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
     dialogForm.SetActive(false);
@@ -257,7 +263,8 @@ public class GameStateRank : FSMGameState
 
       if (i == rankNumber)
       {
-        // set display values
+        // set display values; a result that stayed off the board shows in the last row
+        rank.Find("PlayerName").GetComponent<UnityEngine.UI.Text>().text = UnitySingletonPersistent<PlayerManager>.Instance.playerName;
         rank.Find("PlayerValue").GetComponent<UnityEngine.UI.Text>().text = "0";
         // The player's row starts with gray stars so StarPop can reveal them one by one.
         SetRankStar(rank, 4);

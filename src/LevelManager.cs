@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 
@@ -316,27 +317,27 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
 			// Small, medium and large are three separate if chains on purpose, so every key is
 			// still tested against each size group.
 			if (candyProperty [0].Trim ().ToLower () == "smallfrequency") {
-				candyData.smallFrequency = Convert.ToSingle (candyProperty [1].Trim ());
+				candyData.smallFrequency = Convert.ToSingle (candyProperty [1].Trim (), CultureInfo.InvariantCulture);
 			} else if (candyProperty [0].Trim ().ToLower () == "smallnumber") {
 				candyData.smallNumber = Convert.ToInt32 (candyProperty [1].Trim ());
 			} else if (candyProperty [0].Trim ().ToLower () == "smallduration") {
-				candyData.smallDuration = Convert.ToSingle (candyProperty [1].Trim ());
+				candyData.smallDuration = Convert.ToSingle (candyProperty [1].Trim (), CultureInfo.InvariantCulture);
 			}
 
 			if (candyProperty [0].Trim ().ToLower () == "mediumfrequency") {
-				candyData.mediumFrequency = Convert.ToSingle (candyProperty [1].Trim ());
+				candyData.mediumFrequency = Convert.ToSingle (candyProperty [1].Trim (), CultureInfo.InvariantCulture);
 			} else if (candyProperty [0].Trim ().ToLower () == "mediumnumber") {
 				candyData.mediumNumber = Convert.ToInt32 (candyProperty [1].Trim ());
 			} else if (candyProperty [0].Trim ().ToLower () == "mediumduration") {
-				candyData.mediumDuration = Convert.ToSingle (candyProperty [1].Trim ());
+				candyData.mediumDuration = Convert.ToSingle (candyProperty [1].Trim (), CultureInfo.InvariantCulture);
 			}
 
 			if (candyProperty [0].Trim ().ToLower () == "largefrequency") {
-				candyData.largeFrequency = Convert.ToSingle (candyProperty [1].Trim ());
+				candyData.largeFrequency = Convert.ToSingle (candyProperty [1].Trim (), CultureInfo.InvariantCulture);
 			} else if (candyProperty [0].Trim ().ToLower () == "largenumber") {
 				candyData.largeNumber = Convert.ToInt32 (candyProperty [1].Trim ());
 			} else if (candyProperty [0].Trim ().ToLower () == "largeduration") {
-				candyData.largeDuration = Convert.ToSingle (candyProperty [1].Trim ());
+				candyData.largeDuration = Convert.ToSingle (candyProperty [1].Trim (), CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -379,17 +380,17 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
 
 			else if (snakeProperty[0].Trim().ToLower() == "relivedelay")
 			{
-				player.reliveDelay = Convert.ToSingle(snakeProperty[1].Trim());
+				player.reliveDelay = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
 			}
             
             else if (snakeProperty[0].Trim().ToLower() == "relivedelaydelta")
 			{
-				player.reliveDelayDelta = Convert.ToSingle(snakeProperty[1].Trim());
+				player.reliveDelayDelta = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
 			}
 
             else if (snakeProperty[0].Trim().ToLower() == "energy")
             {
-                player.energy = Convert.ToSingle(snakeProperty[1].Trim());
+                player.energy = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
             }
             
             else if (snakeProperty[0].Trim().ToLower() == "segments")
@@ -404,7 +405,7 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
             
             else if (snakeProperty[0].Trim().ToLower() == "growrate")
             {
-                player.growRate = Convert.ToSingle(snakeProperty[1].Trim());
+                player.growRate = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
             }
 			
 			else if (snakeProperty[0].Trim().ToLower() == "maxlength")
@@ -523,11 +524,11 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
             }
             else if (snakeProperty[0].Trim().ToLower() == "hatchcandydelay")
             {
-                player.hatchCandyAbility.hatchCandyDelay = Convert.ToSingle(snakeProperty[1].Trim());
+                player.hatchCandyAbility.hatchCandyDelay = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
             }
             else if (snakeProperty[0].Trim().ToLower() == "hatchcandyduration")
             {
-                player.hatchCandyAbility.hatchCandyDuration = Convert.ToSingle(snakeProperty[1].Trim());
+                player.hatchCandyAbility.hatchCandyDuration = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
             }
             else if (snakeProperty[0].Trim().ToLower() == "hatchcandytype")
             {
@@ -611,7 +612,7 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
 
             else if (snakeProperty[0].Trim().ToLower() == "delay")
             {
-                snakeData.reliveDelay = Convert.ToSingle(snakeProperty[1].Trim());
+                snakeData.reliveDelay = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
             }
 
             else if (snakeProperty[0].Trim().ToLower() == "maxlength")
@@ -665,17 +666,17 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
 			
 			else if (snakeProperty[0].Trim().ToLower() == "relivedelay")
 			{
-				snakeData.reliveDelay = Convert.ToSingle(snakeProperty[1].Trim());
+				snakeData.reliveDelay = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
 			}
             
             else if (snakeProperty[0].Trim().ToLower() == "relivedelaydelta")
 			{
-				snakeData.reliveDelayDelta = Convert.ToSingle(snakeProperty[1].Trim());
+				snakeData.reliveDelayDelta = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
 			}
             
             else if (snakeProperty[0].Trim().ToLower() == "energy")
             {
-                snakeData.energy = Convert.ToSingle(snakeProperty[1].Trim());
+                snakeData.energy = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
             }
             
             else if (snakeProperty[0].Trim().ToLower() == "segments")
@@ -690,7 +691,7 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
             
             else if (snakeProperty[0].Trim().ToLower() == "growrate")
             {
-                snakeData.growRate = Convert.ToSingle(snakeProperty[1].Trim());
+                snakeData.growRate = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
             }
 			
 			else if (snakeProperty[0].Trim().ToLower() == "maxlength")
@@ -820,11 +821,11 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
             }
             else if (snakeProperty[0].Trim().ToLower() == "hatchcandydelay")
             {
-                snakeData.hatchCandyAbility.hatchCandyDelay = Convert.ToSingle(snakeProperty[1].Trim());
+                snakeData.hatchCandyAbility.hatchCandyDelay = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
             }
             else if (snakeProperty[0].Trim().ToLower() == "hatchcandyduration")
             {
-                snakeData.hatchCandyAbility.hatchCandyDuration = Convert.ToSingle(snakeProperty[1].Trim());
+                snakeData.hatchCandyAbility.hatchCandyDuration = Convert.ToSingle(snakeProperty[1].Trim(), CultureInfo.InvariantCulture);
             }
             else if (snakeProperty[0].Trim().ToLower() == "hatchcandytype")
             {
@@ -870,17 +871,17 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
 			
 			else if (powerUpProperty[0].Trim().ToLower() == "relivedelay")
 			{
-				powerUpData.reliveDelay = Convert.ToSingle(powerUpProperty[1].Trim());
+				powerUpData.reliveDelay = Convert.ToSingle(powerUpProperty[1].Trim(), CultureInfo.InvariantCulture);
 			}
             
             else if (powerUpProperty[0].Trim().ToLower() == "relivedelaydelta")
 			{
-				powerUpData.reliveDelayDelta = Convert.ToSingle(powerUpProperty[1].Trim());
+				powerUpData.reliveDelayDelta = Convert.ToSingle(powerUpProperty[1].Trim(), CultureInfo.InvariantCulture);
 			}
 			
 			else if (powerUpProperty[0].Trim().ToLower() == "duration")
 			{
-				powerUpData.duration = Convert.ToSingle(powerUpProperty[1].Trim());
+				powerUpData.duration = Convert.ToSingle(powerUpProperty[1].Trim(), CultureInfo.InvariantCulture);
 			}
 
 			else if (powerUpProperty[0].Trim().ToLower() == "canscale")
@@ -895,7 +896,7 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
 			
 			else if (powerUpProperty[0].Trim().ToLower() == "changetime")
 			{
-				powerUpData.changeTime = Convert.ToSingle(powerUpProperty[1].Trim());
+				powerUpData.changeTime = Convert.ToSingle(powerUpProperty[1].Trim(), CultureInfo.InvariantCulture);
 			}
 			
 			else if (powerUpProperty[0].Trim().ToLower() == "points")
@@ -905,7 +906,7 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
             
             else if (powerUpProperty[0].Trim().ToLower() == "energy")
             {
-                powerUpData.energy = Convert.ToSingle(powerUpProperty[1].Trim());
+                powerUpData.energy = Convert.ToSingle(powerUpProperty[1].Trim(), CultureInfo.InvariantCulture);
             }
         }
         
@@ -926,11 +927,11 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
 
 			if (successProperty[0].Trim().ToLower() == "time")
 			{
-				successData.Time = Convert.ToSingle(successProperty[1].Trim());
+				successData.Time = Convert.ToSingle(successProperty[1].Trim(), CultureInfo.InvariantCulture);
 			}
 			else if (successProperty[0].Trim().ToLower() == "playerlength")
 			{
-				successData.PlayerLength = Convert.ToSingle(successProperty[1].Trim());
+				successData.PlayerLength = Convert.ToSingle(successProperty[1].Trim(), CultureInfo.InvariantCulture);
 			}
 			else if (successProperty[0].Trim().ToLower() == "candypoints")
 			{
@@ -998,7 +999,7 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
 			return new Vector3 (-10002, -10002, -10002);
 		}
 		string[] positionStr = _value.Split (new char[] { '|' });
-		return new Vector3 (Convert.ToSingle (positionStr [0].Trim ()), Convert.ToSingle (positionStr [1].Trim ()), Convert.ToSingle (positionStr [2].Trim ()));
+		return new Vector3 (Convert.ToSingle (positionStr [0].Trim (), CultureInfo.InvariantCulture), Convert.ToSingle (positionStr [1].Trim (), CultureInfo.InvariantCulture), Convert.ToSingle (positionStr [2].Trim (), CultureInfo.InvariantCulture));
 	}
 
 
@@ -1102,41 +1103,41 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
 				} else if (aiProperty [0].Trim ().ToLower () == "state") {
 					aiData.state = aiProperty [1].Trim ();
 				} else if (aiProperty [0].Trim ().ToLower () == "aitick") {
-					aiData.aiTick = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.aiTick = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "highspeed") {
 					aiData.highSpeed = Convert.ToBoolean (aiProperty [1].Trim ());
 				} else if (aiProperty [0].Trim ().ToLower () == "competeview") {
-					aiData.competeView = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.competeView = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "avoidanceradius") {
-					aiData.avoidanceRadius = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.avoidanceRadius = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "powerupview") {
-					aiData.powerupView = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.powerupView = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "escapeenclose") {
-					aiData.escapeEnclose = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.escapeEnclose = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "revengebodyratio") {
-					aiData.revengeBodyRatio = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.revengeBodyRatio = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "revengegiveup") {
-					aiData.revengeGiveUp = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.revengeGiveUp = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "revengerecharge") {
-					aiData.revengeRecharge = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.revengeRecharge = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "approachdistance") {
-					aiData.approachDistance = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.approachDistance = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "attackbodyratio") {
-					aiData.attackBodyRatio = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.attackBodyRatio = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "powerupgiveup") {
-					aiData.powerupGiveUp = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.powerupGiveUp = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "fearradius") {
-					aiData.fearRadius = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.fearRadius = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "fearradiusdelta") {
-					aiData.fearRadiusDelta = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.fearRadiusDelta = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "fearenclose") {
-					aiData.fearEnclose = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.fearEnclose = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "attackgiveup") {
-					aiData.attackGiveUp = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.attackGiveUp = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "attackrecharge") {
-					aiData.attackRecharge = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.attackRecharge = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "attacksafedistance") {
-					aiData.attackSafeDistance = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.attackSafeDistance = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				} else if (aiProperty [0].Trim ().ToLower () == "attackonlyplayer") {
 					aiData.attackOnlyPlayer = Convert.ToBoolean (aiProperty [1].Trim ());
 				} else if (aiProperty [0].Trim ().ToLower () == "aroundpoint") {
@@ -1144,7 +1145,7 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
 					// "random" and "random2" keywords.
 					aiData.aroundPoint = ConvertToPosition (aiProperty [1].Trim ());
 				} else if (aiProperty [0].Trim ().ToLower () == "aroundradius") {
-					aiData.aroundRadius = Convert.ToSingle (aiProperty [1].Trim ());
+					aiData.aroundRadius = Convert.ToSingle (aiProperty [1].Trim (), CultureInfo.InvariantCulture);
 				}
 			}
 			enemy.aiDataList.Add (aiData);

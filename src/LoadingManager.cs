@@ -1,5 +1,6 @@
 using System.IO;
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class LoadingManager : UnitySingletonPersistent<LoadingManager>
@@ -91,7 +92,7 @@ public class LoadingManager : UnitySingletonPersistent<LoadingManager>
             }
             else if (wordArray[0].Trim() == "publisherDuration")
             {
-                publisherDuration = Convert.ToSingle(wordArray[1].Trim());
+                publisherDuration = Convert.ToSingle(wordArray[1].Trim(), CultureInfo.InvariantCulture);
             }
             else if (wordArray[0].Trim() == "isFullScreen")
             {

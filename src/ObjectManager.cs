@@ -290,6 +290,8 @@ public class ObjectManager : UnitySingletonPersistent<ObjectManager>
             // next line would then throw, so only types the factory knows may be requested.
             egoReturn = FactoryCreateGameObject(_ot);
         }
+        // Counted so that a delayed push scheduled before this fetch leaves the object alone.
+        egoReturn.fetchCount++;
         //顯示物件
         egoReturn.gameObject.SetActive(true);
         //設為可見
@@ -368,11 +370,16 @@ public class ObjectManager : UnitySingletonPersistent<ObjectManager>
         // WaitForSeconds runs on scaled time. With Time.timeScale at 0.5, a delay of 2 seconds
         // takes 4 real seconds, and at 0 it never ends. The coroutine runs on this manager, so it
         // stops if this component is disabled or destroyed.
+        ExtendGameObject ego = _gameObject.GetComponent<ExtendGameObject>();
+        int fetchCount = ego.fetchCount;
         yield return new WaitForSeconds(_delaySeconds);
 
-        // The object is pushed back even if it was already returned or reset during the wait.
-        // Pushing twice sets the same Pooled state again.
-        PushObjectToPool(_gameObject);
+        // An object already returned during the wait is pushed again, which sets the same Pooled
+        // state. One that was handed out again in the meantime belongs to its new caller.
+        if (ego.fetchCount == fetchCount)
+        {
+            PushObjectToPool(_gameObject);
+        }
     }
 
     /// <summary>

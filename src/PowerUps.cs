@@ -50,7 +50,8 @@ public class PowerUps : MonoBehaviour
 	{
 		transform.localScale = new Vector3 (1f, 1f, 1f);
 
-		canMove = true;
+		// Keys and chests keep standing still when reused, since Start runs only once.
+		canMove = objectType != OBJECTTYPE.POWERUPSKEY && objectType != OBJECTTYPE.POWERUPSCHEST;
 
 		destPosition = Vector3.zero;
 		skinID = string.Empty;

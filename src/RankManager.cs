@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.IO;
 using System.Text;
+using System.Globalization;
 
 //-------------------------------------------------------------------------------------------------
 
@@ -921,9 +922,9 @@ public class RankManager : UnitySingletonPersistent<RankManager>
                 string[] thisData = tempData.Trim ().Split ( new char[] { ':' } ) ;
 
                     string  tPlayerName =       thisData [0].Trim ();
-                    // The value is parsed as a float with the current culture. Example: "Sweet
-                    // Cookie:60" gives name "Sweet Cookie" and value 60.
-                    float   tPlayerValue = System.Convert.ToSingle ( thisData [1].Trim () ) ;
+                    // The value is parsed as a float with the invariant culture that CombineData
+                    // writes. Example: "Sweet Cookie:60" gives name "Sweet Cookie" and value 60.
+                    float   tPlayerValue = System.Convert.ToSingle ( thisData [1].Trim () , CultureInfo.InvariantCulture ) ;
 
                 singleTemp [COUNT].playerName = tPlayerName ;
                 singleTemp [COUNT].playerValue = tPlayerValue ;
@@ -1030,7 +1031,7 @@ public class RankManager : UnitySingletonPersistent<RankManager>
 
         for ( int i = 0 ; i < _array.Length ; i++ )
         {
-            com += _array[i].playerName.Trim () + ":" + _array[i].playerValue.ToString ().Trim () + ", " ;
+            com += _array[i].playerName.Trim () + ":" + _array[i].playerValue.ToString ( CultureInfo.InvariantCulture ).Trim () + ", " ;
         }
 
         return com ;
@@ -1146,7 +1147,10 @@ public class RankManager : UnitySingletonPersistent<RankManager>
     private void AddAndSort ( RankData[] _rankArray , string _playerName , float _playerValue , RankType _rankType = RankType.asc )
     {
         // The last slot is the one that gets dropped. It holds the weakest entry only while the
-        // board is already sorted in the same direction as _rankType.
+        // board is already sorted in the same direction as _rankType. A result worse than it
+        // stays off the board.
+        if ( _rankType == RankType.asc ? _playerValue > _rankArray [_rankArray.Length - 1].playerValue : _playerValue < _rankArray [_rankArray.Length - 1].playerValue ) { return ; }
+
         _rankArray [_rankArray.Length - 1].playerName = _playerName ;
         _rankArray [_rankArray.Length - 1].playerValue = _playerValue ;
 

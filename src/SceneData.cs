@@ -70,8 +70,8 @@ public class SuccessData
 
     public SuccessData()
     {
-        // Dict keys are added only here, not in Reset, so calling Reset never clears goal values;
-        // a second Add of the same key would throw.
+        // Dict keys are added only here, not in Reset, since a second Add of the same key would
+        // throw; Reset sets their goal values back to -1.
         Dict = new System.Collections.Generic.Dictionary<string, int>();
         Dict.Add("levelPlayerTopNumber", -1);
         Dict.Add("levelKilled", -1);
@@ -91,6 +91,10 @@ public class SuccessData
         Time = -1f;
         PlayerLength = -1f;
         CandyPoints = 0;
+        foreach (string key in new System.Collections.Generic.List<string>(Dict.Keys))
+        {
+            Dict[key] = -1;
+        }
     }
 }
 

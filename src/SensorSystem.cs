@@ -10,8 +10,8 @@ public class SensorSystem : MonoBehaviour {
     /// </summary>
     private static Collider2D[] colliders = new Collider2D[512];
     /// <summary>
-    /// Holds the head plus body positions. GetSnakePoints writes bodyList.Count + 1 entries, so any
-    /// snake with more than 99 body segments overruns this array.
+    /// Holds the head plus body positions. GetSnakePoints writes bodyList.Count + 1 entries, so
+    /// CalcSnakeMinRadius makes it larger for a snake with more than 99 body segments.
     /// </summary>
     private static Vector2[] snakePoints = new Vector2[100];
     /// <summary>
@@ -76,6 +76,10 @@ public class SensorSystem : MonoBehaviour {
     static public float CalcSnakeMinRadius(SnakeHead _snakeHead, Vector2 _massCenter)
     {
         //蛇包圍半徑
+        if (snakePoints.Length < _snakeHead.bodyList.Count + 1)
+        {
+            snakePoints = new Vector2[_snakeHead.bodyList.Count + 1];
+        }
         int snakePointCount = GetSnakePoints(_snakeHead, snakePoints);
         // The search compares squared distances, so the square root is taken only once, for the
         // winning point.

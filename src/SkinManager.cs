@@ -83,8 +83,8 @@ public class SkinManager : UnitySingletonPersistent<SkinManager>
 	}
 
 	/// <summary>
-	/// Any size other than Middle or Large uses the "_s" key; only "_s" and "_m" keys are ever
-	/// loaded, so Large always logs and returns null.
+	/// Any size other than Middle or Large uses the "_s" key; the loaders fill the "_s", "_m" and
+	/// "_l" keys.
 	/// </summary>
 	private Sprite GetSkinSpriteFromName(string _skinSpriteName, SKINSIZE _skinsize)
 	{
@@ -138,9 +138,6 @@ public class SkinManager : UnitySingletonPersistent<SkinManager>
 			skinIDs [_num] = _fileName;
 			string _content = _ta.text;
 			string[] _datas = _content.Split (new char[]{ ',' });
-			// The length is the field count minus one, counting empty fields too, so a trailing
-			// comma gives the number of bodies in "head,b1,b2," (4 fields, length 3).
-			skinIDLengthDict.Add (_fileName, _datas.Length - 1);
 			List<string> _spriteNameList = new List<string> ();
 			foreach (string _data in _datas) 
 			{
@@ -165,7 +162,16 @@ public class SkinManager : UnitySingletonPersistent<SkinManager>
 					Sprite _spriteLarge = Resources.Load<Sprite> (_key2);
 					skinSpriteDict.Add (_key2, _spriteLarge);
 				}
+				//large
+				string _key3 = _data.Trim () + "_l";
+				if (!skinSpriteDict.ContainsKey (_key3)) 
+				{
+					skinSpriteDict.Add (_key3, Resources.Load<Sprite> (_key3));
+				}
 			}
+			// The length is the number of body names, so empty fields such as a trailing comma's
+			// do not count: "head,b1,b2," gives 2.
+			skinIDLengthDict.Add (_fileName, _spriteNameList.Count - 1);
 			// Add throws if two files have the same name.
 			skinIDSpriteNameListDict.Add (_fileName, _spriteNameList);
 		}
@@ -184,7 +190,6 @@ public class SkinManager : UnitySingletonPersistent<SkinManager>
 			skinIDs [_num] = _fileName;
 			string _content = File.ReadAllText (_file, System.Text.Encoding.Unicode);
 			string[] _datas = _content.Split (new char[]{ ',' });
-			skinIDLengthDict.Add (_fileName, _datas.Length - 1);
 			List<string> _spriteNameList = new List<string> ();
 			foreach (string _data in _datas) 
 			{
@@ -207,7 +212,14 @@ public class SkinManager : UnitySingletonPersistent<SkinManager>
 					Sprite _spriteLarge = Resources.Load<Sprite> (_key2);
 					skinSpriteDict.Add (_key2, _spriteLarge);
 				}
+				//large
+				string _key3 = _data.Trim () + "_l";
+				if (!skinSpriteDict.ContainsKey (_key3)) 
+				{
+					skinSpriteDict.Add (_key3, Resources.Load<Sprite> (_key3));
+				}
 			}
+			skinIDLengthDict.Add (_fileName, _spriteNameList.Count - 1);
 			skinIDSpriteNameListDict.Add (_fileName, _spriteNameList);
 		}
 	}

@@ -843,25 +843,20 @@ public class SnakeHead : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This only ever raises the target.
+	/// Sets the target that GrowFollowDistance eases toward, larger in GrowUp and smaller in
+	/// GrowDown.
 	/// </summary>
 	public void SetSizeTo(float _sizeTo)
     {
-        if (_sizeTo > this.snakeSizeTo)
-        {
-        	this.snakeSizeTo = _sizeTo;
-        }
+        this.snakeSizeTo = _sizeTo;
     }
 
 	/// <summary>
-	/// This only ever raises the target.
+	/// Sets the target that GrowScale eases toward, larger in GrowUp and smaller in GrowDown.
 	/// </summary>
 	public void SetScaleTo(float _scaleTo)
     {
-        if (_scaleTo > this.snakeScaleTo)
-        {
-        	this.snakeScaleTo = _scaleTo;
-        }
+        this.snakeScaleTo = _scaleTo;
     }
 
 	public void SetCameraZoomSizeTo(float _sizeTo)
@@ -1379,7 +1374,7 @@ public class SnakeHead : MonoBehaviour
 			bodySR.sprite = UnitySingletonPersistent<SkinManager>.Instance.GetBodySprite(this.skinID, i, _skinSize);
 			body.transform.localScale = new Vector3(this.currentScale, this.currentScale, 1);
 
-			body.colliderRadius = bodySR.sprite.rect.width / 2;
+			body.colliderRadius = bodySR.sprite.rect.width / 2 * this.currentScale;
 		}
 
 		if (this.bubbleTransform == null)

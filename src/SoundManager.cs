@@ -686,8 +686,8 @@ public class SoundManager : UnitySingletonPersistent<SoundManager>
 
 	private IEnumerator waitToDestroy(AudioSource _audioClone)
 	{
-		// Waits for one clip length; a clone with a lowered pitch plays longer and may be cut off.
-		yield return new WaitForSeconds (_audioClone.clip.length);
+		// Waits for one clip length at the clone's pitch; a lowered pitch plays longer.
+		yield return new WaitForSeconds (_audioClone.clip.length / _audioClone.pitch);
 		Destroy (_audioClone.gameObject);
 	}
 

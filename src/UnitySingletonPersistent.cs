@@ -36,9 +36,10 @@ public class UnitySingletonPersistent<T> : MonoBehaviour where T : Component
         {
             instance = this as T;            
         }
-        else
+        else if (instance != this as T)
         {
-            // A second copy is destroyed, so the first registered instance is always kept.
+            // A second copy is destroyed, so the first registered instance is always kept. An
+            // Instance lookup before this Awake may already have stored this very object.
             Destroy(gameObject);
         }
     }

@@ -65,6 +65,21 @@ public class AdventureJobTests
             Assert.Contains("Text dialogPlayLevelToolBar/LevelText: Level 2", output);
             Assert.Contains("Collect 150 candy points", output);
             Assert.DoesNotContain("Exception", output);
+
+            // A pooled object pushed back early and handed out again is left to its new user when
+            // the delay of the first push ends.
+            ExtendGameObject cross = ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.MAPREDCROSS);
+            ObjectManager.Instance.PushObjectToPool(cross.gameObject, 1f);
+            ObjectManager.Instance.PushObjectToPool(cross);
+            Assert.Same(cross, ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.MAPREDCROSS));
+            play.Run("wait 1.5");
+            Assert.Equal(GROUPNAME.Scened, cross.groupName);
+
+            // The AI measures a snake of the hundred segments that the longest levels allow.
+            SnakeHead snake = PlayerManager.Instance.playerSnake;
+            while (snake.bodyList.Count < 100)
+                snake.GrowLength(true);
+            Assert.True(SensorSystem.CalcSnakeMinRadius(snake, SensorSystem.CalcMassCenter(snake)) > 0);
         }
     }
 

@@ -36,8 +36,11 @@ public class ConfigTests : IDisposable
         config.musicVolume = 0.25f;
         config.soundVolume = 0.5f;
         config.isFullScreen = true;
-        config.SaveConfigData();
-        config = StartConfig();
+        Play.InCulture("de-DE", () =>
+        {
+            config.SaveConfigData();
+            config = StartConfig();
+        });
 
         Assert.Equal(new[] { "Anna", "Ben=B" }, config.userList);
         Assert.Equal("Anna", config.GetFirstUser());
@@ -49,6 +52,7 @@ public class ConfigTests : IDisposable
         // The loading screen reads the same file and keeps its own settings.
         string saved = File.ReadAllText(Path.Combine(config.configFolder, "Config.txt"), System.Text.Encoding.Unicode);
         Assert.Contains("hasPublisher=False", saved);
+        Assert.Contains("musicVolume=0.25", saved);
         Assert.Contains("language=english", saved);
     }
 

@@ -46,11 +46,15 @@ public class DataTests
     [Fact]
     public void EveryLevelFileLoadsAndBuildsItsLevel()
     {
+        // The files are read on a decimal-comma system.
         using (Play play = new Play())
+        Play.InCulture("de-DE", () =>
         {
             play.Run("wait 7");
             foreach (int level in Enumerable.Range(1, 21).Concat(new[] { 101, 102 }))
             {
+                // A goal left over from the level before, as if it had asked for kills.
+                LevelManager.Instance.successData.Dict["levelKilled"] = 3;
                 PlayerManager.Instance.currentLevelID = level;
                 StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
                 ((GameStatePlayLevel)StateManager.Instance.GetGameStateSystem().CurrentState).OpenLevel();
@@ -64,7 +68,9 @@ public class DataTests
                 Assert.True(ObjectManager.Instance.allSnakesList.Count > 1, "level " + level + " has no enemy");
                 Assert.Contains(ObjectManager.Instance.pooledExtendObjects, ego => ego.groupName == GROUPNAME.Scened && ego.mainBehaviour is PowerUps);
                 Assert.True(LevelManager.Instance.successData.CandyPoints > 0);
+                Assert.Equal(-1, LevelManager.Instance.successData.Dict["levelKilled"]);
+                Assert.Equal(0.1f, LevelManager.Instance.player.growRate);
             }
-        }
+        });
     }
 }

@@ -137,14 +137,18 @@ public class MenuJobTests
             Assert.Contains("Level1/Rank0PlayerValue: 4:00", output);
             Assert.Contains("State: GameStateMainMenu", output);
 
-            // God mode clears level 1 at once.
-            output = play.Run("key LeftControl+LeftAlt+J", "click MainMenu_BtnPlayAdventure", "wait 1", "click LevelMessage_BtnOk",
-                "wait 2", "key RightArrow", "wait 20", "click NewFeature_BtnMainMenu", "click MainMenu_BtnRanking", "show");
-            Assert.Contains("Level1/Rank0PlayerName: Anna", output);
+            // God mode clears level 1 at once, in a time with a fraction saved on a decimal-comma system.
+            Play.InCulture("de-DE", () =>
+            {
+                output = play.Run("key LeftControl+LeftAlt+J", "click MainMenu_BtnPlayAdventure", "wait 1", "click LevelMessage_BtnOk",
+                    "wait 2", "key RightArrow", "wait 20", "click NewFeature_BtnMainMenu", "click MainMenu_BtnRanking", "show");
+                Assert.Contains("Level1/Rank0PlayerName: Anna", output);
 
-            output = Restart(play, "wait 7", "click MainMenu_BtnRanking", "click Ranking_BtnPersonal", "show");
+                output = Restart(play, "wait 7", "click MainMenu_BtnRanking", "click Ranking_BtnPersonal", "show");
+            });
             Assert.Matches("AdventureBox/Level1Value: 0:0\\d", output);
             Assert.Contains("AdventureBox/Level2Value: --- --- ---", output);
+            Assert.DoesNotContain("Exception", output);
         }
     }
 

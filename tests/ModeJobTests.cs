@@ -65,12 +65,13 @@ public class ModeJobTests
             output = PlayUntil(play, "GameStateRank", false) + play.Run("show");
             Assert.True(PlayerManager.Instance.currentLeftTime <= 0);
             Assert.Contains("State: GameStateCutSceneSuccess", output);
-            Assert.Matches(@"dialogTimeTrialRank/Rank[1-5]/PlayerName: Anna", output);
+            // A score below the fifth place (1166) shows in the last row and stays off the board.
+            Assert.Contains("dialogTimeTrialRank/Rank5/PlayerName: Anna", output);
 
             output = play.Run("click TimeTrialRank_BtnClose", "click TimeTrial_BtnClose");
             Assert.Contains("State: GameStateTimeTrial" + Environment.NewLine + "State: GameStateMainMenu", output);
-            Assert.True(StarShown("dialogTimeTrial", "Level1"));
-            Assert.Matches("timetriallevel1=[^\n]*Anna:", play.ReadConfigFile("rank.txt"));
+            Assert.False(StarShown("dialogTimeTrial", "Level1"));
+            Assert.Matches("timetriallevel1=[^\n]*Cottina Candy:1166, \r?\n", play.ReadConfigFile("rank.txt"));
             Assert.DoesNotContain("Exception", output);
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using Xunit;
@@ -41,6 +42,21 @@ public sealed class Play : IDisposable
         foreach (string command in commands)
             Host.Run(command);
         return output.ToString().Substring(start);
+    }
+
+    /// <summary>Runs the action under the named culture, such as one that writes a decimal comma.</summary>
+    public static void InCulture(string name, Action action)
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(name);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     public void Dispose()

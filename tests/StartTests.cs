@@ -17,5 +17,16 @@ public class StartTests
             Assert.Contains("Playing musicTitle", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        Play.InCulture("de-DE", () =>
+        {
+            using (Play play = new Play("hasPublisher=True", "publisherDuration=1.5", "isFullScreen=False"))
+            {
+                Assert.Contains("State: GameStateMainMenu", play.Run("wait 12"));
+                Assert.Equal(1.5f, LoadingManager.Instance.publisherDuration);
+                play.Run("click MainMenu_BtnOption", "click Option_BtnOK");
+                Assert.Contains("publisherDuration=1.5", play.ReadConfigFile("Config.txt"));
+            }
+        });
     }
 }

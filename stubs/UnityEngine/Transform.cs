@@ -137,6 +137,13 @@ namespace UnityEngine
             return current;
         }
 
+        /// <summary>Unparents every child, keeping its world position.</summary>
+        public void DetachChildren()
+        {
+            while (children.Count > 0)
+                children[0].SetParent(null);
+        }
+
         public IEnumerator GetEnumerator()
         {
             return new List<Transform>(children).GetEnumerator();
