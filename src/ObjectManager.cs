@@ -367,11 +367,11 @@ public class ObjectManager : UnitySingletonPersistent<ObjectManager>
     /// </summary>
     private IEnumerator PushObjectToPoolDelay(GameObject _gameObject, float _delaySeconds)
     {
+        ExtendGameObject ego = _gameObject.GetComponent<ExtendGameObject>();
+        int fetchCount = ego.fetchCount;
         // WaitForSeconds runs on scaled time. With Time.timeScale at 0.5, a delay of 2 seconds
         // takes 4 real seconds, and at 0 it never ends. The coroutine runs on this manager, so it
         // stops if this component is disabled or destroyed.
-        ExtendGameObject ego = _gameObject.GetComponent<ExtendGameObject>();
-        int fetchCount = ego.fetchCount;
         yield return new WaitForSeconds(_delaySeconds);
 
         // An object already returned during the wait is pushed again, which sets the same Pooled

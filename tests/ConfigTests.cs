@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -79,16 +78,7 @@ public class ConfigTests : IDisposable
             File.WriteAllText(trialPath, "expiredTime=" + value, System.Text.Encoding.Unicode);
             Assert.Equal(left, StartConfig().expiredTime);
         }
-        CultureInfo culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try
-        {
-            config.SaveTrailData();
-        }
-        finally
-        {
-            CultureInfo.CurrentCulture = culture;
-        }
+        Play.InCulture("de-DE", config.SaveTrailData);
         Assert.Equal("expiredTime=42.5", File.ReadAllText(trialPath).Trim());
     }
 }
