@@ -58,7 +58,7 @@ public class AIControl : MonoBehaviour {
   private void Update() {
     // A LevelManager instance must exist. While paused or disabled, the FSM is simply not ticked
     // that frame. Its states are kept and resume on the next frame that passes this check.
-    if (enabled && !UnitySingletonPersistent<LevelManager>.Instance.isPaused) {
+    if (enabled && !LevelManager.Instance.isPaused) {
       fsmSys.Update(snakeHead);
     }
 
@@ -257,10 +257,10 @@ public class AIControl : MonoBehaviour {
     // is used as the centre as given. Example: with aroundRadius 200, the first argument to
     // GetRandomPosition is 250.
     if (_aidata.aroundPoint == new Vector3(-10000, -10000, -10000)) {
-      _fswander.SetTarget(UnitySingletonPersistent<GameManager>.Instance.GetRandomPosition(_aidata.aroundRadius + 50, 100));
+      _fswander.SetTarget(GameManager.Instance.GetRandomPosition(_aidata.aroundRadius + 50, 100));
     } else if (_aidata.aroundPoint == new Vector3(-10002, -10002, -10002)) {
       // Gives the same result as the branch above.
-      _fswander.SetTarget(UnitySingletonPersistent<GameManager>.Instance.GetRandomPosition(_aidata.aroundRadius + 50, 100));
+      _fswander.SetTarget(GameManager.Instance.GetRandomPosition(_aidata.aroundRadius + 50, 100));
     } else {
       _fswander.SetTarget(_aidata.aroundPoint);
     }

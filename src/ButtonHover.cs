@@ -49,7 +49,7 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     /// </summary>
     void Update()
     {
-        if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateEnterName)
+        if (StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateEnterName)
         {
             if (Input.GetKeyUp(KeyCode.Return))
             {
@@ -85,11 +85,11 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
         if (hoverSprite != null)
         {
             this.GetComponent<Image>().sprite = hoverSprite;
-            UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonWoodHover();
+            SoundManager.Instance.PlayUIButtonWoodHover();
         }
         else
         {
-            UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleHover();
+            SoundManager.Instance.PlayUIButtonBubbleHover();
         }
     }
     public void OnPointerExit(PointerEventData eventData)
@@ -102,9 +102,9 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
             if (this.gameObject.name == "MainMenu_BtnTimeTrial" || this.gameObject.name == "MainMenu_BtnChallenge")
             {
                 if (enabled)
-                    buttonImage.sprite = UnitySingletonPersistent<UIManager>.Instance.mainMenu_Button;
+                    buttonImage.sprite = UIManager.Instance.mainMenu_Button;
                 else
-                    buttonImage.sprite = UnitySingletonPersistent<UIManager>.Instance.mainMenu_ButtonDisable;
+                    buttonImage.sprite = UIManager.Instance.mainMenu_ButtonDisable;
             }
             else
                 buttonImage.sprite = normalSprite;
@@ -114,8 +114,8 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
         // While the name dialog is open, focus goes back to the input field so typing still
         // reaches it. In any other state, clearing the selection stops the button from looking
         // selected.
-        if(UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateEnterName)
-            EventSystem.current.SetSelectedGameObject(UnitySingletonPersistent<UIManager>.Instance.enterName_Input.gameObject);
+        if(StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateEnterName)
+            EventSystem.current.SetSelectedGameObject(UIManager.Instance.enterName_Input.gameObject);
         else
             EventSystem.current.SetSelectedGameObject(null);
         Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
@@ -319,9 +319,9 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
             if (this.gameObject.name == "MainMenu_BtnTimeTrial" || this.gameObject.name == "MainMenu_BtnChallenge")
             {
                 if (enabled)
-                    buttonImage.sprite = UnitySingletonPersistent<UIManager>.Instance.mainMenu_Button;
+                    buttonImage.sprite = UIManager.Instance.mainMenu_Button;
                 else
-                    buttonImage.sprite = UnitySingletonPersistent<UIManager>.Instance.mainMenu_ButtonDisable;
+                    buttonImage.sprite = UIManager.Instance.mainMenu_ButtonDisable;
             }
             else
                 buttonImage.sprite = normalSprite;
@@ -341,22 +341,22 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
         switch (_name)
         {
             case "MainMenu_BtnPlayAdventure":
-                sprite = UnitySingletonPersistent<UIManager>.Instance.mainMenu_ButtonHover;
+                sprite = UIManager.Instance.mainMenu_ButtonHover;
                 break;
             case "MainMenu_BtnTimeTrial":
-                sprite = UnitySingletonPersistent<UIManager>.Instance.mainMenu_ButtonHover;
+                sprite = UIManager.Instance.mainMenu_ButtonHover;
                 break;
             case "MainMenu_BtnChallenge":
-                sprite = UnitySingletonPersistent<UIManager>.Instance.mainMenu_ButtonHover;
+                sprite = UIManager.Instance.mainMenu_ButtonHover;
                 break;
             case "MainMenu_BtnOption":
-                sprite = UnitySingletonPersistent<UIManager>.Instance.mainMenu_ButtonHover;
+                sprite = UIManager.Instance.mainMenu_ButtonHover;
                 break;
             case "MainMenu_BtnRanking":
-                sprite = UnitySingletonPersistent<UIManager>.Instance.mainMenu_ButtonHover;
+                sprite = UIManager.Instance.mainMenu_ButtonHover;
                 break;
             case "MainMenu_BtnExit":
-                sprite = UnitySingletonPersistent<UIManager>.Instance.mainMenu_ButtonHover;
+                sprite = UIManager.Instance.mainMenu_ButtonHover;
                 break;
             default:
                 break;
@@ -366,17 +366,17 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
 
     public void MainMenuButtonPlayAdventure()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonWoodClick();
-        UnitySingletonPersistent<PlayerManager>.Instance.gameMode = GameMode.Adventure;
+        SoundManager.Instance.PlayUIButtonWoodClick();
+        PlayerManager.Instance.gameMode = GameMode.Adventure;
         // This is recorded before any name prompt, because EnterNameButtonOk reads playLevelFrom
         // to decide which level to start once a name is given.
-        UnitySingletonPersistent<UIManager>.Instance.playLevelFrom = "MainMenu_AdventureButton";
+        UIManager.Instance.playLevelFrom = "MainMenu_AdventureButton";
         // A blank or whitespace-only name means no profile is active yet, so the player must enter
         // one before playing.
-        if (UnitySingletonPersistent<PlayerManager>.Instance.playerName.Trim() == string.Empty)
+        if (PlayerManager.Instance.playerName.Trim() == string.Empty)
         {
-            UnitySingletonPersistent<UIManager>.Instance.enterNameDialogFrom = "MainMenu";
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateEnterName);
+            UIManager.Instance.enterNameDialogFrom = "MainMenu";
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateEnterName);
 
 
         }
@@ -384,200 +384,200 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
         {
             // When showMarketVideo is set, the video state runs instead of starting the level
             // directly.
-            if (UnitySingletonPersistent<PlayerManager>.Instance.showMarketVideo == true)
+            if (PlayerManager.Instance.showMarketVideo == true)
             {
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateShowVideo);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateShowVideo);
             }
             else
             {
-                UnitySingletonPersistent<UIManager>.Instance.StartSingleLevel();
+                UIManager.Instance.StartSingleLevel();
             }
         }
     }
     public void MainMenuButtonTimeTrial()
     {
         // God mode opens Time Trial even while it is locked.
-        if (UnitySingletonPersistent<PlayerManager>.Instance.timeTrialUnlock == true || UnitySingletonPersistent<ConfigManager>.Instance.GetGodMode() == true)
+        if (PlayerManager.Instance.timeTrialUnlock == true || ConfigManager.Instance.GetGodMode() == true)
         {
-            UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonWoodClick();
-            UnitySingletonPersistent<PlayerManager>.Instance.gameMode = GameMode.TimeTrial;
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateTimeTrial);
+            SoundManager.Instance.PlayUIButtonWoodClick();
+            PlayerManager.Instance.gameMode = GameMode.TimeTrial;
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateTimeTrial);
         }
         else
         {
             // messageDialogFrom tells LevelMessageButtonOk where to return. The localized unlock
             // hint is set on the message state before it is shown.
-            UnitySingletonPersistent<UIManager>.Instance.messageDialogFrom = "MainMenu";
-            (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().GetState(GAMESTATETYPE.GameStateMessage) as GameStateMessage).SetText(UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["MainMenu-ButtonTimeTrialUnlock"]);
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMessage);
+            UIManager.Instance.messageDialogFrom = "MainMenu";
+            (StateManager.Instance.GetGameStateSystem().GetState(GAMESTATETYPE.GameStateMessage) as GameStateMessage).SetText(LanguageManager.Instance.baseLanguageDict["MainMenu-ButtonTimeTrialUnlock"]);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMessage);
         }
        
     }
     public void MainMenuButtonChallenge()
     {
         // God mode opens Challenge even while it is locked.
-        if (UnitySingletonPersistent<PlayerManager>.Instance.challengeModeUnlock == true || UnitySingletonPersistent<ConfigManager>.Instance.GetGodMode() == true)
+        if (PlayerManager.Instance.challengeModeUnlock == true || ConfigManager.Instance.GetGodMode() == true)
         {
-            UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonWoodClick();
-            UnitySingletonPersistent<PlayerManager>.Instance.gameMode = GameMode.Challenge;
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateChallenge);
+            SoundManager.Instance.PlayUIButtonWoodClick();
+            PlayerManager.Instance.gameMode = GameMode.Challenge;
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateChallenge);
         }
         else
         {
-            UnitySingletonPersistent<UIManager>.Instance.messageDialogFrom = "MainMenu";
-            (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().GetState(GAMESTATETYPE.GameStateMessage) as GameStateMessage).SetText(UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["MainMenu-ButtonChallengeUnlock"]);
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMessage);
+            UIManager.Instance.messageDialogFrom = "MainMenu";
+            (StateManager.Instance.GetGameStateSystem().GetState(GAMESTATETYPE.GameStateMessage) as GameStateMessage).SetText(LanguageManager.Instance.baseLanguageDict["MainMenu-ButtonChallengeUnlock"]);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMessage);
         }
     }
     public void MainMenuButtonOption()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonWoodClick();
-        UnitySingletonPersistent<UIManager>.Instance.optionDialogFrom = "MainMenu";
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateOption);
+        SoundManager.Instance.PlayUIButtonWoodClick();
+        UIManager.Instance.optionDialogFrom = "MainMenu";
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateOption);
     }
     public void MainMenuButtonRanking()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonWoodClick();
-        UnitySingletonPersistent<UIManager>.Instance.helpDialogFrom = "MainMenu";
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateRanking);
+        SoundManager.Instance.PlayUIButtonWoodClick();
+        UIManager.Instance.helpDialogFrom = "MainMenu";
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateRanking);
     }
     public void MainMenuButtonExit()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonWoodClick();
+        SoundManager.Instance.PlayUIButtonWoodClick();
         // confirmDialogFrom selects the branch that ConfirmButtonYes and ConfirmButtonNo take;
         // "MainMenu" makes Yes quit the application.
-        UnitySingletonPersistent<UIManager>.Instance.confirmDialogFrom = "MainMenu";
-        UnitySingletonPersistent<UIManager>.Instance.SetConfirmText(UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Confirm-Message3"]);
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateConfirm);
+        UIManager.Instance.confirmDialogFrom = "MainMenu";
+        UIManager.Instance.SetConfirmText(LanguageManager.Instance.baseLanguageDict["Confirm-Message3"]);
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateConfirm);
     }
     public void MainMenuButtonChangePlayer()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
+        SoundManager.Instance.PlayUIButtonBubbleClick();
         // The current name is remembered so that Cancel on the profile screen can switch back to
         // it.
-        UnitySingletonPersistent<PlayerManager>.Instance.oldPlayerName = UnitySingletonPersistent<PlayerManager>.Instance.playerName;
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCreatePlayer);
+        PlayerManager.Instance.oldPlayerName = PlayerManager.Instance.playerName;
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCreatePlayer);
     }
     public void CreatePlayerButtonCreate()
     {
         // New profiles are capped at 10. At the cap the click is ignored without a sound.
-        if (UnitySingletonPersistent<ConfigManager>.Instance.userList.Count >= 10)
+        if (ConfigManager.Instance.userList.Count >= 10)
             return;
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<UIManager>.Instance.enterNameDialogFrom = "CreatePlayer";
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateEnterName);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        UIManager.Instance.enterNameDialogFrom = "CreatePlayer";
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateEnterName);
     }
     public void CreatePlayerButtonDelete()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
+        SoundManager.Instance.PlayUIButtonBubbleClick();
 
-        string deletePlayerName = UnitySingletonPersistent<PlayerManager>.Instance.playerName;
+        string deletePlayerName = PlayerManager.Instance.playerName;
         // Profile files are named from the player name, e.g. "Ann" maps to "user_Ann.txt" inside
         // configFolder.
-        string deleteFilePath = Path.Combine(UnitySingletonPersistent<ConfigManager>.Instance.configFolder, "user_" + deletePlayerName + ".txt");
+        string deleteFilePath = Path.Combine(ConfigManager.Instance.configFolder, "user_" + deletePlayerName + ".txt");
 
         // The profile goes from the in-memory list and from disk before a replacement is chosen,
         // so GetFirstUser can no longer return the deleted name. File.Delete does not throw when
         // the file is already gone.
-        UnitySingletonPersistent<ConfigManager>.Instance.userList.Remove(deletePlayerName);
+        ConfigManager.Instance.userList.Remove(deletePlayerName);
         File.Delete(deleteFilePath);
 
-        string firstUserName = UnitySingletonPersistent<ConfigManager>.Instance.GetFirstUser();
-        UnitySingletonPersistent<ConfigManager>.Instance.PlayerName = firstUserName;
-        UnitySingletonPersistent<ConfigManager>.Instance.SaveConfigData();
+        string firstUserName = ConfigManager.Instance.GetFirstUser();
+        ConfigManager.Instance.PlayerName = firstUserName;
+        ConfigManager.Instance.SaveConfigData();
 
         // Reset comes before the name is set and the data is loaded, so no progress from the
         // deleted profile carries over into the next one.
-        UnitySingletonPersistent<PlayerManager>.Instance.NewPlayerReset();
-        UnitySingletonPersistent<PlayerManager>.Instance.playerName = firstUserName;
-        UnitySingletonPersistent<PlayerManager>.Instance.LoadPlayerData(firstUserName);
+        PlayerManager.Instance.NewPlayerReset();
+        PlayerManager.Instance.playerName = firstUserName;
+        PlayerManager.Instance.LoadPlayerData(firstUserName);
 
         // The dialog is refreshed only when it is the current state. The cast relies on that
         // check, because "as" would yield null in any other state.
-        if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateCreatePlayer)
+        if (StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateCreatePlayer)
         {
-            ((UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStateCreatePlayer)).RefreshDialog();           
+            ((StateManager.Instance.GetGameStateSystem().CurrentState as GameStateCreatePlayer)).RefreshDialog();           
         }
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIDeleteUser();
+        SoundManager.Instance.PlayUIDeleteUser();
     }
     public void CreatePlayerButtonOk()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
     }
     public void CreatePlayerButtonCancel()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
+        SoundManager.Instance.PlayUIButtonBubbleClick();
         // The switch back happens only when the old profile still exists. After a deletion the
         // first remaining user stays active.
-        if (UnitySingletonPersistent<ConfigManager>.Instance.userList.Contains(UnitySingletonPersistent<PlayerManager>.Instance.oldPlayerName))
-            UnitySingletonPersistent<PlayerManager>.Instance.ChangePlayerTo(UnitySingletonPersistent<PlayerManager>.Instance.oldPlayerName);
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+        if (ConfigManager.Instance.userList.Contains(PlayerManager.Instance.oldPlayerName))
+            PlayerManager.Instance.ChangePlayerTo(PlayerManager.Instance.oldPlayerName);
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
     }
     public void EnterNameButtonCancel()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
+        SoundManager.Instance.PlayUIButtonBubbleClick();
         // Any other origin leaves the dialog open.
-        if (UnitySingletonPersistent<UIManager>.Instance.enterNameDialogFrom == "MainMenu")
+        if (UIManager.Instance.enterNameDialogFrom == "MainMenu")
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
         }
-        else if (UnitySingletonPersistent<UIManager>.Instance.enterNameDialogFrom == "CreatePlayer")
+        else if (UIManager.Instance.enterNameDialogFrom == "CreatePlayer")
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCreatePlayer);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCreatePlayer);
         }
     }
     public void EnterNameButtonOk()
     {
         // Blank input is rejected without a click sound. The field is reselected and reactivated
         // so the player can type at once.
-        if (UnitySingletonPersistent<UIManager>.Instance.enterName_Input.text.Trim() == string.Empty)
+        if (UIManager.Instance.enterName_Input.text.Trim() == string.Empty)
         {
-            UnitySingletonPersistent<UIManager>.Instance.enterName_Input.Select();
-            UnitySingletonPersistent<UIManager>.Instance.enterName_Input.ActivateInputField();
+            UIManager.Instance.enterName_Input.Select();
+            UIManager.Instance.enterName_Input.ActivateInputField();
             return;
         }
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        if (UnitySingletonPersistent<UIManager>.Instance.enterNameDialogFrom == "MainMenu")
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        if (UIManager.Instance.enterNameDialogFrom == "MainMenu")
         {
             // The name is trimmed before lookup and creation, e.g. "  Ann " is stored and matched
             // as "Ann".
-            string playerName = UnitySingletonPersistent<UIManager>.Instance.enterName_Input.text.Trim();
+            string playerName = UIManager.Instance.enterName_Input.text.Trim();
 
             // An existing name switches to that profile rather than creating a duplicate.
-            if (UnitySingletonPersistent<ConfigManager>.Instance.userList.Contains(playerName))
+            if (ConfigManager.Instance.userList.Contains(playerName))
             {
-                UnitySingletonPersistent<PlayerManager>.Instance.ChangePlayerTo(playerName);
+                PlayerManager.Instance.ChangePlayerTo(playerName);
             }
             else
             {
-                UnitySingletonPersistent<PlayerManager>.Instance.CreateNewPlayer(playerName);
+                PlayerManager.Instance.CreateNewPlayer(playerName);
             }
 
-            if (UnitySingletonPersistent<PlayerManager>.Instance.showMarketVideo == true)
+            if (PlayerManager.Instance.showMarketVideo == true)
             {
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateShowVideo); 
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateShowVideo); 
             }
             else
             {
                 // If playLevelFrom holds any other value, no state change happens here and the
                 // name dialog stays open.
-                if (UnitySingletonPersistent<UIManager>.Instance.playLevelFrom == "MainMenu_AdventureButton")
+                if (UIManager.Instance.playLevelFrom == "MainMenu_AdventureButton")
                 {
                     // StartTeamLevel and StartMiniLevel are reached only when playLevelFrom was
                     // set to one of those values.
-                    UnitySingletonPersistent<UIManager>.Instance.StartSingleLevel();
+                    UIManager.Instance.StartSingleLevel();
                 }
-                else if (UnitySingletonPersistent<UIManager>.Instance.playLevelFrom == "MainMenu_TeamModeButton")
+                else if (UIManager.Instance.playLevelFrom == "MainMenu_TeamModeButton")
                 {
-                    UnitySingletonPersistent<UIManager>.Instance.StartTeamLevel();
+                    UIManager.Instance.StartTeamLevel();
                 }
-                else if (UnitySingletonPersistent<UIManager>.Instance.playLevelFrom == "MainMenu_MiniGameButton")
+                else if (UIManager.Instance.playLevelFrom == "MainMenu_MiniGameButton")
                 {
-                    UnitySingletonPersistent<UIManager>.Instance.StartMiniLevel();
+                    UIManager.Instance.StartMiniLevel();
                 }
                 else
                 {
@@ -585,82 +585,82 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
                 }
             }          
         }
-        else if (UnitySingletonPersistent<UIManager>.Instance.enterNameDialogFrom == "CreatePlayer")
+        else if (UIManager.Instance.enterNameDialogFrom == "CreatePlayer")
         {
-            string playerName = UnitySingletonPersistent<UIManager>.Instance.enterName_Input.text.Trim();
+            string playerName = UIManager.Instance.enterName_Input.text.Trim();
 
-            if (UnitySingletonPersistent<ConfigManager>.Instance.userList.Contains(playerName))
+            if (ConfigManager.Instance.userList.Contains(playerName))
             {
-                UnitySingletonPersistent<PlayerManager>.Instance.ChangePlayerTo(playerName);
+                PlayerManager.Instance.ChangePlayerTo(playerName);
             }
             else
             {
-                UnitySingletonPersistent<PlayerManager>.Instance.CreateNewPlayer(playerName);
+                PlayerManager.Instance.CreateNewPlayer(playerName);
             }
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCreatePlayer);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCreatePlayer);
         }
     }
     public void PlayLevelToolBarButtonMenu()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<UIManager>.Instance.PopMenu();
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        UIManager.Instance.PopMenu();
     }
     public void PopMenuButtonContinue()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
     }
     public void PopMenuButtonOption()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<UIManager>.Instance.optionDialogFrom = "PopMenu";
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateOption);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        UIManager.Instance.optionDialogFrom = "PopMenu";
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateOption);
     }
     public void PopMenuButtonHelp()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<UIManager>.Instance.helpDialogFrom = "PopMenu";
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateHelp);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        UIManager.Instance.helpDialogFrom = "PopMenu";
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateHelp);
     }
     public void PopMenuButtonMainMenu()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
+        SoundManager.Instance.PlayUIButtonBubbleClick();
         // With "PopMenu" as the origin, Yes abandons the level and No returns to the pop menu.
-        UnitySingletonPersistent<UIManager>.Instance.confirmDialogFrom = "PopMenu";
-        UnitySingletonPersistent<UIManager>.Instance.SetConfirmText(UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Confirm-Message4"]);
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateConfirm);
+        UIManager.Instance.confirmDialogFrom = "PopMenu";
+        UIManager.Instance.SetConfirmText(LanguageManager.Instance.baseLanguageDict["Confirm-Message4"]);
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateConfirm);
     }
     public void OptionButtonOk()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
+        SoundManager.Instance.PlayUIButtonBubbleClick();
         // Any other origin leaves the options dialog open.
-        if (UnitySingletonPersistent<UIManager>.Instance.optionDialogFrom == "MainMenu")
+        if (UIManager.Instance.optionDialogFrom == "MainMenu")
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
         }
-        else if (UnitySingletonPersistent<UIManager>.Instance.optionDialogFrom == "PopMenu")
+        else if (UIManager.Instance.optionDialogFrom == "PopMenu")
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePopMenu);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePopMenu);
         }
     }
     public void OptionButtonHelp()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<UIManager>.Instance.helpDialogFrom = "Option";
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateHelp);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        UIManager.Instance.helpDialogFrom = "Option";
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateHelp);
     }
     public void HelpButtonClose()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
+        SoundManager.Instance.PlayUIButtonBubbleClick();
         // Only the "Option" and "PopMenu" origins have a return path; any other value leaves the
         // help dialog open.
-        if (UnitySingletonPersistent<UIManager>.Instance.helpDialogFrom == "Option")
+        if (UIManager.Instance.helpDialogFrom == "Option")
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateOption);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateOption);
         }
-        else if (UnitySingletonPersistent<UIManager>.Instance.helpDialogFrom == "PopMenu")
+        else if (UIManager.Instance.helpDialogFrom == "PopMenu")
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePopMenu);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePopMenu);
         }
     }
     /// <summary>
@@ -669,11 +669,11 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     /// </summary>
     public void HelpButtonPrev()
     {
-        (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStateHelp).PrevPage();
+        (StateManager.Instance.GetGameStateSystem().CurrentState as GameStateHelp).PrevPage();
     }
     public void HelpButtonNext()
     {
-        (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStateHelp).NextPage();
+        (StateManager.Instance.GetGameStateSystem().CurrentState as GameStateHelp).NextPage();
     }
 
 
@@ -682,13 +682,13 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     /// </summary>
     public void ConfirmButtonYes()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        if (UnitySingletonPersistent<UIManager>.Instance.confirmDialogFrom == "MainMenu")
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        if (UIManager.Instance.confirmDialogFrom == "MainMenu")
         {
             // Application.Quit has no effect in the editor.
             Application.Quit();
         }
-        else if (UnitySingletonPersistent<UIManager>.Instance.confirmDialogFrom == "PopMenu")
+        else if (UIManager.Instance.confirmDialogFrom == "PopMenu")
         {
             // Leaving a level through the pop menu is reported as a "levelOver" event with
             // isSuccess set to "Cancel", together with the level, the remaining time and the
@@ -696,46 +696,46 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
             string evtName = "levelOver";
 
             var evtParam = new Dictionary<string, object>();
-            evtParam.Add("levelID", UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID);
-            evtParam.Add("leftTime", UnitySingletonPersistent<PlayerManager>.Instance.currentLeftTime);
+            evtParam.Add("levelID", PlayerManager.Instance.currentLevelID);
+            evtParam.Add("leftTime", PlayerManager.Instance.currentLeftTime);
             evtParam.Add("isSuccess", "Cancel");
-            evtParam.Add("coins", UnitySingletonPersistent<PlayerManager>.Instance.totalCoins);
+            evtParam.Add("coins", PlayerManager.Instance.totalCoins);
             Analytics.CustomEvent(evtName, evtParam);
 
-            if (UnitySingletonPersistent<AnalyticsManager>.Instance.selfAnalytics == true)
+            if (AnalyticsManager.Instance.selfAnalytics == true)
             {
             }
 
             // The checker is cleared and the level window and toolbar are hidden before returning,
             // so nothing from the abandoned level remains on screen.
-            UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker();
+            GameManager.Instance.ClearSnakeCandyChecker();
 
-            UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.SetActive(false);
-            UnitySingletonPersistent<UIManager>.Instance.windowPlayLevel.SetActive(false);
+            UIManager.Instance.dialogPlayLevelToolBar.SetActive(false);
+            UIManager.Instance.windowPlayLevel.SetActive(false);
 
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
         }
-        else if (UnitySingletonPersistent<UIManager>.Instance.confirmDialogFrom == "MainMenu-ReplayAdventureMode")
+        else if (UIManager.Instance.confirmDialogFrom == "MainMenu-ReplayAdventureMode")
         {
             // The adventure restarts from level 1, and level 1 is written into singleLevelID and
             // saved before the level opens.
-            UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID = 1;
-            UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID = UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID;
-            UnitySingletonPersistent<PlayerManager>.Instance.SavePlayerData();
-            UnitySingletonPersistent<PlayerManager>.Instance.isAdventureFinished = false;
+            PlayerManager.Instance.currentLevelID = 1;
+            PlayerManager.Instance.singleLevelID = PlayerManager.Instance.currentLevelID;
+            PlayerManager.Instance.SavePlayerData();
+            PlayerManager.Instance.isAdventureFinished = false;
             // ChangeState must come before OpenLevel. CurrentState is cast to GameStatePlayLevel,
             // and the "as" cast is null until the switch has happened.
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel); 
-            (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel); 
+            (StateManager.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
         }
-        else if (UnitySingletonPersistent<UIManager>.Instance.confirmDialogFrom == "MainMenu-ReplayTeamMode")
+        else if (UIManager.Instance.confirmDialogFrom == "MainMenu-ReplayTeamMode")
         {
             // Team replay restarts at level 41. Only teamLevelID is updated here.
-            UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID = 41;
-            UnitySingletonPersistent<PlayerManager>.Instance.teamLevelID = UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID;
-            UnitySingletonPersistent<PlayerManager>.Instance.SavePlayerData();
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel); 
-            (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
+            PlayerManager.Instance.currentLevelID = 41;
+            PlayerManager.Instance.teamLevelID = PlayerManager.Instance.currentLevelID;
+            PlayerManager.Instance.SavePlayerData();
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel); 
+            (StateManager.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
         }
     }
     /// <summary>
@@ -743,46 +743,46 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     /// </summary>
     public void ConfirmButtonNo()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        if (UnitySingletonPersistent<UIManager>.Instance.confirmDialogFrom == "MainMenu")
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        if (UIManager.Instance.confirmDialogFrom == "MainMenu")
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
         }
-        else if (UnitySingletonPersistent<UIManager>.Instance.confirmDialogFrom == "PopMenu")
+        else if (UIManager.Instance.confirmDialogFrom == "PopMenu")
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePopMenu);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePopMenu);
         }
-        else if (UnitySingletonPersistent<UIManager>.Instance.confirmDialogFrom == "MainMenu-ReplayAdventureMode")
+        else if (UIManager.Instance.confirmDialogFrom == "MainMenu-ReplayAdventureMode")
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
         }
-        else if (UnitySingletonPersistent<UIManager>.Instance.confirmDialogFrom == "MainMenu-ReplayTeamMode")
+        else if (UIManager.Instance.confirmDialogFrom == "MainMenu-ReplayTeamMode")
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
         }
     }
     public void CreditsButtonOk()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogCredits.SetActive(false);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        UIManager.Instance.uiBackground.SetActive(false);
+        UIManager.Instance.dialogCredits.SetActive(false);
 
         // The first branch moves to level 61, records it in singleLevelID and opens it. Otherwise
         // the level id is set to 0, saved, and play returns to the main menu.
-        if (UnitySingletonPersistent<PlayerManager>.Instance.challengeModeUnlock == false)
+        if (PlayerManager.Instance.challengeModeUnlock == false)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID = 61;
-            UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID = UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID;
-            UnitySingletonPersistent<PlayerManager>.Instance.SavePlayerData();
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel); 
-            (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
+            PlayerManager.Instance.currentLevelID = 61;
+            PlayerManager.Instance.singleLevelID = PlayerManager.Instance.currentLevelID;
+            PlayerManager.Instance.SavePlayerData();
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel); 
+            (StateManager.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
         }
         else
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID = 0;
-            UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID = UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID;
-            UnitySingletonPersistent<PlayerManager>.Instance.SavePlayerData();
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu); 
+            PlayerManager.Instance.currentLevelID = 0;
+            PlayerManager.Instance.singleLevelID = PlayerManager.Instance.currentLevelID;
+            PlayerManager.Instance.SavePlayerData();
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu); 
         }
     }
 
@@ -792,97 +792,97 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     /// </summary>
     public void RetryButtonRetry()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker();
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
-        (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        GameManager.Instance.ClearSnakeCandyChecker();
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
+        (StateManager.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
         
     }
     public void ScoreButtonMainMenu()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker();
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        GameManager.Instance.ClearSnakeCandyChecker();
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
     }
     public void ScoreButtonNext()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker();
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        GameManager.Instance.ClearSnakeCandyChecker();
 
         // Levels 41, 61 and 62 have special endings. Every other level continues straight into the
         // next one through GameStatePlayLevel.
-        if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 41)
+        if (PlayerManager.Instance.currentLevelID == 41)
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCredits);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCredits);
         }
-        else if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 62)
+        else if (PlayerManager.Instance.currentLevelID == 62)
         {
             // Level 62 shows its end message only when singleLevelID is also 62. Otherwise play
             // returns to the main menu.
-            if (UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID == 62)
+            if (PlayerManager.Instance.singleLevelID == 62)
             {
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateEggLevelEndMessage);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateEggLevelEndMessage);
             }
             else
             {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu); 
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu); 
             }
         }
-        else if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 61)
+        else if (PlayerManager.Instance.currentLevelID == 61)
         {
             // Level 61 changes state only when teamLevelID is also 61. Otherwise no state change
             // happens and the score screen stays.
-            if (UnitySingletonPersistent<PlayerManager>.Instance.teamLevelID == 61)
+            if (PlayerManager.Instance.teamLevelID == 61)
             {
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateTeamModeEndMessage);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateTeamModeEndMessage);
             }
         }
         else
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel); 
-            (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel); 
+            (StateManager.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
         }
         
     }
     public void NewFeatureButtonMainMenu()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker();
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        GameManager.Instance.ClearSnakeCandyChecker();
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
     }
     public void NewFeatureButtonNext()
     {
         // Only Adventure mode moves on from this screen. In any other mode the click does nothing
         // and plays no sound.
-        if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode != GameMode.Adventure)
+        if (PlayerManager.Instance.gameMode != GameMode.Adventure)
             return;
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker();
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        GameManager.Instance.ClearSnakeCandyChecker();
         // Level 22 leads to the credits instead of the next level.
-        if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 22)
+        if (PlayerManager.Instance.currentLevelID == 22)
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCredits);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCredits);
         }
         else
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.gameMode = GameMode.Adventure;
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel); 
-            (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
+            PlayerManager.Instance.gameMode = GameMode.Adventure;
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel); 
+            (StateManager.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
         }
     }
     public void TimeTrialButtonClose()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker();
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        GameManager.Instance.ClearSnakeCandyChecker();
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
     }
 
     public void ChallengeButtonClose()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker();
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        GameManager.Instance.ClearSnakeCandyChecker();
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
     }
 
     /// <summary>
@@ -890,79 +890,79 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     /// </summary>
     public void TimeTrialRankButtonClose()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker();
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateTimeTrial);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        GameManager.Instance.ClearSnakeCandyChecker();
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateTimeTrial);
     }
 
     public void ChallengeRankButtonClose()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker();
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateChallenge);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        GameManager.Instance.ClearSnakeCandyChecker();
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateChallenge);
     }
 
     public void RankingButtonClose()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
-        UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker();
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+        SoundManager.Instance.PlayUIButtonBubbleClick();
+        GameManager.Instance.ClearSnakeCandyChecker();
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
     }
     /// <summary>
     /// Mode rankings share page1 and differ only in the data key. The personal view uses page2.
     /// </summary>
     public void RankingButtonAdventure()
     {
-        UnitySingletonPersistent<UIManager>.Instance.DialogRanking_ShowPage("page1");
-        UnitySingletonPersistent<UIManager>.Instance.DialogRanking_SetData("adventure");
-        UnitySingletonPersistent<UIManager>.Instance.DialogRanking_Select(this.gameObject.name);
+        UIManager.Instance.DialogRanking_ShowPage("page1");
+        UIManager.Instance.DialogRanking_SetData("adventure");
+        UIManager.Instance.DialogRanking_Select(this.gameObject.name);
     }
     public void RankingButtonTimeTrial()
     {
-        UnitySingletonPersistent<UIManager>.Instance.DialogRanking_ShowPage("page1");
-        UnitySingletonPersistent<UIManager>.Instance.DialogRanking_SetData("timetrial");
-        UnitySingletonPersistent<UIManager>.Instance.DialogRanking_Select(this.gameObject.name);
+        UIManager.Instance.DialogRanking_ShowPage("page1");
+        UIManager.Instance.DialogRanking_SetData("timetrial");
+        UIManager.Instance.DialogRanking_Select(this.gameObject.name);
     }
     public void RankingButtonChallenge()
     {
-        UnitySingletonPersistent<UIManager>.Instance.DialogRanking_ShowPage("page1");
-        UnitySingletonPersistent<UIManager>.Instance.DialogRanking_SetData("challenge");
-        UnitySingletonPersistent<UIManager>.Instance.DialogRanking_Select(this.gameObject.name);
+        UIManager.Instance.DialogRanking_ShowPage("page1");
+        UIManager.Instance.DialogRanking_SetData("challenge");
+        UIManager.Instance.DialogRanking_Select(this.gameObject.name);
     }
     public void RankingButtonPersonal()
     {
-        UnitySingletonPersistent<UIManager>.Instance.DialogRanking_ShowPage("page2");
-        UnitySingletonPersistent<UIManager>.Instance.DialogRanking_SetPersonalData();
-        UnitySingletonPersistent<UIManager>.Instance.DialogRanking_Select("Ranking_BtnPersonal");
+        UIManager.Instance.DialogRanking_ShowPage("page2");
+        UIManager.Instance.DialogRanking_SetPersonalData();
+        UIManager.Instance.DialogRanking_Select("Ranking_BtnPersonal");
     }
 
 
     public void LevelMessageButtonOk()
     {
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleClick();
+        SoundManager.Instance.PlayUIButtonBubbleClick();
         // During play the message is an overlay. It is closed, the game is unpaused and the
         // toolbar comes back, all without a state change.
-        if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
+        if (StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
         {
-            UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
-            UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.SetActive(false);
-            UnitySingletonPersistent<LevelManager>.Instance.isPaused = false;
-            UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.SetActive(true);
+            UIManager.Instance.uiBlack.SetActive(false);
+            UIManager.Instance.dialogLevelMessage.SetActive(false);
+            LevelManager.Instance.isPaused = false;
+            UIManager.Instance.dialogPlayLevelToolBar.SetActive(true);
         }
-        else if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateMessage)
+        else if (StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateMessage)
         {
             // Every messageDialogFrom value, including unknown ones, returns to the main menu.
-            if (UnitySingletonPersistent<UIManager>.Instance.messageDialogFrom == "MainMenu")
+            if (UIManager.Instance.messageDialogFrom == "MainMenu")
             {
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
             }
-            else if (UnitySingletonPersistent<UIManager>.Instance.messageDialogFrom == "DemoVersion")
+            else if (UIManager.Instance.messageDialogFrom == "DemoVersion")
             {
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
             }
             else
             {
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateMainMenu);
             }
         }
     }

@@ -32,12 +32,12 @@ public class CameraLookat : MonoBehaviour {
     /// </summary>
     public void ProcessCameraShake()
     {
-        if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType != GAMESTATETYPE.GameStatePlayLevel)
+        if (StateManager.Instance.GetGameStateSystem().CurrentStateType != GAMESTATETYPE.GameStatePlayLevel)
         { 
             return;
         }
 
-        if (UnitySingletonPersistent<LevelManager>.Instance.isPaused)
+        if (LevelManager.Instance.isPaused)
         { 
             return;
         }

@@ -126,9 +126,9 @@ public class Candy : MonoBehaviour
         }
 
         // Lifetime counts down only during play and not while paused.
-        if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
+        if (StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
         { 
-            if (false == UnitySingletonPersistent<LevelManager>.Instance.isPaused)
+            if (false == LevelManager.Instance.isPaused)
             {
                 CandyDuration();
             }            
@@ -152,7 +152,7 @@ public class Candy : MonoBehaviour
             durationTick = 0;
             // Reset before pooling so the next user gets a fresh candy.
             ResetCandy();
-            UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(this.gameObject);
+            ObjectManager.Instance.PushObjectToPool(this.gameObject);
         }        
     }
 
@@ -273,7 +273,7 @@ public class Candy : MonoBehaviour
         if (other.gameObject.CompareTag("CustomWall") && isEmitted)
         {            
             ResetCandy();
-            UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(this.gameObject);
+            ObjectManager.Instance.PushObjectToPool(this.gameObject);
         }
     }
 

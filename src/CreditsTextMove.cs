@@ -16,7 +16,7 @@ public class CreditsTextMove : MonoBehaviour
     void Start()
     {
         textRectTransform = gameObject.GetComponent<RectTransform>();
-        UnitySingletonPersistent<UIManager>.Instance.LoadCreditsText();
+        UIManager.Instance.LoadCreditsText();
 
         // Start position is 650 units below the anchor; the wrap in Update returns to this same
         // value, so both must change together.

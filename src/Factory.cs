@@ -8,7 +8,7 @@ public class Factory : MonoBehaviour
     void Start()
     {
         // Caches the game state machine; the singleton is created on demand if not present.
-        gameFSMSys = UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem();
+        gameFSMSys = StateManager.Instance.GetGameStateSystem();
     }
 
 }

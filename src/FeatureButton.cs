@@ -27,10 +27,10 @@ public class FeatureButton : MonoBehaviour
         int crrentLevel = System.Convert.ToInt32(name.Substring(7, name.Length - 7));
 
         // Only levels below the player's current level open a showcase.
-        if (crrentLevel >= UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID)
+        if (crrentLevel >= PlayerManager.Instance.currentLevelID)
             return;
 
-        UnitySingletonPersistent<UIManager>.Instance.ClickFeatureButton(crrentLevel);
+        UIManager.Instance.ClickFeatureButton(crrentLevel);
 
     }
 }

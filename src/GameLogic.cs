@@ -70,18 +70,18 @@ public static class GameLogic
         //  吃道具得分
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += candy.points;
+            PlayerManager.Instance.currentCandyPoints += candy.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-           && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-           && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+           && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+           && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += candy.points;
+            PlayerManager.Instance.currentCandyPoints += candy.points;
         }
         //  粒子效果
         if (_snakehead.isPlayer)
         {
-            ExtendGameObject obj = UnitySingletonPersistent<ObjectManager>.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTEATSMALLCANDY);
+            ExtendGameObject obj = ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTEATSMALLCANDY);
             EffectEatCany effectEatCany = (EffectEatCany)obj.mainBehaviour;
             effectEatCany.transform.position = _snakehead.transform.position;
             effectEatCany.SetParticleSystemType(candy.Energy);
@@ -104,27 +104,27 @@ public static class GameLogic
             // energies above 0.2 all play the large-candy sound.
             if (candy.Energy <= 0.1f)
             {
-                UnitySingletonPersistent<SoundManager>.Instance.PlayEatSmallCandy();
+                SoundManager.Instance.PlayEatSmallCandy();
             }
             else if (candy.Energy <= 0.2f)
             {
-                UnitySingletonPersistent<SoundManager>.Instance.PlayEatMediumCandy();
+                SoundManager.Instance.PlayEatMediumCandy();
             }
             else if (candy.Energy <= 0.4f)
             {
-                UnitySingletonPersistent<SoundManager>.Instance.PlayEatLargeCandy();
+                SoundManager.Instance.PlayEatLargeCandy();
             }
             else
             {
-                UnitySingletonPersistent<SoundManager>.Instance.PlayEatLargeCandy();
+                SoundManager.Instance.PlayEatLargeCandy();
             }
         }
         //  放回对象池并记录数据
         candy.ResetCandy();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(candy.gameObject);
+        ObjectManager.Instance.PushObjectToPool(candy.gameObject);
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandy++;
+            PlayerManager.Instance.currentCandy++;
         }
     }
 
@@ -148,32 +148,32 @@ public static class GameLogic
         if (_snakehead.isPlayer)
         {
             //  判断是否有钥匙
-            if (UnitySingletonPersistent<PlayerManager>.Instance.currentKeys > 0)
+            if (PlayerManager.Instance.currentKeys > 0)
             {
-                UnitySingletonPersistent<PlayerManager>.Instance.currentChests++;
-                UnitySingletonPersistent<SoundManager>.Instance.PlayOpenChest();
+                PlayerManager.Instance.currentChests++;
+                SoundManager.Instance.PlayOpenChest();
                 // The chest count is incremented first, so SpreadChestCoin receives the count
                 // including this chest (the first chest opened passes 1).
-                UnitySingletonPersistent<GameManager>.Instance.SpreadChestCoin(_powerUps.transform.position, UnitySingletonPersistent<PlayerManager>.Instance.currentChests);
-                UnitySingletonPersistent<PlayerManager>.Instance.currentKeys--;
+                GameManager.Instance.SpreadChestCoin(_powerUps.transform.position, PlayerManager.Instance.currentChests);
+                PlayerManager.Instance.currentKeys--;
                 //  飞钥匙图标
-                if (UnitySingletonPersistent<UIManager>.Instance.flyKeyEffectStack.Count > 0)
+                if (UIManager.Instance.flyKeyEffectStack.Count > 0)
                 {
-                    FlyKeyEffect effect = UnitySingletonPersistent<UIManager>.Instance.flyKeyEffectStack.Pop();
+                    FlyKeyEffect effect = UIManager.Instance.flyKeyEffectStack.Pop();
                     effect.Reset();
-                    UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(effect.gameObject);
+                    ObjectManager.Instance.PushObjectToPool(effect.gameObject);
                 }
                 else
                 {
                     // Assumes keyIconImageStack holds an icon for every key not in flight; Pop
                     // throws on an empty Stack.
-                    Image key = UnitySingletonPersistent<UIManager>.Instance.keyIconImageStack.Pop();
-                    UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(key.gameObject);
+                    Image key = UIManager.Instance.keyIconImageStack.Pop();
+                    ObjectManager.Instance.PushObjectToPool(key.gameObject);
                 }
             }
             else
             {
-                UnitySingletonPersistent<SoundManager>.Instance.PlayNoKey();
+                SoundManager.Instance.PlayNoKey();
                 // Without a key the chest stays in the world and can be hit again, playing the
                 // no-key sound each time.
                 return;
@@ -183,14 +183,14 @@ public static class GameLogic
             // the ID after ResetPowerUp.
             _powerUps.isHitting = false;
             _powerUps.ResetPowerUp();
-            UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+            ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-            PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+            PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
             // Power-ups marked relive are queued with GameManager after pickup; data is null when
             // the level has no template for this ID, and then nothing is queued.
             if (data != null && data.relive)
             {
-                UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+                GameManager.Instance.PushPowerUpData(data);
             }
         }
     }
@@ -208,33 +208,33 @@ public static class GameLogic
         {
             // The key count is raised before the fly effect is set up, so flyKey.id is 1 for the
             // first key held, 2 for the second, and so on.
-            UnitySingletonPersistent<PlayerManager>.Instance.currentKeys++;
-            FlyKeyEffect flyKey = (FlyKeyEffect)UnitySingletonPersistent<ObjectManager>.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTFLYKEY).mainBehaviour;
+            PlayerManager.Instance.currentKeys++;
+            FlyKeyEffect flyKey = (FlyKeyEffect)ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTFLYKEY).mainBehaviour;
             flyKey.transform.position = _snakehead.transform.position;
-            flyKey.id = UnitySingletonPersistent<PlayerManager>.Instance.currentKeys;
+            flyKey.id = PlayerManager.Instance.currentKeys;
             // Keys line up 30 screen units apart, starting 75 left and 65 below the clock icon:
             // key 1 lands at x - 75, key 3 at x - 15.
-            flyKey.destination = Camera.main.ScreenToWorldPoint(new Vector3(UnitySingletonPersistent<UIManager>.Instance.toolBarIconClock_Progress.transform.position.x - 75f 
+            flyKey.destination = Camera.main.ScreenToWorldPoint(new Vector3(UIManager.Instance.toolBarIconClock_Progress.transform.position.x - 75f 
                 + (flyKey.id - 1)*30f, 
-                UnitySingletonPersistent<UIManager>.Instance.toolBarIconClock_Progress.transform.position.y - 65f, 
-                UnitySingletonPersistent<UIManager>.Instance.toolBarIconClock_Progress.transform.position.z));
+                UIManager.Instance.toolBarIconClock_Progress.transform.position.y - 65f, 
+                UIManager.Instance.toolBarIconClock_Progress.transform.position.z));
             flyKey.isFly = true;
             // The stack is pushed in the same order as keys are gained; chest opening pops it to
             // undo the newest flying key.
-            UnitySingletonPersistent<UIManager>.Instance.flyKeyEffectStack.Push(flyKey);
+            UIManager.Instance.flyKeyEffectStack.Push(flyKey);
            
-            UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpKey();
+            SoundManager.Instance.PlayPowerUpKey();
         }
 
         // Unlike the chest, any snake with canKey consumes the key; only the player's count and UI
         // change.
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -249,19 +249,19 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentSpeedUp++;
+            PlayerManager.Instance.currentSpeedUp++;
         }
 
         // Set on AI snakes as well as the player; only the player's counter increases.
         _snakehead.hasPowerUpsSpeedUp = true;
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -276,27 +276,27 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentGrowUp++;
+            PlayerManager.Instance.currentGrowUp++;
         }
 
         if (_snakehead.canGrow)
         {
             // Grow-up adds 60 candies' worth of energy, and unlike other power-ups it ignores
             // maxLength and only checks canGrow.
-            _snakehead.currentEnergy += UnitySingletonPersistent<ConfigManager>.Instance.candyEnergy * 60;
+            _snakehead.currentEnergy += ConfigManager.Instance.candyEnergy * 60;
         }
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
         // The position is read after the object has been reset and pooled, so it is whatever
         // ResetPowerUp and the pool leave on the transform.
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpLength(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpLength(_powerUps.transform.position);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -319,18 +319,18 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentMouthUp++;
+            PlayerManager.Instance.currentMouthUp++;
         }
 
         // Magnet pickups stack: each one raises magnetNumber by one rather than setting a flag.
@@ -353,14 +353,14 @@ public static class GameLogic
         CreateEatPowerUpParticleSys(_powerUps.transform.position);
         
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpMagnet(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpMagnet(_powerUps.transform.position);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -383,27 +383,27 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCoins++;
+            PlayerManager.Instance.currentCoins++;
         }
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -426,21 +426,21 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentDiamonds++;
+            PlayerManager.Instance.currentDiamonds++;
             // A diamond is worth 10 coins on top of its own counter; a colour diamond below is
             // worth 20.
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCoins += 10;
+            PlayerManager.Instance.currentCoins += 10;
         }
 
         if (_snakehead.isPlayer)
@@ -452,14 +452,14 @@ public static class GameLogic
         CreateEatPowerUpParticleSys(_powerUps.transform.position);
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -482,32 +482,32 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentColorDiamonds++;
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCoins += 20;
+            PlayerManager.Instance.currentColorDiamonds++;
+            PlayerManager.Instance.currentCoins += 20;
         }
 
         // The power-up's ID is passed as the coin-spread argument here, where the chest passes the
         // chest count.
-        UnitySingletonPersistent<GameManager>.Instance.SpreadChestCoin(_powerUps.transform.position, _powerUps.GetID());
+        GameManager.Instance.SpreadChestCoin(_powerUps.transform.position, _powerUps.GetID());
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -530,23 +530,23 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentChangeSkin++;
+            PlayerManager.Instance.currentChangeSkin++;
         }
         // Starts at -1 and is filled by GetAnotherTeamSkinID through ref; ChangeTeam receives
         // whatever it leaves there.
         int _newTeamID = -1;
-        string skinid = UnitySingletonPersistent<SkinManager>.Instance.GetAnotherTeamSkinID(_snakehead.teamID, ref _newTeamID);
+        string skinid = SkinManager.Instance.GetAnotherTeamSkinID(_snakehead.teamID, ref _newTeamID);
         // The team is changed before the skin is assigned, so the skin ID matches the new team.
         _snakehead.ChangeTeam(_newTeamID);
         _snakehead.skinID = skinid;
@@ -562,14 +562,14 @@ public static class GameLogic
         CreateEatPowerUpParticleSys(_powerUps.transform.position);
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpEgg(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpEgg(_powerUps.transform.position);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -592,38 +592,38 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentAddTime++;
+            PlayerManager.Instance.currentAddTime++;
 
-            ExtendGameObject obj = UnitySingletonPersistent<ObjectManager>.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTFLYTIMER);
+            ExtendGameObject obj = ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTFLYTIMER);
             FlyTimerEffect flyTimer = (FlyTimerEffect)obj.mainBehaviour;
             flyTimer.transform.localScale = new Vector3(1f,1f,1f);
             flyTimer.transform.position = _snakehead.transform.position;
-            flyTimer.destination = Camera.main.ScreenToWorldPoint(new Vector3(UnitySingletonPersistent<UIManager>.Instance.toolBarIconClock_Progress.transform.position.x-75f,
-                UnitySingletonPersistent<UIManager>.Instance.toolBarIconClock_Progress.transform.position.y,
-                UnitySingletonPersistent<UIManager>.Instance.toolBarIconClock_Progress.transform.position.z));
+            flyTimer.destination = Camera.main.ScreenToWorldPoint(new Vector3(UIManager.Instance.toolBarIconClock_Progress.transform.position.x-75f,
+                UIManager.Instance.toolBarIconClock_Progress.transform.position.y,
+                UIManager.Instance.toolBarIconClock_Progress.transform.position.z));
             flyTimer.isFly = true;
 
-            UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpClock();
+            SoundManager.Instance.PlayPowerUpClock();
         }
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -646,18 +646,18 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentSpreadCandy++;
+            PlayerManager.Instance.currentSpreadCandy++;
         }
 
         //  吃道具能产出额外能量糖果并获得更多积分
@@ -668,7 +668,7 @@ public static class GameLogic
         // and then repositioned on later ones.
         if (_snakehead.emitIndicatorEffect == null)
         {
-            _snakehead.emitIndicatorEffect = (EmitIndicatorEffect)UnitySingletonPersistent<ObjectManager>.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTEMITINDICATOR).mainBehaviour;
+            _snakehead.emitIndicatorEffect = (EmitIndicatorEffect)ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTEMITINDICATOR).mainBehaviour;
         }
         //  设置新的位置
         float _scale = 0.5f + (_snakehead.bodyList.Count - 9) * 0.0122f;
@@ -682,17 +682,17 @@ public static class GameLogic
         // The indicator's position comes from WorldToScreenPoint, so it must live under the UI
         // canvas. Position and scale are set before reparenting, so SetParent keeps its world
         // position and scale.
-        _snakehead.emitIndicatorEffect.transform.SetParent(UnitySingletonPersistent<UIManager>.Instance.UICanvas.transform);
+        _snakehead.emitIndicatorEffect.transform.SetParent(UIManager.Instance.UICanvas.transform);
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpCandyShop(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpCandyShop(_powerUps.transform.position);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -715,13 +715,13 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
@@ -733,14 +733,14 @@ public static class GameLogic
         CreateEatPowerUpParticleSys(_powerUps.transform.position);
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -763,13 +763,13 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
@@ -781,14 +781,14 @@ public static class GameLogic
         CreateEatPowerUpParticleSys(_powerUps.transform.position);
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -811,13 +811,13 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
@@ -830,14 +830,14 @@ public static class GameLogic
         // The power-up is handed to the snake before it is reset and pooled, so EatOneFireFly sees
         // it in its eaten state.
         _snakehead.EatOneFireFly(_powerUps);
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -860,13 +860,13 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
@@ -875,17 +875,17 @@ public static class GameLogic
             GameLogic.CreateCandyPointsNumber(_snakehead, candyPointNumber);
         }
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
 
         _snakehead.EatOneLittleFireFly();
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -908,13 +908,13 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
@@ -925,16 +925,16 @@ public static class GameLogic
 
         CreateEatPowerUpParticleSys(_powerUps.transform.position);
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
         _snakehead.AdjustLightRate();
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -957,13 +957,13 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
@@ -974,19 +974,19 @@ public static class GameLogic
 
         CreateEatPowerUpParticleSys(_powerUps.transform.position);
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
         // HatchNewSnake receives the eating snake; it runs before the item is pooled.
-        UnitySingletonPersistent<GameManager>.Instance.HatchNewSnake(_snakehead);
+        GameManager.Instance.HatchNewSnake(_snakehead);
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpLength(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpLength(_powerUps.transform.position);
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -1009,13 +1009,13 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
@@ -1025,16 +1025,16 @@ public static class GameLogic
         }
 
         CreateEatPowerUpParticleSys(_powerUps.transform.position);
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
-        UnitySingletonPersistent<GameManager>.Instance.AllSnakeSpeedDown();
+        SoundManager.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
+        GameManager.Instance.AllSnakeSpeedDown();
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -1057,13 +1057,13 @@ public static class GameLogic
 
         if (_snakehead.isPlayer)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
-        else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode
-            && _snakehead.teamID == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID
-            && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID != -1)
+        else if (LevelManager.Instance.sceneData.IsTeamMode
+            && _snakehead.teamID == PlayerManager.Instance.playerSnake.teamID
+            && PlayerManager.Instance.playerSnake.teamID != -1)
         {
-            UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints += _powerUps.points;
+            PlayerManager.Instance.currentCandyPoints += _powerUps.points;
         }
 
         if (_snakehead.isPlayer)
@@ -1073,16 +1073,16 @@ public static class GameLogic
         }
 
         CreateEatPowerUpParticleSys(_powerUps.transform.position);
-        UnitySingletonPersistent<SoundManager>.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
+        SoundManager.Instance.PlayPowerUpLollipop(_powerUps.transform.position);
         _snakehead.EatOneStrongMagnet();
 
         _powerUps.ResetPowerUp();
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(_powerUps.gameObject);
+        ObjectManager.Instance.PushObjectToPool(_powerUps.gameObject);
 
-        PowerUpData data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(_powerUps.GetID());
+        PowerUpData data = LevelManager.Instance.GetPowerUpByID(_powerUps.GetID());
         if (data != null && data.relive)
         {
-            UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData(data);
+            GameManager.Instance.PushPowerUpData(data);
         }
     }
 
@@ -1102,31 +1102,31 @@ public static class GameLogic
 
         if (_snakehead.deadItem == OBJECTTYPE.POWERUPSMEDIUMCANDY)
         {
-            data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(99001);
+            data = LevelManager.Instance.GetPowerUpByID(99001);
         }
         else if (_snakehead.deadItem == OBJECTTYPE.POWERUPSLARGECANDY)
         {
-            data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(99002);
+            data = LevelManager.Instance.GetPowerUpByID(99002);
         }
         else if (_snakehead.deadItem == OBJECTTYPE.POWERUPSFIREFLY)
         {
-            data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(99003);
+            data = LevelManager.Instance.GetPowerUpByID(99003);
         }
         else if (_snakehead.deadItem == OBJECTTYPE.POWERUPSLITTLEFIREFLY)
         {
-            data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(99004);
+            data = LevelManager.Instance.GetPowerUpByID(99004);
         }
         else if (_snakehead.deadItem == OBJECTTYPE.POWERUPSDIAMOND)
         {
-            data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(99005);
+            data = LevelManager.Instance.GetPowerUpByID(99005);
         }
         else if (_snakehead.deadItem == OBJECTTYPE.POWERUPSSPEEDDOWN)
         {
-            data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(99006);
+            data = LevelManager.Instance.GetPowerUpByID(99006);
         }
         else if (_snakehead.deadItem == OBJECTTYPE.POWERUPSSTRONGMAGNET)
         {
-            data = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(99007);
+            data = LevelManager.Instance.GetPowerUpByID(99007);
         }
         else
         {
@@ -1138,7 +1138,7 @@ public static class GameLogic
             // The template object from the level is changed in place to the death position before
             // it is passed on.
             data.position = _snakehead.transform.position;
-            UnitySingletonPersistent<GameManager>.Instance.CreatePowerUp(data);
+            GameManager.Instance.CreatePowerUp(data);
         }
         else
         {
@@ -1155,14 +1155,14 @@ public static class GameLogic
     /// </summary>
     public static void CreateEatPowerUpParticleSys(Vector3 _position, int _type = 1)
     {
-        ExtendGameObject obj = UnitySingletonPersistent<ObjectManager>.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTEATPOWERUPS);
+        ExtendGameObject obj = ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTEATPOWERUPS);
         ParticleSystem ps = obj.particleSys;
         ps.transform.position = _position;
         ps.Play();
         // The particle object is queued back to the pool after 3 seconds, so any effect longer
         // than that is cut off.
         ps.gameObject.SetActive(true);
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(ps.gameObject, 3f);
+        ObjectManager.Instance.PushObjectToPool(ps.gameObject, 3f);
     }
 
     /// <summary>
@@ -1172,7 +1172,7 @@ public static class GameLogic
     /// <param name="_type">1是小蛇</param>
     public static void CreateSnakeDeadParticleSys(Vector3 _position, int _type = 1)
     {
-        ExtendGameObject obj = UnitySingletonPersistent<ObjectManager>.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTSNAKEDEAD);
+        ExtendGameObject obj = ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTSNAKEDEAD);
         ParticleSystem ps = obj.particleSys;
         ps.transform.position = _position;
         // Defaults equal type 1, so any type other than 2 or 3 gives the small effect. Types 2 and
@@ -1206,7 +1206,7 @@ public static class GameLogic
 
         ps.Play();
         ps.gameObject.SetActive(true);
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(ps.gameObject, 3f);
+        ObjectManager.Instance.PushObjectToPool(ps.gameObject, 3f);
     }
 
     /// <summary>
@@ -1216,7 +1216,7 @@ public static class GameLogic
     /// <param name="_number"></param>
     public static void CreateCandyPointsNumber(SnakeHead _snakehead, int _number)
     {
-        ExtendGameObject _point = UnitySingletonPersistent<ObjectManager>.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTSMALLCANDYPOINT);
+        ExtendGameObject _point = ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTSMALLCANDYPOINT);
         _point.transform.position = _snakehead.transform.position;
         SpriteRenderer pointSprite = _point.spriteRenderer;
         CandyPointsNumber pointNumber = (CandyPointsNumber)_point.mainBehaviour;
@@ -1226,42 +1226,42 @@ public static class GameLogic
         // is capped at the 50 sprite.
         if (_number <= 5)
         {
-            pointSprite.sprite = UnitySingletonPersistent<ObjectManager>.Instance.CandyPoints5;
+            pointSprite.sprite = ObjectManager.Instance.CandyPoints5;
             pointNumber.SetDuration(1f);
         }
         else if (_number <= 10)
         {
-            pointSprite.sprite = UnitySingletonPersistent<ObjectManager>.Instance.CandyPoints10;
+            pointSprite.sprite = ObjectManager.Instance.CandyPoints10;
             pointNumber.SetDuration(1.3f);
         }
         else if (_number <= 20)
         {
-            pointSprite.sprite = UnitySingletonPersistent<ObjectManager>.Instance.CandyPoints20;
+            pointSprite.sprite = ObjectManager.Instance.CandyPoints20;
             pointNumber.SetDuration(1.6f);
         }
         else if (_number <= 25)
         {
-            pointSprite.sprite = UnitySingletonPersistent<ObjectManager>.Instance.CandyPoints25;
+            pointSprite.sprite = ObjectManager.Instance.CandyPoints25;
             pointNumber.SetDuration(1.9f);
         }
         else if (_number <= 30)
         {
-            pointSprite.sprite = UnitySingletonPersistent<ObjectManager>.Instance.CandyPoints30;
+            pointSprite.sprite = ObjectManager.Instance.CandyPoints30;
             pointNumber.SetDuration(2.2f);
         }
         else if (_number <= 40)
         {
-            pointSprite.sprite = UnitySingletonPersistent<ObjectManager>.Instance.CandyPoints40;
+            pointSprite.sprite = ObjectManager.Instance.CandyPoints40;
             pointNumber.SetDuration(2.5f);
         }
         else if (_number <= 50)
         {
-            pointSprite.sprite = UnitySingletonPersistent<ObjectManager>.Instance.CandyPoints50;
+            pointSprite.sprite = ObjectManager.Instance.CandyPoints50;
             pointNumber.SetDuration(2.8f);
         }
         else
         {
-            pointSprite.sprite = UnitySingletonPersistent<ObjectManager>.Instance.CandyPoints50;
+            pointSprite.sprite = ObjectManager.Instance.CandyPoints50;
             pointNumber.SetDuration(2.8f);
         }
     }

@@ -96,24 +96,24 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 
 	public void Update () {
 		//If shareware version
-		if (UnitySingletonPersistent<ConfigManager>.Instance.GetSharewareVersion() && !UnitySingletonPersistent<ConfigManager>.Instance.sharewareUnlocked) 
+		if (ConfigManager.Instance.GetSharewareVersion() && !ConfigManager.Instance.sharewareUnlocked) 
 		{
 			// Once the remaining trial time drops below 0.017 seconds, about one frame at 60 fps,
 			// the trial ends on this frame instead of ticking down once more into negative time.
-			if (UnitySingletonPersistent<ConfigManager>.Instance.expiredTime < 0.017f)
+			if (ConfigManager.Instance.expiredTime < 0.017f)
 			{
 				//Save Trail Data
-				UnitySingletonPersistent<ConfigManager>.Instance.SaveTrailData();
+				ConfigManager.Instance.SaveTrailData();
 
 				//Lunch Launcher
-				if (!UnitySingletonPersistent<ConfigManager>.Instance.launcherStarted)
+				if (!ConfigManager.Instance.launcherStarted)
 				{
 					// The path is relative, so it resolves against the process working directory
 					// rather than the game's install folder.
 					Process.Start(".\\CandySnakeMaster.exe");
                     // The flag stops a second launch, because Update can run again on later frames
                     // before Application.Quit takes effect.
-                    UnitySingletonPersistent<ConfigManager>.Instance.launcherStarted = true;
+                    ConfigManager.Instance.launcherStarted = true;
 				}
 				
 				Application.Quit();
@@ -122,7 +122,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 			{
 				// The countdown only runs while this trial condition holds, so an unlocked copy
 				// keeps its stored remaining time unchanged.
-				UnitySingletonPersistent<ConfigManager>.Instance.expiredTime -= Time.deltaTime;
+				ConfigManager.Instance.expiredTime -= Time.deltaTime;
 			}
 		}
 	}
@@ -172,7 +172,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 	public ExtendGameObject CreateSnake(SnakeData _snake)
 	{
 		//Skin not exist, return null
-		if (UnitySingletonPersistent<SkinManager>.Instance.GetSkinLength(_snake.skinID) == 1)
+		if (SkinManager.Instance.GetSkinLength(_snake.skinID) == 1)
 		{
 			UnityEngine.Debug.Log("Skin not exist: " + _snake.skinID);
 			return null;
@@ -182,7 +182,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		ExtendGameObject snakeHeadExGo = ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.SNAKEHEAD);
 
 		SpriteRenderer spriteRenderer = snakeHeadExGo.GetComponent<SpriteRenderer>();
-		spriteRenderer.sprite = UnitySingletonPersistent<SkinManager>.Instance.GetHeadSprite(_snake.skinID, SKINSIZE.Small);
+		spriteRenderer.sprite = SkinManager.Instance.GetHeadSprite(_snake.skinID, SKINSIZE.Small);
 		
 		CircleCollider2D circleCollider = snakeHeadExGo.GetComponent<CircleCollider2D>();
 		// The radius is half the sprite width in sprite-rect pixels, so the collider tracks
@@ -221,14 +221,14 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		// The path is seeded with the spawn point so body segments have a position to follow from
 		// the first frame.
 		snakeHead.headPath.AddFirst(snakeHead.transform.position);
-		snakeHead.lineSpeed = UnitySingletonPersistent<ConfigManager>.Instance.lineSpeed;
-		snakeHead.angleSpeed = UnitySingletonPersistent<ConfigManager>.Instance.angleSpeed;
+		snakeHead.lineSpeed = ConfigManager.Instance.lineSpeed;
+		snakeHead.angleSpeed = ConfigManager.Instance.angleSpeed;
 
-		snakeHead.snakeSize = UnitySingletonPersistent<ConfigManager>.Instance.snakeSize;
-		snakeHead.snakeSizeTo = UnitySingletonPersistent<ConfigManager>.Instance.snakeSize;
+		snakeHead.snakeSize = ConfigManager.Instance.snakeSize;
+		snakeHead.snakeSizeTo = ConfigManager.Instance.snakeSize;
 		snakeHead.transform.localScale = new Vector3(0.5f, 0.5f, 1);
 		snakeHead.snakeScaleTo = 0.5f;
-		snakeHead.cameraZoomSizeTo = UnitySingletonPersistent<ConfigManager>.Instance.normalCameraSize;
+		snakeHead.cameraZoomSizeTo = ConfigManager.Instance.normalCameraSize;
 		// The counter only ever increases, so each snake created during this manager's lifetime
 		// gets a distinct snakeID, even when pooled heads are reused.
 		snakeHead.snakeID = snakeID++;
@@ -237,7 +237,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		snakeHead.colliderDict.Add(snakeHead.GetComponent<Collider2D>(), 0);
 		snakeHead.snakeState = STATETYPE.StateWander;
 
-		snakeHead.mouthRadius = UnitySingletonPersistent<ConfigManager>.Instance.snakeMouthRadius;
+		snakeHead.mouthRadius = ConfigManager.Instance.snakeMouthRadius;
 		snakeHead.startSegments = _snake.segments;
 		// The marker vector itself is stored here, not the resolved random spot, so a later relive
 		// with this value picks a new random spot.
@@ -260,9 +260,9 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		snakeHead.hatchCandyAbility.EqualTo(_snake.hatchCandyAbility);
 
 		//Create Light
-		if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+		if (LevelManager.Instance.sceneData.BackgroundID == 2)
 		{			
-			if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 6)
+			if (PlayerManager.Instance.currentLevelID == 6)
 			{
 				if (snakeHead.isPlayer)
 				{
@@ -273,7 +273,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 					snakeHead.SetLight(true, LIGHTCOLOR.White, 20f);
 				}
 			}
-			else if(UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 7)
+			else if(PlayerManager.Instance.currentLevelID == 7)
 			{
 				if (snakeHead.isPlayer)
 				{
@@ -284,7 +284,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 					snakeHead.SetLight(true, LIGHTCOLOR.Red, 20f);
 				}
 			}
-			else if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 8)
+			else if (PlayerManager.Instance.currentLevelID == 8)
 			{
 				if (snakeHead.isPlayer)
 				{
@@ -295,7 +295,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 					snakeHead.SetLight(true, LIGHTCOLOR.Green, 20f);
 				}
 			}
-			else if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 9)
+			else if (PlayerManager.Instance.currentLevelID == 9)
 			{
 				if (snakeHead.isPlayer)
 				{
@@ -350,7 +350,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 			if (snakeHead.blinkingEffect == null)
 			{
 				snakeHead.blinkingEffect = (BlinkingEffect)ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTBLINKING).mainBehaviour;
-				snakeHead.blinkingEffect.GetComponent<SpriteRenderer>().sprite = UnitySingletonPersistent<UIManager>.Instance.PlayerBlinkingSmall;
+				snakeHead.blinkingEffect.GetComponent<SpriteRenderer>().sprite = UIManager.Instance.PlayerBlinkingSmall;
 				snakeHead.blinkingEffect.transform.SetParent(snakeHead.transform);
 				snakeHead.blinkingEffect.transform.localPosition = new Vector3(-8, 0, 0);
 				snakeHead.blinkingEffect.transform.rotation = snakeHead.transform.rotation;
@@ -362,8 +362,8 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		{
 			// This replaces the normal speeds assigned above, so the player always moves with the
 			// high speed settings.
-			snakeHead.lineSpeed = UnitySingletonPersistent<ConfigManager>.Instance.lineSpeedHigh;
-			snakeHead.angleSpeed = UnitySingletonPersistent<ConfigManager>.Instance.angleSpeedHigh;
+			snakeHead.lineSpeed = ConfigManager.Instance.lineSpeedHigh;
+			snakeHead.angleSpeed = ConfigManager.Instance.angleSpeedHigh;
 		}
 
 		//Create map point
@@ -385,7 +385,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		if (mapPoint != null)
 		{
 			snakeHead.mapPointRectTransform = mapPoint.GetComponent<RectTransform>();
-			mapPoint.transform.SetParent(UnitySingletonPersistent<UIManager>.Instance.toolBarMap.transform);
+			mapPoint.transform.SetParent(UIManager.Instance.toolBarMap.transform);
 		}
 
 		//Attach camera and player
@@ -394,7 +394,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 			Camera.main.GetComponent<CameraLookat>().player = snakeHeadExGo.gameObject.transform;
 			// This resets any zoom left over from a previous player snake.
 			Camera.main.orthographicSize = 384f;
-			UnitySingletonPersistent<PlayerManager>.Instance.playerSnake = snakeHead;
+			PlayerManager.Instance.playerSnake = snakeHead;
 		}
 		else
 		{
@@ -412,7 +412,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		}
 
 		//Create body
-		int bodyNum = UnitySingletonPersistent<ConfigManager>.Instance.bodyNum;
+		int bodyNum = ConfigManager.Instance.bodyNum;
 		snakeHead.AddBody(bodyNum);
 
 		//Create snake segments 
@@ -439,25 +439,25 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 	//Generate new snake
 	public void RelivePlayer()
 	{
-		if (UnitySingletonPersistent<PlayerManager>.Instance.isPlayerDead)
+		if (PlayerManager.Instance.isPlayerDead)
         {
             // The player respawns after its own reliveDelay through the tracked coroutine.
             // isPlayerDead is cleared right away, so repeated calls during the delay do not queue
             // a second player.
-            CreateSnake(UnitySingletonPersistent<LevelManager>.Instance.player, UnitySingletonPersistent<LevelManager>.Instance.player.reliveDelay);
-            UnitySingletonPersistent<PlayerManager>.Instance.isPlayerDead = false;
+            CreateSnake(LevelManager.Instance.player, LevelManager.Instance.player.reliveDelay);
+            PlayerManager.Instance.isPlayerDead = false;
 
 			// Each relive player has 25% candy deducted
-			if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID < 17)
+			if (PlayerManager.Instance.currentLevelID < 17)
 			{
 				// CeilToInt rounds up, so a positive total never drops to 0. For example, 100
 				// points become 75 here and 85 in levels 17 and above, and 1 point stays 1.
-				UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints = Mathf.CeilToInt(UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints * 
+				PlayerManager.Instance.currentCandyPoints = Mathf.CeilToInt(PlayerManager.Instance.currentCandyPoints * 
 				0.75f);
 			}
 			else
 			{
-				UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints = Mathf.CeilToInt(UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints * 
+				PlayerManager.Instance.currentCandyPoints = Mathf.CeilToInt(PlayerManager.Instance.currentCandyPoints * 
 				0.85f);
 			}
         }
@@ -471,7 +471,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
         for (int i=0; i<iterations; i++)
         {
             int reliveID = reliveSnakeStack.Pop();
-			SnakeData snake = UnitySingletonPersistent<LevelManager>.Instance.GetEnemyByID(reliveID);
+			SnakeData snake = LevelManager.Instance.GetEnemyByID(reliveID);
              // IDs that no longer match an enemy in LevelManager are dropped without respawning.
              if (snake != null)
             {
@@ -684,7 +684,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		// Dynamic calculate candies points
 		int perCandyPoints = 5;
 		//When you get more coins than usual in an earlier level, the number of coins dropped after death is reduced but not cleared.  Level 13 starting
-		if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID < 14)
+		if (PlayerManager.Instance.currentLevelID < 14)
 		{
 			// With 40 body parts this gives ceil(6) = 6 candies worth ceil(20) = 20 points each.
 			// From level 14 on it gives ceil(7.2) = 8 candies worth 28 points each.
@@ -742,7 +742,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
         for (int i=0; i<iterations; i++)
         {
             int reliveID = relivePowerUpStack.Pop();
-			PowerUpData powerUp = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID(reliveID);
+			PowerUpData powerUp = LevelManager.Instance.GetPowerUpByID(reliveID);
              if (powerUp != null)
             {
                CreatePowerUp(powerUp, powerUp.reliveDelay);
@@ -787,7 +787,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		powerUpScript.skinID = string.Empty;
 		if (_powerUp.type == OBJECTTYPE.POWERUPSCHANGESKIN)
 		{
-			powerUpScript.skinID = UnitySingletonPersistent<SkinManager>.Instance.GetRandomSkin();
+			powerUpScript.skinID = SkinManager.Instance.GetRandomSkin();
 		}
 		
 		powerUpScript.SetDuration(_powerUp.duration);
@@ -805,19 +805,19 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		//Set fire fly light color
 		if (_powerUp.type == OBJECTTYPE.POWERUPSFIREFLY)
 		{
-			if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 6)
+			if (PlayerManager.Instance.currentLevelID == 6)
 			{
 				powerUpScript.SetLightColor(LIGHTCOLOR.White);
 			}
-			else if(UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 7)
+			else if(PlayerManager.Instance.currentLevelID == 7)
 			{
 				powerUpScript.SetLightColor(LIGHTCOLOR.Red);
 			}
-			else if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 8)
+			else if (PlayerManager.Instance.currentLevelID == 8)
 			{
 				powerUpScript.SetLightColor(LIGHTCOLOR.Green);
 			}
-			else if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 9)
+			else if (PlayerManager.Instance.currentLevelID == 9)
 			{
 				powerUpScript.SetLightColor(LIGHTCOLOR.Blue);
 			}
@@ -830,13 +830,13 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		//Change new snake sprite
 		if (_powerUp.type == OBJECTTYPE.POWERUPSNEWSNAKE)
 		{
-			if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID < 20)
+			if (PlayerManager.Instance.currentLevelID < 20)
 			{
-				powerUpExGo.spriteRenderer.sprite = UnitySingletonPersistent<ObjectManager>.Instance.PowerUpsNewSnakeSmall;
+				powerUpExGo.spriteRenderer.sprite = ObjectManager.Instance.PowerUpsNewSnakeSmall;
 			}
 			else
 			{
-				powerUpExGo.spriteRenderer.sprite = UnitySingletonPersistent<ObjectManager>.Instance.PowerUpsNewSnakeLarge;
+				powerUpExGo.spriteRenderer.sprite = ObjectManager.Instance.PowerUpsNewSnakeLarge;
 			}		
 		}
     }
@@ -866,25 +866,25 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 	public void SetSceneBackground (int _sceneBackgroundID)
 	{
 		// All four backgrounds are hidden first, so an ID outside 1 to 4 leaves none visible.
-		UnitySingletonPersistent<UIManager>.Instance.levelBackground1.SetActive(false);
-		UnitySingletonPersistent<UIManager>.Instance.levelBackground2.SetActive(false);
-		UnitySingletonPersistent<UIManager>.Instance.levelBackground3.SetActive(false);
-		UnitySingletonPersistent<UIManager>.Instance.levelBackground4.SetActive(false);
+		UIManager.Instance.levelBackground1.SetActive(false);
+		UIManager.Instance.levelBackground2.SetActive(false);
+		UIManager.Instance.levelBackground3.SetActive(false);
+		UIManager.Instance.levelBackground4.SetActive(false);
 		if (_sceneBackgroundID == 1)
 		{
-			UnitySingletonPersistent<UIManager>.Instance.levelBackground1.SetActive(true);
+			UIManager.Instance.levelBackground1.SetActive(true);
 		}
 		else if (_sceneBackgroundID == 2)
 		{
-			UnitySingletonPersistent<UIManager>.Instance.levelBackground2.SetActive(true);
+			UIManager.Instance.levelBackground2.SetActive(true);
 		}
 		else if (_sceneBackgroundID == 3)
 		{
-			UnitySingletonPersistent<UIManager>.Instance.levelBackground3.SetActive(true);
+			UIManager.Instance.levelBackground3.SetActive(true);
 		}
 		else if (_sceneBackgroundID == 4)
 		{
-			UnitySingletonPersistent<UIManager>.Instance.levelBackground4.SetActive(true);
+			UIManager.Instance.levelBackground4.SetActive(true);
 		}
 	}
 
@@ -895,17 +895,17 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		// snakes cannot spawn. Unknown background IDs use the 128-unit tile.
 		float backgroundWidth = 128f;
 		float backgroundHeight = 128f;
-		if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+		if (LevelManager.Instance.sceneData.BackgroundID == 2)
 		{
 			backgroundWidth = 512f;
 			backgroundHeight = 512f;
 		}
-		else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 3)
+		else if (LevelManager.Instance.sceneData.BackgroundID == 3)
 		{
 			backgroundWidth = 512f;
 			backgroundHeight = 512f;
 		}
-		else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 4)
+		else if (LevelManager.Instance.sceneData.BackgroundID == 4)
 		{
 			backgroundWidth = 574f;
 			backgroundHeight = 192f;
@@ -913,8 +913,8 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 
 		// This gives a half extent centered on the origin. For example, 10 blocks of 512 give x in
 		// [-2560, 2560].
-		float maxX = UnitySingletonPersistent<LevelManager>.Instance.sceneData.XBlockNum * backgroundWidth/2;
-		float maxY = UnitySingletonPersistent<LevelManager>.Instance.sceneData.YBlockNum * backgroundHeight/2;
+		float maxX = LevelManager.Instance.sceneData.XBlockNum * backgroundWidth/2;
+		float maxY = LevelManager.Instance.sceneData.YBlockNum * backgroundHeight/2;
 		
 		return new Vector3(UnityEngine.Random.Range(-maxX, maxX), UnityEngine.Random.Range(-maxY, maxY));
 	}
@@ -929,24 +929,24 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		Vector2 rPos;
 		float backgroundWidth = 128f;
 		float backgroundHeight = 128f;
-		if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+		if (LevelManager.Instance.sceneData.BackgroundID == 2)
 		{
 			backgroundWidth = 512f;
 			backgroundHeight = 512f;
 		}
-		else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 3)
+		else if (LevelManager.Instance.sceneData.BackgroundID == 3)
 		{
 			backgroundWidth = 512f;
 			backgroundHeight = 512f;
 		}
-		else if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 4)
+		else if (LevelManager.Instance.sceneData.BackgroundID == 4)
 		{
 			backgroundWidth = 574f;
 			backgroundHeight = 192f;
 		}
 
-		float maxX = UnitySingletonPersistent<LevelManager>.Instance.sceneData.XBlockNum * backgroundWidth/2;
-		float maxY = UnitySingletonPersistent<LevelManager>.Instance.sceneData.YBlockNum * backgroundHeight/2;
+		float maxX = LevelManager.Instance.sceneData.XBlockNum * backgroundWidth/2;
+		float maxY = LevelManager.Instance.sceneData.YBlockNum * backgroundHeight/2;
 
 		int egosCount = -1;
 		int collidersCount = -1;
@@ -991,7 +991,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		// Children are collected first and then destroyed, so the hierarchy is not changed while
 		// it is being iterated. Calling this again rebuilds the border instead of stacking a
 		// second one.
-		foreach (Transform child in UnitySingletonPersistent<UIManager>.Instance.levelBorder.transform)
+		foreach (Transform child in UIManager.Instance.levelBorder.transform)
 		{
 			children.Add(child.gameObject);
 		}
@@ -1075,7 +1075,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		// This is half the playfield diagonal plus a 396-unit margin. For example, a 1000 by 1000
 		// field gives sqrt(500² + 500²) ≈ 707, plus 396 ≈ 1103.
 		float borderMaxDistance = Mathf.Sqrt(Mathf.Pow((sceneWidth)/2, 2) + Mathf.Pow((sceneHeight)/2, 2)) + 396f;
-		UnitySingletonPersistent<UIManager>.Instance.zeroToBorderMaxDistance = borderMaxDistance;
+		UIManager.Instance.zeroToBorderMaxDistance = borderMaxDistance;
 
 		//Create width top border
 		if (_borderID == 1)
@@ -1100,18 +1100,18 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		float posX = -(sceneWidth/2 + borderTopLeftWidth/2);
 		float posY = sceneHeight/2 + borderTopLeftHeight/2;
 		extendGameObject.transform.position = new Vector3(posX, posY, 0);
-		extendGameObject.transform.SetParent(UnitySingletonPersistent<UIManager>.Instance.levelBorder.transform);
+		extendGameObject.transform.SetParent(UIManager.Instance.levelBorder.transform);
 
 		var spriteRenderer = extendGameObject.GetComponent<SpriteRenderer>();
 		// Background 2 uses the light material so the border responds to the snake lights set in
 		// CreateSnake.
-		if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+		if (LevelManager.Instance.sceneData.BackgroundID == 2)
 		{
-			spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.lightMaterial;
+			spriteRenderer.material = ConfigManager.Instance.lightMaterial;
 		}
 		else
 		{
-			spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.defaultMaterial;
+			spriteRenderer.material = ConfigManager.Instance.defaultMaterial;
 		}
 
 		if (_borderID == 1)
@@ -1134,16 +1134,16 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		posX = sceneWidth/2 + borderTopRightWidth/2;
 		posY = sceneHeight/2 + borderTopRightHeight/2;
 		extendGameObject.transform.position = new Vector3(posX, posY, 0);
-		extendGameObject.transform.SetParent(UnitySingletonPersistent<UIManager>.Instance.levelBorder.transform);
+		extendGameObject.transform.SetParent(UIManager.Instance.levelBorder.transform);
 
 		spriteRenderer = extendGameObject.GetComponent<SpriteRenderer>();
-		if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+		if (LevelManager.Instance.sceneData.BackgroundID == 2)
 		{
-			spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.lightMaterial;
+			spriteRenderer.material = ConfigManager.Instance.lightMaterial;
 		}
 		else
 		{
-			spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.defaultMaterial;
+			spriteRenderer.material = ConfigManager.Instance.defaultMaterial;
 		}
 
 		//Create width bottom border	
@@ -1167,16 +1167,16 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		posX = -(sceneWidth/2 + borderBottomLeftWidth/2);
 		posY = -(sceneHeight/2 + borderBottomLeftHeight/2);
 		extendGameObject.transform.position = new Vector3(posX, posY, 0);
-		extendGameObject.transform.SetParent(UnitySingletonPersistent<UIManager>.Instance.levelBorder.transform);
+		extendGameObject.transform.SetParent(UIManager.Instance.levelBorder.transform);
 
 		spriteRenderer = extendGameObject.GetComponent<SpriteRenderer>();
-		if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+		if (LevelManager.Instance.sceneData.BackgroundID == 2)
 		{
-			spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.lightMaterial;
+			spriteRenderer.material = ConfigManager.Instance.lightMaterial;
 		}
 		else
 		{
-			spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.defaultMaterial;
+			spriteRenderer.material = ConfigManager.Instance.defaultMaterial;
 		}
 
 		if (_borderID == 1)
@@ -1199,16 +1199,16 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		posX = sceneWidth/2 + borderBottomRightWidth/2;
 		posY = -(sceneHeight/2 + borderBottomRightHeight/2);
 		extendGameObject.transform.position = new Vector3(posX, posY, 0);
-		extendGameObject.transform.SetParent(UnitySingletonPersistent<UIManager>.Instance.levelBorder.transform);
+		extendGameObject.transform.SetParent(UIManager.Instance.levelBorder.transform);
 
 		spriteRenderer = extendGameObject.GetComponent<SpriteRenderer>();
-		if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+		if (LevelManager.Instance.sceneData.BackgroundID == 2)
 		{
-			spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.lightMaterial;
+			spriteRenderer.material = ConfigManager.Instance.lightMaterial;
 		}
 		else
 		{
-			spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.defaultMaterial;
+			spriteRenderer.material = ConfigManager.Instance.defaultMaterial;
 		}
 		
 		//Create border
@@ -1236,16 +1236,16 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 			// even when the tile is thinner than the corner.
 			posY = (sceneHeight/2 + borderTopLeftHeight - borderTopHeight/2);
 			extendGameObject.transform.position = new Vector3(posX, posY, 0);
-			extendGameObject.transform.SetParent(UnitySingletonPersistent<UIManager>.Instance.levelBorder.transform);
+			extendGameObject.transform.SetParent(UIManager.Instance.levelBorder.transform);
 
 			spriteRenderer = extendGameObject.GetComponent<SpriteRenderer>();
-			if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+			if (LevelManager.Instance.sceneData.BackgroundID == 2)
 			{
-				spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.lightMaterial;
+				spriteRenderer.material = ConfigManager.Instance.lightMaterial;
 			}
 			else
 			{
-				spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.defaultMaterial;
+				spriteRenderer.material = ConfigManager.Instance.defaultMaterial;
 			}
 
 			if (_borderID == 1)
@@ -1270,16 +1270,16 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 			// alignment.
 			posY = -(sceneHeight/2 + borderBottomLeftHeight - borderBottomHeight/2);
 			extendGameObject.transform.position = new Vector3(posX, posY, 0);
-			extendGameObject.transform.SetParent(UnitySingletonPersistent<UIManager>.Instance.levelBorder.transform);
+			extendGameObject.transform.SetParent(UIManager.Instance.levelBorder.transform);
 
 			spriteRenderer = extendGameObject.GetComponent<SpriteRenderer>();
-			if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+			if (LevelManager.Instance.sceneData.BackgroundID == 2)
 			{
-				spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.lightMaterial;
+				spriteRenderer.material = ConfigManager.Instance.lightMaterial;
 			}
 			else
 			{
-				spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.defaultMaterial;
+				spriteRenderer.material = ConfigManager.Instance.defaultMaterial;
 			}
 		}
 
@@ -1308,16 +1308,16 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 			posX = (-sceneWidth/2 - borderTopLeftWidth + borderLeftWidth/2);
 			posY = (-sceneHeight/2 + (i * borderLeftHeight + borderLeftHeight/2));
 			extendGameObject.transform.position = new Vector3(posX, posY, 0);
-			extendGameObject.transform.SetParent(UnitySingletonPersistent<UIManager>.Instance.levelBorder.transform);
+			extendGameObject.transform.SetParent(UIManager.Instance.levelBorder.transform);
 
 			spriteRenderer = extendGameObject.GetComponent<SpriteRenderer>();
-			if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+			if (LevelManager.Instance.sceneData.BackgroundID == 2)
 			{
-				spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.lightMaterial;
+				spriteRenderer.material = ConfigManager.Instance.lightMaterial;
 			}
 			else
 			{
-				spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.defaultMaterial;
+				spriteRenderer.material = ConfigManager.Instance.defaultMaterial;
 			}
 
 			if (_borderID == 1)
@@ -1340,16 +1340,16 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 			posX = (sceneWidth/2 + borderTopRightWidth - borderRightWidth/2);
 			posY = (-sceneHeight/2 + (i * borderLeftHeight + borderLeftHeight/2));
 			extendGameObject.transform.position = new Vector3(posX, posY, 0);
-			extendGameObject.transform.SetParent(UnitySingletonPersistent<UIManager>.Instance.levelBorder.transform);
+			extendGameObject.transform.SetParent(UIManager.Instance.levelBorder.transform);
 
 			spriteRenderer = extendGameObject.GetComponent<SpriteRenderer>();
-			if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+			if (LevelManager.Instance.sceneData.BackgroundID == 2)
 			{
-				spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.lightMaterial;
+				spriteRenderer.material = ConfigManager.Instance.lightMaterial;
 			}
 			else
 			{
-				spriteRenderer.material = UnitySingletonPersistent<ConfigManager>.Instance.defaultMaterial;
+				spriteRenderer.material = ConfigManager.Instance.defaultMaterial;
 			}
 
 		}
@@ -1366,22 +1366,22 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 		OBJECTTYPE poolType = OBJECTTYPE.NONE;
 		if (_sceneBackgroundID == 1)
 		{
-			background = UnitySingletonPersistent<UIManager>.Instance.levelBackground1;
+			background = UIManager.Instance.levelBackground1;
 			poolType = OBJECTTYPE.BACKGROUNDCHECKER1;
 		}
 		else if (_sceneBackgroundID == 2)
 		{
-			background = UnitySingletonPersistent<UIManager>.Instance.levelBackground2;
+			background = UIManager.Instance.levelBackground2;
 			poolType = OBJECTTYPE.BACKGROUNDCHECKER2;
 		}
 		else if (_sceneBackgroundID == 3)
 		{
-			background = UnitySingletonPersistent<UIManager>.Instance.levelBackground3;
+			background = UIManager.Instance.levelBackground3;
 			poolType = OBJECTTYPE.BACKGROUNDCHECKER3;
 		}
 		else if (_sceneBackgroundID == 4)
 		{
-			background = UnitySingletonPersistent<UIManager>.Instance.levelBackground4;
+			background = UIManager.Instance.levelBackground4;
 			poolType = OBJECTTYPE.BACKGROUNDCHECKER4;
 		}
 
@@ -1406,7 +1406,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 	public bool IsTimeUp()
 	{
 		// Exactly zero remaining time counts as time up.
-		if (UnitySingletonPersistent<PlayerManager>.Instance.currentLeftTime > 0)
+		if (PlayerManager.Instance.currentLeftTime > 0)
 		{
 			return false;
 		}
@@ -1416,7 +1416,7 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 	//Check whether Candy Points enough
 	public bool IsCandyPointsEnough()
 	{
-		if (UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints >= UnitySingletonPersistent<LevelManager>.Instance.successData.CandyPoints)
+		if (PlayerManager.Instance.currentCandyPoints >= LevelManager.Instance.successData.CandyPoints)
 		{
 			return true;
 		}
@@ -1598,12 +1598,12 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 
 	public void DemoModeFadeIn()
 	{
-		UnitySingletonPersistent<UIManager>.Instance.UIFadeBlack.GetComponent<BlackFade>().StartFadeIn();
+		UIManager.Instance.UIFadeBlack.GetComponent<BlackFade>().StartFadeIn();
 	}
 
 	public void DemoModeFadeOut()
 	{
-		UnitySingletonPersistent<UIManager>.Instance.UIFadeBlack.GetComponent<BlackFade>().StartFadeOut();
+		UIManager.Instance.UIFadeBlack.GetComponent<BlackFade>().StartFadeOut();
 		SoundManager.Instance.AudioListenerFadeOut(1f);
 		SoundManager.Instance.Scene1FadeOut(1f);
 		SoundManager.Instance.Scene2FadeOut(1f);
@@ -1615,14 +1615,14 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 	public void PushPowerUpData(PowerUpData _powerup)
 	{
 		//adjust to normal when relive next level.
-		UnitySingletonPersistent<LevelManager>.Instance.AdjustPowerUpReliveDelay(_powerup.id);
-		UnitySingletonPersistent<GameManager>.Instance.relivePowerUpStack.Push(_powerup.id);
+		LevelManager.Instance.AdjustPowerUpReliveDelay(_powerup.id);
+		GameManager.Instance.relivePowerUpStack.Push(_powerup.id);
 	}
 
 	//Create new snake
 	public void HatchNewSnake(SnakeHead _snakehead)
 	{
-		SnakeData snakedata = UnitySingletonPersistent<LevelManager>.Instance.GetHatchSnakeByID(99999);
+		SnakeData snakedata = LevelManager.Instance.GetHatchSnakeByID(99999);
 		if (snakedata == null)
 			return;
 
@@ -1637,11 +1637,11 @@ public class GameManager : UnitySingletonPersistent<GameManager> {
 	//All Snake speed down for special ability
 	public void AllSnakeSpeedDown()
 	{
-		UnitySingletonPersistent<LevelManager>.Instance.allSnakeSpeedDown = true;
-		UnitySingletonPersistent<LevelManager>.Instance.allSnakeSpeedDownTimer.SetActive(true);
-		UnitySingletonPersistent<LevelManager>.Instance.allSnakeSpeedDownTimer.SetDuration(10f);
+		LevelManager.Instance.allSnakeSpeedDown = true;
+		LevelManager.Instance.allSnakeSpeedDownTimer.SetActive(true);
+		LevelManager.Instance.allSnakeSpeedDownTimer.SetDuration(10f);
 		// Resetting the timer after setting its duration restarts the full 10 seconds, even if a
 		// speed-down is already running.
-		UnitySingletonPersistent<LevelManager>.Instance.allSnakeSpeedDownTimer.Reset();
+		LevelManager.Instance.allSnakeSpeedDownTimer.Reset();
 	}
 }

@@ -13,20 +13,20 @@ public class GameStateChallenge : FSMGameState
 
     public override void OnEnter()
     {
-        UnitySingletonPersistent<LevelManager>.Instance.isPaused = true;
-        UnitySingletonPersistent<UIManager>.Instance.dialogMainMenuBackground.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogMainMenu.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(true);
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
-        UnitySingletonPersistent<UIManager>.Instance.dialogChallenge.SetActive(true);
+        LevelManager.Instance.isPaused = true;
+        UIManager.Instance.dialogMainMenuBackground.SetActive(false);
+        UIManager.Instance.dialogMainMenu.SetActive(false);
+        UIManager.Instance.uiBackground.SetActive(true);
+        UIManager.Instance.uiBlack.SetActive(true);
+        UIManager.Instance.dialogChallenge.SetActive(true);
         ActiveStarIcon();
     }
 
     public override void OnExit()
     {
-        UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogChallenge.SetActive(false);
+        UIManager.Instance.uiBackground.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(false);
+        UIManager.Instance.dialogChallenge.SetActive(false);
     }
 
     public override void Update()
@@ -42,7 +42,7 @@ public class GameStateChallenge : FSMGameState
         {
             // Ranks are looked up per player, so switching profile changes the stars shown the
             // next time this state is entered.
-            int rank = UnitySingletonPersistent<RankManager>.Instance.GetHighestRankNumber(GameMode.Challenge, i, UnitySingletonPersistent<PlayerManager>.Instance.playerName);
+            int rank = RankManager.Instance.GetHighestRankNumber(GameMode.Challenge, i, PlayerManager.Instance.playerName);
 
             ActiveLevelStar(i, rank);
         }
@@ -56,12 +56,12 @@ public class GameStateChallenge : FSMGameState
     {
         // Each level needs all six star children under its "LevelN" node; a missing one makes the
         // SetActive calls below throw.
-        Transform star1Yellow = UnitySingletonPersistent<UIManager>.Instance.dialogChallenge.transform.Find("Level" + _levelID.ToString() + "/Star1Yellow");
-        Transform star1Gray = UnitySingletonPersistent<UIManager>.Instance.dialogChallenge.transform.Find("Level" + _levelID.ToString() + "/Star1Gray");
-        Transform star2Yellow = UnitySingletonPersistent<UIManager>.Instance.dialogChallenge.transform.Find("Level" + _levelID.ToString() + "/Star2Yellow");
-        Transform star2Gray = UnitySingletonPersistent<UIManager>.Instance.dialogChallenge.transform.Find("Level" + _levelID.ToString() + "/Star2Gray");
-        Transform star3Yellow = UnitySingletonPersistent<UIManager>.Instance.dialogChallenge.transform.Find("Level" + _levelID.ToString() + "/Star3Yellow");
-        Transform star3Gray = UnitySingletonPersistent<UIManager>.Instance.dialogChallenge.transform.Find("Level" + _levelID.ToString() + "/Star3Gray");
+        Transform star1Yellow = UIManager.Instance.dialogChallenge.transform.Find("Level" + _levelID.ToString() + "/Star1Yellow");
+        Transform star1Gray = UIManager.Instance.dialogChallenge.transform.Find("Level" + _levelID.ToString() + "/Star1Gray");
+        Transform star2Yellow = UIManager.Instance.dialogChallenge.transform.Find("Level" + _levelID.ToString() + "/Star2Yellow");
+        Transform star2Gray = UIManager.Instance.dialogChallenge.transform.Find("Level" + _levelID.ToString() + "/Star2Gray");
+        Transform star3Yellow = UIManager.Instance.dialogChallenge.transform.Find("Level" + _levelID.ToString() + "/Star3Yellow");
+        Transform star3Gray = UIManager.Instance.dialogChallenge.transform.Find("Level" + _levelID.ToString() + "/Star3Gray");
 
         if (_rank == 1)
         {

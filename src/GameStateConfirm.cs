@@ -13,17 +13,17 @@ public class GameStateConfirm : FSMGameState
 
     public override void OnEnter()
     {
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
-        UnitySingletonPersistent<UIManager>.Instance.dialogConfirm.SetActive(true);
+        UIManager.Instance.uiBlack.SetActive(true);
+        UIManager.Instance.dialogConfirm.SetActive(true);
         // Clearing the selection keeps a button from the previous screen from staying highlighted
         // under the dialog.
         EventSystem.current.SetSelectedGameObject(null);
-        RectTransform dialogRectTransform = UnitySingletonPersistent<UIManager>.Instance.dialogConfirm.GetComponent<RectTransform>();
-        RectTransform middleRectTransform = UnitySingletonPersistent<UIManager>.Instance.dialogConfirm.transform.Find("BackgroundMiddle").GetComponent<RectTransform>();
+        RectTransform dialogRectTransform = UIManager.Instance.dialogConfirm.GetComponent<RectTransform>();
+        RectTransform middleRectTransform = UIManager.Instance.dialogConfirm.transform.Find("BackgroundMiddle").GetComponent<RectTransform>();
         // The message text must already be set before entering; ForceMeshUpdate makes
         // renderedHeight reflect it in this frame rather than the last layout.
-        UnitySingletonPersistent<UIManager>.Instance.Confirm_MessageText.ForceMeshUpdate();
-        float messageHeight = UnitySingletonPersistent<UIManager>.Instance.Confirm_MessageText.renderedHeight;
+        UIManager.Instance.Confirm_MessageText.ForceMeshUpdate();
+        float messageHeight = UIManager.Instance.Confirm_MessageText.renderedHeight;
 
         // Short or empty messages still get a 50-unit middle band, so the dialog never shrinks
         // below 305 units tall.
@@ -34,14 +34,14 @@ public class GameStateConfirm : FSMGameState
         dialogRectTransform.sizeDelta = new Vector2(dialogRectTransform.sizeDelta.x, 255 + messageHeight);
         middleRectTransform.anchoredPosition = new Vector3(0, -97, 0);
         middleRectTransform.sizeDelta = new Vector2(middleRectTransform.sizeDelta.x, messageHeight);
-        UnitySingletonPersistent<UIManager>.Instance.Confirm_MessageText.rectTransform.sizeDelta = new Vector2(UnitySingletonPersistent<UIManager>.Instance.Confirm_MessageText.rectTransform.sizeDelta.x, messageHeight);
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIDialogConfirm();
+        UIManager.Instance.Confirm_MessageText.rectTransform.sizeDelta = new Vector2(UIManager.Instance.Confirm_MessageText.rectTransform.sizeDelta.x, messageHeight);
+        SoundManager.Instance.PlayUIDialogConfirm();
     }
 
     public override void OnExit()
     {
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogConfirm.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(false);
+        UIManager.Instance.dialogConfirm.SetActive(false);
     }
 
     public override void Update()

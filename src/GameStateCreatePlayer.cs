@@ -12,22 +12,22 @@ public class GameStateCreatePlayer : FSMGameState
     {
         stateType = GAMESTATETYPE.GameStateCreatePlayer;
         // Found once at construction, so the dialog must exist before this state is created.
-        content = UnitySingletonPersistent<UIManager>.Instance.dialogCreatePlayer.transform.Find("CreatePlayer_ScrollView/Viewport/Content");
+        content = UIManager.Instance.dialogCreatePlayer.transform.Find("CreatePlayer_ScrollView/Viewport/Content");
     }
 
     public override void OnEnter()
     {
         RefreshDialog();
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIDialogPop();
+        SoundManager.Instance.PlayUIDialogPop();
     }
 
     public override void OnExit()
     {
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogCreatePlayer.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(false);
+        UIManager.Instance.dialogCreatePlayer.SetActive(false);
         // Hover and click are switched off while hidden and back on in RefreshDialog; a child with
         // ButtonHover must also carry a Button.
-        foreach (Transform child in UnitySingletonPersistent<UIManager>.Instance.dialogCreatePlayer.transform)
+        foreach (Transform child in UIManager.Instance.dialogCreatePlayer.transform)
         {
             if (child.GetComponent<ButtonHover>() != null)
             {
@@ -43,9 +43,9 @@ public class GameStateCreatePlayer : FSMGameState
 
     public void RefreshDialog()
     {
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
-        UnitySingletonPersistent<UIManager>.Instance.dialogCreatePlayer.SetActive(true);
-        foreach (Transform child in UnitySingletonPersistent<UIManager>.Instance.dialogCreatePlayer.transform)
+        UIManager.Instance.uiBlack.SetActive(true);
+        UIManager.Instance.dialogCreatePlayer.SetActive(true);
+        foreach (Transform child in UIManager.Instance.dialogCreatePlayer.transform)
         {
             if (child.GetComponent<ButtonHover>() != null)
             {
@@ -65,14 +65,14 @@ public class GameStateCreatePlayer : FSMGameState
         GameObject prefabPlayerName;
 
         // One row per user, in userList order, parented to the scroll view content.
-        foreach (string playerName in UnitySingletonPersistent<ConfigManager>.Instance.userList)
+        foreach (string playerName in ConfigManager.Instance.userList)
         {
-            prefabPlayerName = GameObject.Instantiate(UnitySingletonPersistent<ObjectManager>.Instance.prefabUIPlayerName) as GameObject;
+            prefabPlayerName = GameObject.Instantiate(ObjectManager.Instance.prefabUIPlayerName) as GameObject;
             prefabPlayerName.transform.Find("Text").GetComponent<Text>().text = playerName;
             prefabPlayerName.transform.SetParent(content);
         }
 
         // Runs after the rows exist so the current player's row can be found and selected.
-        UnitySingletonPersistent<UIManager>.Instance.ListBoxSelect(UnitySingletonPersistent<PlayerManager>.Instance.playerName);
+        UIManager.Instance.ListBoxSelect(PlayerManager.Instance.playerName);
     }
 }

@@ -35,35 +35,35 @@ public class GameStateCredits : FSMGameState
 
     public override void OnEnter()
     {
-        UnitySingletonPersistent<LevelManager>.Instance.isPaused = true;
-        UnitySingletonPersistent<ObjectManager>.Instance.ResetObjectPool();
+        LevelManager.Instance.isPaused = true;
+        ObjectManager.Instance.ResetObjectPool();
 
-        UnitySingletonPersistent<SoundManager>.Instance.Scene1FadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.Scene2FadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.Scene3FadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.Scene4FadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.TitleFadeOut(0.5f);
+        SoundManager.Instance.Scene1FadeOut(0.5f);
+        SoundManager.Instance.Scene2FadeOut(0.5f);
+        SoundManager.Instance.Scene3FadeOut(0.5f);
+        SoundManager.Instance.Scene4FadeOut(0.5f);
+        SoundManager.Instance.TitleFadeOut(0.5f);
         
         // Credit music is only restarted if it is not already playing, so re-entering does not
         // restart the track.
-        if (!UnitySingletonPersistent<SoundManager>.Instance.musicCredit.isPlaying)
-            UnitySingletonPersistent<SoundManager>.Instance.CreditFadeIn(0.01f);
+        if (!SoundManager.Instance.musicCredit.isPlaying)
+            SoundManager.Instance.CreditFadeIn(0.01f);
 
-        UnitySingletonPersistent<UIManager>.Instance.dialogMainMenu.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogMainMenuBackground.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.windowPlayLevel.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
-        UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(true);
-        UnitySingletonPersistent<UIManager>.Instance.dialogCredits.SetActive(true);
+        UIManager.Instance.dialogMainMenu.SetActive(false);
+        UIManager.Instance.dialogMainMenuBackground.SetActive(false);
+        UIManager.Instance.windowPlayLevel.SetActive(false);
+        UIManager.Instance.dialogPlayLevelToolBar.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(true);
+        UIManager.Instance.uiBackground.SetActive(true);
+        UIManager.Instance.dialogCredits.SetActive(true);
 
-        dialogCreditsImage = UnitySingletonPersistent<UIManager>.Instance.dialogCredits.GetComponent<Image>();
-        creditsHeadLineImage = UnitySingletonPersistent<UIManager>.Instance.dialogCredits.transform.Find("HeadLine").GetComponent<Image>();
-        creditsButtonImage = UnitySingletonPersistent<UIManager>.Instance.dialogCredits.transform.Find("Credits_BtnOk").GetComponent<Image>();
-        creditsTextGO = UnitySingletonPersistent<UIManager>.Instance.dialogCredits.transform.Find("Panel/Credits_Text").gameObject;
+        dialogCreditsImage = UIManager.Instance.dialogCredits.GetComponent<Image>();
+        creditsHeadLineImage = UIManager.Instance.dialogCredits.transform.Find("HeadLine").GetComponent<Image>();
+        creditsButtonImage = UIManager.Instance.dialogCredits.transform.Find("Credits_BtnOk").GetComponent<Image>();
+        creditsTextGO = UIManager.Instance.dialogCredits.transform.Find("Panel/Credits_Text").gameObject;
 
-        creditsHeadLineText = UnitySingletonPersistent<UIManager>.Instance.Credits_TitleText;
-        creditsButtonText = UnitySingletonPersistent<UIManager>.Instance.Credits_ButtonOkText;
+        creditsHeadLineText = UIManager.Instance.Credits_TitleText;
+        creditsButtonText = UIManager.Instance.Credits_ButtonOkText;
 
         // Keeps the dialog image's RGB and starts every faded element at alpha 0; the same color
         // is applied to all of them.
@@ -79,16 +79,16 @@ public class GameStateCredits : FSMGameState
         creditsButtonImage.gameObject.SetActive(false);
 
         //CreditsMove
-        creditsTextMove = UnitySingletonPersistent<UIManager>.Instance.dialogCredits.transform.Find("Panel/Credits_Text").GetComponent<CreditsTextMove>();
+        creditsTextMove = UIManager.Instance.dialogCredits.transform.Find("Panel/Credits_Text").GetComponent<CreditsTextMove>();
         creditsTextMove.StartMove(false);
         showButtonTimer.SetActive(false);
     }
 
     public override void OnExit()
     {
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogCredits.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(false);
+        UIManager.Instance.dialogCredits.SetActive(false);
+        UIManager.Instance.uiBackground.SetActive(false);
         // Stops the scroll so a later entry starts from a stopped state.
         creditsTextMove.StartMove(false);
     }

@@ -37,30 +37,30 @@ public class GameStateCutSceneRetry : FSMGameState
         string eventName = "levelOver";
         Dictionary<string, object> eventValues = new Dictionary<string, object>();
         // Logs the failed level with its ID, time left and coin total.
-        eventValues.Add("levelID", UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID);
-        eventValues.Add("leftTime", UnitySingletonPersistent<PlayerManager>.Instance.currentLeftTime);
+        eventValues.Add("levelID", PlayerManager.Instance.currentLevelID);
+        eventValues.Add("leftTime", PlayerManager.Instance.currentLeftTime);
         eventValues.Add("isSuccess", "Fail");
-        eventValues.Add("coins", UnitySingletonPersistent<PlayerManager>.Instance.totalCoins);
+        eventValues.Add("coins", PlayerManager.Instance.totalCoins);
         Analytics.CustomEvent(eventName, eventValues);
-        if (UnitySingletonPersistent<AnalyticsManager>.Instance.selfAnalytics)
+        if (AnalyticsManager.Instance.selfAnalytics)
         {
         }
 
-        UnitySingletonPersistent<SoundManager>.Instance.TitleFadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.Scene1FadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.Scene2FadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.Scene3FadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.Scene4FadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.CreditFadeOut(0.5f);
+        SoundManager.Instance.TitleFadeOut(0.5f);
+        SoundManager.Instance.Scene1FadeOut(0.5f);
+        SoundManager.Instance.Scene2FadeOut(0.5f);
+        SoundManager.Instance.Scene3FadeOut(0.5f);
+        SoundManager.Instance.Scene4FadeOut(0.5f);
+        SoundManager.Instance.CreditFadeOut(0.5f);
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayTimeUp();
+        SoundManager.Instance.PlayTimeUp();
 
         // The player snake gets AI control, added on demand, so it keeps moving during the
         // cutscene without input.
-        AIControl playerAIControl = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.GetComponent<AIControl>();
+        AIControl playerAIControl = PlayerManager.Instance.playerSnake.GetComponent<AIControl>();
         if (playerAIControl == null)
         {
-            playerAIControl = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.gameObject.AddComponent<AIControl>();
+            playerAIControl = PlayerManager.Instance.playerSnake.gameObject.AddComponent<AIControl>();
         }
         playerAIControl.Enable();
         playerAIControl.SetAIType(0);
@@ -69,21 +69,21 @@ public class GameStateCutSceneRetry : FSMGameState
         startSpeedDown = true;
 
         // Every snake in allSnakesList must have an AIControl, or this loop throws.
-        foreach(SnakeHead snake in UnitySingletonPersistent<ObjectManager>.Instance.allSnakesList)
+        foreach(SnakeHead snake in ObjectManager.Instance.allSnakesList)
         {
             AIControl snakeAIControl = snake.GetComponent<AIControl>();
 
             snakeAIControl.SetAIType(0);
 
             // Speeds reset to the config defaults so the slowdown always starts from known values.
-            snake.lineSpeed = UnitySingletonPersistent<ConfigManager>.Instance.lineSpeed;
-            snake.angleSpeed = UnitySingletonPersistent<ConfigManager>.Instance.angleSpeed;
+            snake.lineSpeed = ConfigManager.Instance.lineSpeed;
+            snake.angleSpeed = ConfigManager.Instance.angleSpeed;
         }
     }
 
     public override void OnExit()
     {
-        UnitySingletonPersistent<UIManager>.Instance.dialogCutSceneRetry.SetActive(false);
+        UIManager.Instance.dialogCutSceneRetry.SetActive(false);
     }
 
     public override void Update()
@@ -123,7 +123,7 @@ public class GameStateCutSceneRetry : FSMGameState
     {
         if (startSpeedDown)
         {
-            foreach (SnakeHead snake in UnitySingletonPersistent<ObjectManager>.Instance.allSnakesList)
+            foreach (SnakeHead snake in ObjectManager.Instance.allSnakesList)
             {
                 // With a config lineSpeed of 120, this takes 50 ticks, about 1 second, to reach 0;
                 // speeds are clamped so they never go negative.
@@ -142,12 +142,12 @@ public class GameStateCutSceneRetry : FSMGameState
 
         // The next phase only starts once the player snake has stopped, so allSnakesList must
         // include it or this condition never becomes true.
-        if (UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.lineSpeed <= 0 && UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.angleSpeed <= 0)
+        if (PlayerManager.Instance.playerSnake.lineSpeed <= 0 && PlayerManager.Instance.playerSnake.angleSpeed <= 0)
         {
             startSpeedDown = false;
             speedDownTimer.SetActive(false);
             bodyCloseEffectTimer.SetActive(true);
-            UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.isStop = true;
+            PlayerManager.Instance.playerSnake.isStop = true;
         }
     }
 
@@ -157,10 +157,10 @@ public class GameStateCutSceneRetry : FSMGameState
         // Moves 3000 units per second; at 0.02 s per tick that is 60 units a tick.
         float translation = bodyMoveSpeed * bodyCloseEffectTimer.GetDuration();
 
-        Vector3 targetPosition = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position;
+        Vector3 targetPosition = PlayerManager.Instance.playerSnake.transform.position;
         bool notArrived = false;
 
-        foreach (SnakeBody snakeBody in UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.bodyList)
+        foreach (SnakeBody snakeBody in PlayerManager.Instance.playerSnake.bodyList)
         {
 
             // Finished only when every segment sits exactly on the head; MoveTowards lands exactly
@@ -178,11 +178,11 @@ public class GameStateCutSceneRetry : FSMGameState
         {
             bodyCloseEffectTimer.SetActive(false);
             bodyBombEffectTimer.SetActive(true);
-            ParticleExplosion particleExplosion = GameObject.Instantiate(UnitySingletonPersistent<ObjectManager>.Instance.prefabEffectParticleExplosion).GetComponent<ParticleExplosion>();
+            ParticleExplosion particleExplosion = GameObject.Instantiate(ObjectManager.Instance.prefabEffectParticleExplosion).GetComponent<ParticleExplosion>();
 
-            particleExplosion.transform.position = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position;
+            particleExplosion.transform.position = PlayerManager.Instance.playerSnake.transform.position;
             particleExplosion.PlayExplode();
-            UnitySingletonPersistent<SoundManager>.Instance.PlayRetryBomb();
+            SoundManager.Instance.PlayRetryBomb();
             InitBombData();
             UnityEngine.Camera.main.GetComponent<CameraLookat>().player = null;
         }
@@ -191,14 +191,14 @@ public class GameStateCutSceneRetry : FSMGameState
     public void BodyBombEffect()
     {
         // The head and each segment move toward their own scatter point at their own speed.
-        float translation = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.bombSpeed * bodyBombEffectTimer.GetDuration();
+        float translation = PlayerManager.Instance.playerSnake.bombSpeed * bodyBombEffectTimer.GetDuration();
 
-        Vector3 target = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.bombDest;
+        Vector3 target = PlayerManager.Instance.playerSnake.bombDest;
 
-        if (UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position != target)
-            UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position = Vector3.MoveTowards(UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position, target, translation);
+        if (PlayerManager.Instance.playerSnake.transform.position != target)
+            PlayerManager.Instance.playerSnake.transform.position = Vector3.MoveTowards(PlayerManager.Instance.playerSnake.transform.position, target, translation);
 
-        foreach (SnakeBody snakeBody in UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.bodyList)
+        foreach (SnakeBody snakeBody in PlayerManager.Instance.playerSnake.bodyList)
         {
             translation = snakeBody.bombSpeed * bodyBombEffectTimer.GetDuration();
             target = snakeBody.bombDest;
@@ -211,9 +211,9 @@ public class GameStateCutSceneRetry : FSMGameState
 
         // Each tick slows every piece by 20, with a floor of 100; from 1400 that floor is reached
         // after 65 ticks, so within the 30-tick run pieces only slow down.
-        UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.bombSpeed -= 20;
-        if (UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.bombSpeed < 100) UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.bombSpeed = 100;
-        foreach (SnakeBody snakeBody in UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.bodyList)
+        PlayerManager.Instance.playerSnake.bombSpeed -= 20;
+        if (PlayerManager.Instance.playerSnake.bombSpeed < 100) PlayerManager.Instance.playerSnake.bombSpeed = 100;
+        foreach (SnakeBody snakeBody in PlayerManager.Instance.playerSnake.bodyList)
         {
             snakeBody.bombSpeed -= 20;
             if (snakeBody.bombSpeed < 100) snakeBody.bombSpeed = 100;
@@ -224,22 +224,22 @@ public class GameStateCutSceneRetry : FSMGameState
         if (bombTick == 30)
         {
             bodyBombEffectTimer.SetActive(false);
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateRetry);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateRetry);
         }
     }
 
     public void InitBombData()
     {
         bombTick = 0;
-        UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.bombSpeed = Random.Range(800f, 1400f);
+        PlayerManager.Instance.playerSnake.bombSpeed = Random.Range(800f, 1400f);
         // Scatter points lie within 4000 units of the head's position at the time of the
         // explosion; the head and segments use the same center.
-        UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.bombDest = Random.insideUnitCircle * 4000 + (Vector2)UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position;
+        PlayerManager.Instance.playerSnake.bombDest = Random.insideUnitCircle * 4000 + (Vector2)PlayerManager.Instance.playerSnake.transform.position;
 
-        foreach (SnakeBody snakeBody in UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.bodyList)
+        foreach (SnakeBody snakeBody in PlayerManager.Instance.playerSnake.bodyList)
         {
             snakeBody.bombSpeed = Random.Range(800f, 1400f);
-            snakeBody.bombDest = Random.insideUnitCircle * 4000 + (Vector2)UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position;
+            snakeBody.bombDest = Random.insideUnitCircle * 4000 + (Vector2)PlayerManager.Instance.playerSnake.transform.position;
         }
     }
 }

@@ -24,73 +24,73 @@ public class GameStateCutSceneSuccess : FSMGameState
         //Analytics
         Analytics.CustomEvent("levelOver", new Dictionary<string, object>
         {
-            { "levelID", UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID },
-            { "leftTime", UnitySingletonPersistent<PlayerManager>.Instance.currentLeftTime },
+            { "levelID", PlayerManager.Instance.currentLevelID },
+            { "leftTime", PlayerManager.Instance.currentLeftTime },
             { "isSuccess", "Success" },
-            { "coins", UnitySingletonPersistent<PlayerManager>.Instance.totalCoins }
+            { "coins", PlayerManager.Instance.totalCoins }
         });
-        if (UnitySingletonPersistent<AnalyticsManager>.Instance.selfAnalytics)
+        if (AnalyticsManager.Instance.selfAnalytics)
         {
         }
 
-        UnitySingletonPersistent<SoundManager>.Instance.TitleFadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.Scene1FadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.Scene2FadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.Scene3FadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.Scene4FadeOut(0.5f);
-        UnitySingletonPersistent<SoundManager>.Instance.CreditFadeOut(0.5f);
+        SoundManager.Instance.TitleFadeOut(0.5f);
+        SoundManager.Instance.Scene1FadeOut(0.5f);
+        SoundManager.Instance.Scene2FadeOut(0.5f);
+        SoundManager.Instance.Scene3FadeOut(0.5f);
+        SoundManager.Instance.Scene4FadeOut(0.5f);
+        SoundManager.Instance.CreditFadeOut(0.5f);
 
 
-        if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Adventure)
+        if (PlayerManager.Instance.gameMode == GameMode.Adventure)
         {
             // The level ID is advanced here, before saving and ranking, so the saved progress and
             // AddRankingData both see the next level.
-            UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID += 1;
+            PlayerManager.Instance.currentLevelID += 1;
             // Reaching level 6 opens time trial mode.
-            if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID >= 6)
+            if (PlayerManager.Instance.currentLevelID >= 6)
             {
-                UnitySingletonPersistent<PlayerManager>.Instance.timeTrialUnlock = true;
+                PlayerManager.Instance.timeTrialUnlock = true;
             }
             // Past the last configured level (levelNumber + 2 or higher) the adventure wraps to
             // level 0 and marks the adventure finished, which later sends the player to the
             // credits.
-            if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID >= UnitySingletonPersistent<ConfigManager>.Instance.levelNumber + 2)
+            if (PlayerManager.Instance.currentLevelID >= ConfigManager.Instance.levelNumber + 2)
             {
-                UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID = 0;
-                UnitySingletonPersistent<PlayerManager>.Instance.isAdventureFinished = true;
-                UnitySingletonPersistent<PlayerManager>.Instance.challengeModeUnlock = true;
+                PlayerManager.Instance.currentLevelID = 0;
+                PlayerManager.Instance.isAdventureFinished = true;
+                PlayerManager.Instance.challengeModeUnlock = true;
             }
 
             // singleLevelID mirrors the advanced ID, so it is one ahead of the level just cleared;
             // AddRankingData subtracts 1 for that reason.
-            UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID = UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID;
+            PlayerManager.Instance.singleLevelID = PlayerManager.Instance.currentLevelID;
         }
         // Progress is saved now, before the slowdown ends, and saved again once coins are added.
-        UnitySingletonPersistent<PlayerManager>.Instance.SavePlayerData();
+        PlayerManager.Instance.SavePlayerData();
 
         AddRankingData();
-        UnitySingletonPersistent<RankManager>.Instance.SaveRankData();
+        RankManager.Instance.SaveRankData();
 
-        ExtendGameObject effect = UnitySingletonPersistent<GameManager>.Instance.CreateEffect("LevelClearCircle");
+        ExtendGameObject effect = GameManager.Instance.CreateEffect("LevelClearCircle");
         // Only x and y are copied, so the effect sits at z = 0 whatever the snake's depth.
-        effect.transform.position = new Vector2(UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position.x, UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position.y);
+        effect.transform.position = new Vector2(PlayerManager.Instance.playerSnake.transform.position.x, PlayerManager.Instance.playerSnake.transform.position.y);
         effect.transform.localScale = new Vector3(0.1f, 0.1f, 1f);
         Object.Destroy(effect.gameObject, 10f);
 
-        particleBlackHole = Object.Instantiate(UnitySingletonPersistent<ObjectManager>.Instance.prefabEffectBlackHole).GetComponent<ParticleBlackHole>();
-        particleBlackHole.transform.position = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position;
+        particleBlackHole = Object.Instantiate(ObjectManager.Instance.prefabEffectBlackHole).GetComponent<ParticleBlackHole>();
+        particleBlackHole.transform.position = PlayerManager.Instance.playerSnake.transform.position;
         particleBlackHole.PlayBlackHole();
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayLevelEnd();
+        SoundManager.Instance.PlayLevelEnd();
 
         mouthMostTimer.SetActive(true);
 
-        AIControl aiControl = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.GetComponent<AIControl>();
+        AIControl aiControl = PlayerManager.Instance.playerSnake.GetComponent<AIControl>();
         // The player snake may not carry an AIControl, so one is added to let it be driven during
         // the cut scene.
         if (aiControl == null)
         {
-            aiControl = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.gameObject.AddComponent<AIControl>();
+            aiControl = PlayerManager.Instance.playerSnake.gameObject.AddComponent<AIControl>();
         }
 
         aiControl.Enable();
@@ -102,22 +102,22 @@ public class GameStateCutSceneSuccess : FSMGameState
         // Every snake is switched to AI type 0 and reset to the configured base speeds, so the
         // slowdown starts from the same values for all. GetComponent<AIControl>() is not
         // null-checked here, so every snake in the list needs one.
-        foreach (SnakeHead snake in UnitySingletonPersistent<ObjectManager>.Instance.allSnakesList)
+        foreach (SnakeHead snake in ObjectManager.Instance.allSnakesList)
         {
             snake.GetComponent<AIControl>().SetAIType(0);
-            snake.lineSpeed = UnitySingletonPersistent<ConfigManager>.Instance.lineSpeed;
-            snake.angleSpeed = UnitySingletonPersistent<ConfigManager>.Instance.angleSpeed;
+            snake.lineSpeed = ConfigManager.Instance.lineSpeed;
+            snake.angleSpeed = ConfigManager.Instance.angleSpeed;
         }
     }
 
     public override void OnExit()
     {
-        UnitySingletonPersistent<UIManager>.Instance.dialogCutSceneSuccess.SetActive(false);
+        UIManager.Instance.dialogCutSceneSuccess.SetActive(false);
     }
 
     public override void Update()
     {
-        UnitySingletonPersistent<UIManager>.Instance.RefreshStatusBar();
+        UIManager.Instance.RefreshStatusBar();
 
         // Both timers tick every 0.02 s of accumulated time, independent of frame rate.
         if (speedDownTimer.GetActive())
@@ -139,10 +139,10 @@ public class GameStateCutSceneSuccess : FSMGameState
                 mouthMostTimer.Reset();
                 // The mouth grows by 5 per tick until it reaches snakeMouthRadiusMost, then is
                 // clamped there and the timer stops.
-                UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.mouthRadius += 5f;
-                if (UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.mouthRadius >= UnitySingletonPersistent<ConfigManager>.Instance.snakeMouthRadiusMost)
+                PlayerManager.Instance.playerSnake.mouthRadius += 5f;
+                if (PlayerManager.Instance.playerSnake.mouthRadius >= ConfigManager.Instance.snakeMouthRadiusMost)
                 {
-                    UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.mouthRadius = UnitySingletonPersistent<ConfigManager>.Instance.snakeMouthRadiusMost;
+                    PlayerManager.Instance.playerSnake.mouthRadius = ConfigManager.Instance.snakeMouthRadiusMost;
                     mouthMostTimer.SetActive(false);
                 }
             }
@@ -157,7 +157,7 @@ public class GameStateCutSceneSuccess : FSMGameState
     {
         if (startSpeedDown)
         {
-            foreach (SnakeHead snake in UnitySingletonPersistent<ObjectManager>.Instance.allSnakesList)
+            foreach (SnakeHead snake in ObjectManager.Instance.allSnakesList)
             {
                 snake.lineSpeed -= 0.8f;
                 if (snake.lineSpeed <= 0f)
@@ -173,7 +173,7 @@ public class GameStateCutSceneSuccess : FSMGameState
         }
 
         // Finishing waits only for the player snake; other snakes may still be moving.
-        if (UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.lineSpeed > 0f || UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.angleSpeed > 0f)
+        if (PlayerManager.Instance.playerSnake.lineSpeed > 0f || PlayerManager.Instance.playerSnake.angleSpeed > 0f)
         {
             return;
         }
@@ -181,11 +181,11 @@ public class GameStateCutSceneSuccess : FSMGameState
         // This section runs once: startSpeedDown and the timer are cleared below, so coins are not
         // added twice.
         CalcPlayerCoins();
-        UnitySingletonPersistent<PlayerManager>.Instance.SavePlayerData();
+        PlayerManager.Instance.SavePlayerData();
 
         startSpeedDown = false;
         speedDownTimer.SetActive(false);
-        UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.mouthRadius = UnitySingletonPersistent<ConfigManager>.Instance.snakeMouthRadius;
+        PlayerManager.Instance.playerSnake.mouthRadius = ConfigManager.Instance.snakeMouthRadius;
 
         // The black hole is destroyed 10 s after the state changes, so its effect can finish while
         // the next screen shows.
@@ -200,24 +200,24 @@ public class GameStateCutSceneSuccess : FSMGameState
     /// </summary>
     public void ChangeStateTo()
     {
-        if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Adventure)
+        if (PlayerManager.Instance.gameMode == GameMode.Adventure)
         {
-            if (UnitySingletonPersistent<PlayerManager>.Instance.isAdventureFinished)
+            if (PlayerManager.Instance.isAdventureFinished)
             {
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCredits);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCredits);
             }
             else
             {
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateNewFeature);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateNewFeature);
             }
         }
-        else if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.TimeTrial)
+        else if (PlayerManager.Instance.gameMode == GameMode.TimeTrial)
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateRank);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateRank);
         }
-        else if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
+        else if (PlayerManager.Instance.gameMode == GameMode.Challenge)
         {
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateRank);
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateRank);
         }
         else
         {
@@ -231,28 +231,28 @@ public class GameStateCutSceneSuccess : FSMGameState
     /// </summary>
     public void CalcPlayerCoins()
     {
-        float timeLeft = UnitySingletonPersistent<PlayerManager>.Instance.currentLeftTime;
-        float playerLength = UnitySingletonPersistent<PlayerManager>.Instance.currentPlayerLength;
-        if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode)
+        float timeLeft = PlayerManager.Instance.currentLeftTime;
+        float playerLength = PlayerManager.Instance.currentPlayerLength;
+        if (LevelManager.Instance.sceneData.IsTeamMode)
         {
             // In team mode the team's length replaces the player's.
-            playerLength = UnitySingletonPersistent<PlayerManager>.Instance.currentTeamPlayerLength;
+            playerLength = PlayerManager.Instance.currentTeamPlayerLength;
         }
-        int powerUpsNums = UnitySingletonPersistent<PlayerManager>.Instance.currentChangeSkin + UnitySingletonPersistent<PlayerManager>.Instance.currentMouthUp + UnitySingletonPersistent<PlayerManager>.Instance.currentSpeedUp + UnitySingletonPersistent<PlayerManager>.Instance.currentGrowUp + UnitySingletonPersistent<PlayerManager>.Instance.currentKeys + UnitySingletonPersistent<PlayerManager>.Instance.currentChests + UnitySingletonPersistent<PlayerManager>.Instance.currentDiamonds + UnitySingletonPersistent<PlayerManager>.Instance.currentColorDiamonds + UnitySingletonPersistent<PlayerManager>.Instance.currentAddTime + UnitySingletonPersistent<PlayerManager>.Instance.currentSpreadCandy;
-        int candyNums = UnitySingletonPersistent<PlayerManager>.Instance.currentCandy;
-        int killsNums = UnitySingletonPersistent<PlayerManager>.Instance.currentKill + UnitySingletonPersistent<PlayerManager>.Instance.currentKillBoss;
+        int powerUpsNums = PlayerManager.Instance.currentChangeSkin + PlayerManager.Instance.currentMouthUp + PlayerManager.Instance.currentSpeedUp + PlayerManager.Instance.currentGrowUp + PlayerManager.Instance.currentKeys + PlayerManager.Instance.currentChests + PlayerManager.Instance.currentDiamonds + PlayerManager.Instance.currentColorDiamonds + PlayerManager.Instance.currentAddTime + PlayerManager.Instance.currentSpreadCandy;
+        int candyNums = PlayerManager.Instance.currentCandy;
+        int killsNums = PlayerManager.Instance.currentKill + PlayerManager.Instance.currentKillBoss;
 
         // Time left below zero (a level without a time goal, or one past it) earns none. The cast
         // truncates toward zero, so 12.9 s yields 64 coins, not 64.5.
-        UnitySingletonPersistent<PlayerManager>.Instance.timeLeftCoins = (int)(Mathf.Max(timeLeft, 0f) * 5f);
-        UnitySingletonPersistent<PlayerManager>.Instance.lengthCoins = (int)(playerLength * 3f);
-        UnitySingletonPersistent<PlayerManager>.Instance.powerUpsCoins = powerUpsNums * 8 + UnitySingletonPersistent<PlayerManager>.Instance.currentCoins * 2;
-        UnitySingletonPersistent<PlayerManager>.Instance.candyCoins = candyNums;
-        UnitySingletonPersistent<PlayerManager>.Instance.killSnakesCoins = killsNums * 15;
+        PlayerManager.Instance.timeLeftCoins = (int)(Mathf.Max(timeLeft, 0f) * 5f);
+        PlayerManager.Instance.lengthCoins = (int)(playerLength * 3f);
+        PlayerManager.Instance.powerUpsCoins = powerUpsNums * 8 + PlayerManager.Instance.currentCoins * 2;
+        PlayerManager.Instance.candyCoins = candyNums;
+        PlayerManager.Instance.killSnakesCoins = killsNums * 15;
 
-        UnitySingletonPersistent<PlayerManager>.Instance.levelCoins = UnitySingletonPersistent<PlayerManager>.Instance.timeLeftCoins + UnitySingletonPersistent<PlayerManager>.Instance.lengthCoins + UnitySingletonPersistent<PlayerManager>.Instance.powerUpsCoins + UnitySingletonPersistent<PlayerManager>.Instance.candyCoins + UnitySingletonPersistent<PlayerManager>.Instance.killSnakesCoins;
+        PlayerManager.Instance.levelCoins = PlayerManager.Instance.timeLeftCoins + PlayerManager.Instance.lengthCoins + PlayerManager.Instance.powerUpsCoins + PlayerManager.Instance.candyCoins + PlayerManager.Instance.killSnakesCoins;
 
-        UnitySingletonPersistent<PlayerManager>.Instance.totalCoins += UnitySingletonPersistent<PlayerManager>.Instance.levelCoins;
+        PlayerManager.Instance.totalCoins += PlayerManager.Instance.levelCoins;
     }
 
     /// <summary>
@@ -263,27 +263,27 @@ public class GameStateCutSceneSuccess : FSMGameState
         float score = 0f;
         int levelID = 0;
 
-        if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Adventure)
+        if (PlayerManager.Instance.gameMode == GameMode.Adventure)
         {
-            score = UnitySingletonPersistent<PlayerManager>.Instance.currentSpendTime;
-            levelID = UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID - 1;
+            score = PlayerManager.Instance.currentSpendTime;
+            levelID = PlayerManager.Instance.singleLevelID - 1;
         }
-        else if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.TimeTrial)
+        else if (PlayerManager.Instance.gameMode == GameMode.TimeTrial)
         {
-            score = UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints;
-            levelID = UnitySingletonPersistent<PlayerManager>.Instance.currentTimeTrialLevelID;
+            score = PlayerManager.Instance.currentCandyPoints;
+            levelID = PlayerManager.Instance.currentTimeTrialLevelID;
         }
-        else if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
+        else if (PlayerManager.Instance.gameMode == GameMode.Challenge)
         {
-            score = UnitySingletonPersistent<PlayerManager>.Instance.currentSpendTime;
-            levelID = UnitySingletonPersistent<PlayerManager>.Instance.currentChallengeLevelID;
+            score = PlayerManager.Instance.currentSpendTime;
+            levelID = PlayerManager.Instance.currentChallengeLevelID;
         }
 
         // Only level IDs from 1 to 20 are recorded. An adventure level ID of 0, or the wrapped
         // value of -1, is skipped.
         if (levelID > 0 && levelID < 21)
         {
-            UnitySingletonPersistent<RankManager>.Instance.AddRankData(UnitySingletonPersistent<PlayerManager>.Instance.gameMode, levelID, UnitySingletonPersistent<PlayerManager>.Instance.playerName, score);
+            RankManager.Instance.AddRankData(PlayerManager.Instance.gameMode, levelID, PlayerManager.Instance.playerName, score);
         }
     }
 }

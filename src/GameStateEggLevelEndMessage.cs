@@ -16,21 +16,21 @@ public class GameStateEggLevelEndMessage : FSMGameState
 
     public override void OnEnter()
     {
-        UnitySingletonPersistent<UIManager>.Instance.dialogMainMenu.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogMainMenuBackground.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
+        UIManager.Instance.dialogMainMenu.SetActive(false);
+        UIManager.Instance.dialogMainMenuBackground.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(true);
 
         // The localized text marks line breaks as {{NewLine}}; they are replaced with real
         // newlines, and one more is appended at the end.
-        string content = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-EggLevelEnd"].Replace("{{NewLine}}", System.Environment.NewLine) + System.Environment.NewLine;
-        UnitySingletonPersistent<UIManager>.Instance.ShowMessageDialog(ref messageAnimationTimer, content);
+        string content = LanguageManager.Instance.baseLanguageDict["LevelMessage-EggLevelEnd"].Replace("{{NewLine}}", System.Environment.NewLine) + System.Environment.NewLine;
+        UIManager.Instance.ShowMessageDialog(ref messageAnimationTimer, content);
     }
 
     public override void OnExit()
     {
-        UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
+        UIManager.Instance.dialogLevelMessage.SetActive(false);
+        UIManager.Instance.uiBackground.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(false);
     }
 
     public override void Update()
@@ -54,10 +54,10 @@ public class GameStateEggLevelEndMessage : FSMGameState
     {
         float speed = 5f;
         float change = speed * messageAnimationTimer.GetDuration();
-        UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale = new Vector3(UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale.x + change, UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale.y + change, 1f);
-        if (UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale.x > 1f)
+        UIManager.Instance.dialogLevelMessage.transform.localScale = new Vector3(UIManager.Instance.dialogLevelMessage.transform.localScale.x + change, UIManager.Instance.dialogLevelMessage.transform.localScale.y + change, 1f);
+        if (UIManager.Instance.dialogLevelMessage.transform.localScale.x > 1f)
         {
-            UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale = new Vector3(1f, 1f, 1f);
+            UIManager.Instance.dialogLevelMessage.transform.localScale = new Vector3(1f, 1f, 1f);
             messageAnimationTimer.SetActive(false);
         }
     }

@@ -17,12 +17,12 @@ public class GameStateEnterName : FSMGameState
 
     public override void OnEnter()
     {
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
-        UnitySingletonPersistent<UIManager>.Instance.dialogEnterName.SetActive(true);
+        UIManager.Instance.uiBlack.SetActive(true);
+        UIManager.Instance.dialogEnterName.SetActive(true);
 
         // Only children that have a ButtonHover are toggled, and each of them must also have a
         // Button.
-        foreach (Transform child in UnitySingletonPersistent<UIManager>.Instance.dialogEnterName.transform)
+        foreach (Transform child in UIManager.Instance.dialogEnterName.transform)
         {
             if (child.GetComponent<ButtonHover>() != null)
             {
@@ -36,16 +36,16 @@ public class GameStateEnterName : FSMGameState
         enterNameInput.Select();
         enterNameInput.ActivateInputField();
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIDialogPop();
+        SoundManager.Instance.PlayUIDialogPop();
     }
 
     public override void OnExit()
     {
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogEnterName.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(false);
+        UIManager.Instance.dialogEnterName.SetActive(false);
 
         // The buttons are disabled on exit so the hidden dialog cannot take input.
-        foreach (Transform child in UnitySingletonPersistent<UIManager>.Instance.dialogEnterName.transform)
+        foreach (Transform child in UIManager.Instance.dialogEnterName.transform)
         {
             if (child.GetComponent<ButtonHover>() != null)
             {

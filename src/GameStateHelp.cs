@@ -28,21 +28,21 @@ public class GameStateHelp : FSMGameState
 
         // The child names must match the dialog's hierarchy; Find returns null otherwise, and the
         // .gameObject access fails.
-        buttonNext = UnitySingletonPersistent<UIManager>.Instance.dialogHelp.transform.Find("Help_BtnNext").gameObject;
-        buttonPrev = UnitySingletonPersistent<UIManager>.Instance.dialogHelp.transform.Find("Help_BtnPrev").gameObject;
-        helpContent = UnitySingletonPersistent<UIManager>.Instance.dialogHelp.transform.Find("Panel/HelpContent").GetComponent<Image>();
+        buttonNext = UIManager.Instance.dialogHelp.transform.Find("Help_BtnNext").gameObject;
+        buttonPrev = UIManager.Instance.dialogHelp.transform.Find("Help_BtnPrev").gameObject;
+        helpContent = UIManager.Instance.dialogHelp.transform.Find("Panel/HelpContent").GetComponent<Image>();
     }
 
     public void NextPage()
     {
         SetNewPage(currentPage + 1);
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUINextPage();
+        SoundManager.Instance.PlayUINextPage();
     }
 
     public void PrevPage()
     {
         SetNewPage(currentPage - 1);
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIPrevPage();
+        SoundManager.Instance.PlayUIPrevPage();
     }
 
     /// <summary>
@@ -67,8 +67,8 @@ public class GameStateHelp : FSMGameState
 
     public override void OnEnter()
     {
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
-        UnitySingletonPersistent<UIManager>.Instance.dialogHelp.SetActive(true);
+        UIManager.Instance.uiBlack.SetActive(true);
+        UIManager.Instance.dialogHelp.SetActive(true);
 
         currentPage = 1;
         newPage = 1;
@@ -79,13 +79,13 @@ public class GameStateHelp : FSMGameState
 
         SetHelpListVisible();
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIDialogPop();
+        SoundManager.Instance.PlayUIDialogPop();
     }
 
     public override void OnExit()
     {
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogHelp.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(false);
+        UIManager.Instance.dialogHelp.SetActive(false);
     }
 
     public override void Update()
@@ -154,46 +154,46 @@ public class GameStateHelp : FSMGameState
         pageNumber = 1;
         for (int i = 1; i <= 10; i++)
         {
-            UnitySingletonPersistent<UIManager>.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page2/List" + i.ToString()).gameObject.SetActive(false);
-            UnitySingletonPersistent<UIManager>.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page3/List" + i.ToString()).gameObject.SetActive(false);
+            UIManager.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page2/List" + i.ToString()).gameObject.SetActive(false);
+            UIManager.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page3/List" + i.ToString()).gameObject.SetActive(false);
         }
 
         // Challenge unlock shows everything.
-        if (UnitySingletonPersistent<PlayerManager>.Instance.challengeModeUnlock)
+        if (PlayerManager.Instance.challengeModeUnlock)
         {
             pageNumber = 3;
             for (int i = 1; i <= 10; i++)
             {
-                UnitySingletonPersistent<UIManager>.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page2/List" + i.ToString()).gameObject.SetActive(true);
-                UnitySingletonPersistent<UIManager>.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page3/List" + i.ToString()).gameObject.SetActive(true);
+                UIManager.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page2/List" + i.ToString()).gameObject.SetActive(true);
+                UIManager.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page3/List" + i.ToString()).gameObject.SetActive(true);
             }
         }
-        else if (UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID == 0)
+        else if (PlayerManager.Instance.singleLevelID == 0)
         {
             pageNumber = 1;
         }
-        else if (UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID >= 1 && UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID <= 10)
+        else if (PlayerManager.Instance.singleLevelID >= 1 && PlayerManager.Instance.singleLevelID <= 10)
         {
             pageNumber = 2;
             // At levels 1 to 10, one tip per level reached is shown on page 2. For example,
             // singleLevelID 4 shows List1 to List4.
-            for (int i = 1; i <= UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID; i++)
+            for (int i = 1; i <= PlayerManager.Instance.singleLevelID; i++)
             {
-                UnitySingletonPersistent<UIManager>.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page2/List" + i.ToString()).gameObject.SetActive(true);
+                UIManager.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page2/List" + i.ToString()).gameObject.SetActive(true);
             }
         }
-        else if (UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID >= 11 && UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID <= UnitySingletonPersistent<ConfigManager>.Instance.levelNumber + 1)
+        else if (PlayerManager.Instance.singleLevelID >= 11 && PlayerManager.Instance.singleLevelID <= ConfigManager.Instance.levelNumber + 1)
         {
             pageNumber = 3;
             for (int i = 1; i <= 10; i++)
             {
-                UnitySingletonPersistent<UIManager>.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page2/List" + i.ToString()).gameObject.SetActive(true);
+                UIManager.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page2/List" + i.ToString()).gameObject.SetActive(true);
             }
             // At level 11 and above, page 2 is full, and page 3 shows singleLevelID - 10 tips,
             // capped at 10.
-            for (int i = 1; i <= Mathf.Min(UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID - 10, 10); i++)
+            for (int i = 1; i <= Mathf.Min(PlayerManager.Instance.singleLevelID - 10, 10); i++)
             {
-                UnitySingletonPersistent<UIManager>.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page3/List" + i.ToString()).gameObject.SetActive(true);
+                UIManager.Instance.dialogHelp.transform.Find("Panel/HelpContent/Page3/List" + i.ToString()).gameObject.SetActive(true);
             }
         }
     }

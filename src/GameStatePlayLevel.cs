@@ -81,31 +81,31 @@ public class GameStatePlayLevel : FSMGameState
     // Public methods go here
     public override void OnEnter() 
     {
-        UnitySingletonPersistent<UIManager>.Instance.dialogMainMenu.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogMainMenuBackground.SetActive(false);
+        UIManager.Instance.dialogMainMenu.SetActive(false);
+        UIManager.Instance.dialogMainMenuBackground.SetActive(false);
 
         challengeAddCandyPointsTimer.SetActive(false);
-        if(UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
+        if(PlayerManager.Instance.gameMode == GameMode.Challenge)
         {
             challengeAddCandyPointsTimer.SetActive(true);
         }
 
-        UnitySingletonPersistent<LevelManager>.Instance.isPaused = false;
-        UnitySingletonPersistent<UIManager>.Instance.windowPlayLevel.SetActive(true);
+        LevelManager.Instance.isPaused = false;
+        UIManager.Instance.windowPlayLevel.SetActive(true);
 
-        if(UnitySingletonPersistent<ConfigManager>.Instance.isMarketVideoMode)
+        if(ConfigManager.Instance.isMarketVideoMode)
         {
-            UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.SetActive(false);
+            UIManager.Instance.dialogPlayLevelToolBar.SetActive(false);
         }
         else
         {
-            UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.SetActive(true);
+            UIManager.Instance.dialogPlayLevelToolBar.SetActive(true);
         }
 
         // Toolbar buttons are disabled in OnExit, so they must be re-enabled on every entry. Only
         // children with a ButtonHover are touched, and each of those is expected to also carry a
         // Button.
-        foreach(Transform child in UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.transform)
+        foreach(Transform child in UIManager.Instance.dialogPlayLevelToolBar.transform)
         {
             if(child.GetComponent<ButtonHover>() != null)
             {
@@ -114,15 +114,15 @@ public class GameStatePlayLevel : FSMGameState
             }
         }
 
-        UnitySingletonPersistent<UIManager>.Instance.toolBarClock.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.toolBarPoints.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.toolBarLength.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.toolBarCoin.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.toolBarKilled.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.toolBarChest.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.toolBarRank.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.toolBarDiamond.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.toolBarBoss.SetActive(false);
+        UIManager.Instance.toolBarClock.SetActive(false);
+        UIManager.Instance.toolBarPoints.SetActive(false);
+        UIManager.Instance.toolBarLength.SetActive(false);
+        UIManager.Instance.toolBarCoin.SetActive(false);
+        UIManager.Instance.toolBarKilled.SetActive(false);
+        UIManager.Instance.toolBarChest.SetActive(false);
+        UIManager.Instance.toolBarRank.SetActive(false);
+        UIManager.Instance.toolBarDiamond.SetActive(false);
+        UIManager.Instance.toolBarBoss.SetActive(false);
     }
 
     // Override the OnExit method to add exit behavior for this state
@@ -131,10 +131,10 @@ public class GameStatePlayLevel : FSMGameState
         // Stops the challenge bonus so it cannot add points once the play state is left.
         challengeAddCandyPointsTimer.SetActive(false);
 
-        UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.SetActive(false);
+        UIManager.Instance.dialogPlayLevelToolBar.SetActive(false);
         // Mirrors the enable loop in OnEnter, so toolbar buttons cannot be clicked from other
         // states.
-        foreach(Transform child in UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.transform)
+        foreach(Transform child in UIManager.Instance.dialogPlayLevelToolBar.transform)
         {
             if(child.GetComponent<ButtonHover>() != null)
             {
@@ -143,7 +143,7 @@ public class GameStatePlayLevel : FSMGameState
             }
         }
 
-        UnitySingletonPersistent<UIManager>.Instance.levelHintBar.gameObject.SetActive(false);
+        UIManager.Instance.levelHintBar.gameObject.SetActive(false);
     }
 
     // Override the Update method to add update behavior for this state
@@ -151,7 +151,7 @@ public class GameStatePlayLevel : FSMGameState
     {
         // Input, candy, revival and challenge bonuses all freeze while paused, including while the
         // goal popup is open.
-        if(!UnitySingletonPersistent<LevelManager>.Instance.isPaused)
+        if(!LevelManager.Instance.isPaused)
         {
             ProcessInput();
 
@@ -159,10 +159,10 @@ public class GameStatePlayLevel : FSMGameState
 
             RelivePlayerSnake();
 
-            UnitySingletonPersistent<GameManager>.Instance.AutoCreateReliveSnake();
-            UnitySingletonPersistent<GameManager>.Instance.AutoCreateRelivePowerUp();
+            GameManager.Instance.AutoCreateReliveSnake();
+            GameManager.Instance.AutoCreateRelivePowerUp();
 
-            if(UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
+            if(PlayerManager.Instance.gameMode == GameMode.Challenge)
             {
                 ChallengeAddCandyPoints();
             }            
@@ -174,7 +174,7 @@ public class GameStatePlayLevel : FSMGameState
         ShowMessageInDelay();
         MessageAnimation();
 
-        UnitySingletonPersistent<UIManager>.Instance.RefreshStatusBar();
+        UIManager.Instance.RefreshStatusBar();
 
         DemoModeGo();
     }
@@ -185,68 +185,68 @@ public class GameStatePlayLevel : FSMGameState
         // the run must not be interrupted.
         if(Input.GetKeyUp(KeyCode.Escape) || Input.GetMouseButtonUp(1))
         {
-            if(!UnitySingletonPersistent<ConfigManager>.Instance.isMarketVideoMode)
+            if(!ConfigManager.Instance.isMarketVideoMode)
             {
-                UnitySingletonPersistent<UIManager>.Instance.PopMenu();
+                UIManager.Instance.PopMenu();
             }
         }
 
         // Debug keys, active only in god mode. R reloads the current level, Up and Down step the
         // level ID, Right and Left jump to the success or retry cutscene, and Space toggles the
         // toolbar.
-        if(UnitySingletonPersistent<ConfigManager>.Instance.GetGodMode())
+        if(ConfigManager.Instance.GetGodMode())
         {
             if(Input.GetKeyUp(KeyCode.R))
             {
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
 
-                ((GameStatePlayLevel) UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState).OpenLevel();
+                ((GameStatePlayLevel) StateManager.Instance.GetGameStateSystem().CurrentState).OpenLevel();
             }
             else if(Input.GetKeyUp(KeyCode.UpArrow))
             {
                 // Stepping down from level 1 gives 0, which is pushed back to 1, so the ID stays
                 // within 1..61.
-                UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID--;
-                if(UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 0)
+                PlayerManager.Instance.currentLevelID--;
+                if(PlayerManager.Instance.currentLevelID == 0)
                 {
-                    UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID = 1;
+                    PlayerManager.Instance.currentLevelID = 1;
                 }
 
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
 
-                ((GameStatePlayLevel) UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState).OpenLevel();
+                ((GameStatePlayLevel) StateManager.Instance.GetGameStateSystem().CurrentState).OpenLevel();
             }
             else if(Input.GetKeyUp(KeyCode.DownArrow))
             {
-                UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID++;
+                PlayerManager.Instance.currentLevelID++;
 
                 // The debug step never goes past level 61.
-                if(UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID > 61)
+                if(PlayerManager.Instance.currentLevelID > 61)
                 {
-                    UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID = 61;
+                    PlayerManager.Instance.currentLevelID = 61;
                 }
 
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
 
-                ((GameStatePlayLevel) UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState).OpenLevel();
+                ((GameStatePlayLevel) StateManager.Instance.GetGameStateSystem().CurrentState).OpenLevel();
             }
             else if(Input.GetKeyUp(KeyCode.RightArrow))
             {
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCutSceneSuccess);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCutSceneSuccess);
             }
             else if(Input.GetKeyUp(KeyCode.LeftArrow))
             {
-                UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCutSceneRetry);
+                StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateCutSceneRetry);
             }
             else if(Input.GetKeyUp(KeyCode.Space))
             {
-                if(UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.activeSelf)
+                if(UIManager.Instance.dialogPlayLevelToolBar.activeSelf)
                 {
-                    UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.SetActive(false);                    
+                    UIManager.Instance.dialogPlayLevelToolBar.SetActive(false);                    
                 }
                 else
                 {
-                    UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.SetActive(true);
+                    UIManager.Instance.dialogPlayLevelToolBar.SetActive(true);
                 }
             }
         }
@@ -261,26 +261,26 @@ public class GameStatePlayLevel : FSMGameState
     {
         //--Small
         smallCandyTimer.SetActive(false);
-        if(UnitySingletonPersistent<LevelManager>.Instance.candyData.smallFrequency != -1.0f)
+        if(LevelManager.Instance.candyData.smallFrequency != -1.0f)
         {
             smallCandyTimer.SetActive(true);
-            smallCandyTimer.SetDuration(UnitySingletonPersistent<LevelManager>.Instance.candyData.smallFrequency);            
+            smallCandyTimer.SetDuration(LevelManager.Instance.candyData.smallFrequency);            
         }        
        
         //--Medium
         mediumCandyTimer.SetActive(false);
-        if(UnitySingletonPersistent<LevelManager>.Instance.candyData.mediumFrequency != -1.0f)
+        if(LevelManager.Instance.candyData.mediumFrequency != -1.0f)
         {
             mediumCandyTimer.SetActive(true);
-            mediumCandyTimer.SetDuration(UnitySingletonPersistent<LevelManager>.Instance.candyData.mediumFrequency);            
+            mediumCandyTimer.SetDuration(LevelManager.Instance.candyData.mediumFrequency);            
         } 
 
         //--Large
         largeCandyTimer.SetActive(false);;
-        if(UnitySingletonPersistent<LevelManager>.Instance.candyData.largeFrequency != -1.0f)
+        if(LevelManager.Instance.candyData.largeFrequency != -1.0f)
         {
             largeCandyTimer.SetActive(true);
-            largeCandyTimer.SetDuration(UnitySingletonPersistent<LevelManager>.Instance.candyData.largeFrequency);            
+            largeCandyTimer.SetDuration(LevelManager.Instance.candyData.largeFrequency);            
         }
 
         if(smallCandyTimer.GetActive())
@@ -291,7 +291,7 @@ public class GameStatePlayLevel : FSMGameState
             {
                 // Reset before spawning, so the next interval starts counting from this spawn.
                 smallCandyTimer.Reset();
-                UnitySingletonPersistent<GameManager>.Instance.GenerateCandy(1, UnitySingletonPersistent<LevelManager>.Instance.candyData.smallNumber, UnitySingletonPersistent<LevelManager>.Instance.candyData.smallDuration, Vector3.zero, false);
+                GameManager.Instance.GenerateCandy(1, LevelManager.Instance.candyData.smallNumber, LevelManager.Instance.candyData.smallDuration, Vector3.zero, false);
             }
         }
 
@@ -302,7 +302,7 @@ public class GameStatePlayLevel : FSMGameState
             if(mediumCandyTimer.IsTimeUp())
             {
                 mediumCandyTimer.Reset();
-                UnitySingletonPersistent<GameManager>.Instance.GenerateCandy(2, UnitySingletonPersistent<LevelManager>.Instance.candyData.mediumNumber, UnitySingletonPersistent<LevelManager>.Instance.candyData.mediumDuration, Vector3.zero, false);
+                GameManager.Instance.GenerateCandy(2, LevelManager.Instance.candyData.mediumNumber, LevelManager.Instance.candyData.mediumDuration, Vector3.zero, false);
             }
         }
 
@@ -313,7 +313,7 @@ public class GameStatePlayLevel : FSMGameState
             if(largeCandyTimer.IsTimeUp())
             {
                 largeCandyTimer.Reset();
-                UnitySingletonPersistent<GameManager>.Instance.GenerateCandy(3, UnitySingletonPersistent<LevelManager>.Instance.candyData.largeNumber, UnitySingletonPersistent<LevelManager>.Instance.candyData.largeDuration, Vector3.zero, false);
+                GameManager.Instance.GenerateCandy(3, LevelManager.Instance.candyData.largeNumber, LevelManager.Instance.candyData.largeDuration, Vector3.zero, false);
             }
         }
     }
@@ -334,7 +334,7 @@ public class GameStatePlayLevel : FSMGameState
                 messageDelayTimer.SetActive(false);
 
                 ShowLevelMessage();
-                UnitySingletonPersistent<SoundManager>.Instance.PlayUIDialogSlide();
+                SoundManager.Instance.PlayUIDialogSlide();
             }
         }
     }
@@ -366,39 +366,39 @@ public class GameStatePlayLevel : FSMGameState
     {
         if(isOpenLevel)
         {
-            UnitySingletonPersistent<GameManager>.Instance.ClearLevelCoroutine();
+            GameManager.Instance.ClearLevelCoroutine();
 
             // In promotional video mode the black fade overlay is kept on, and the demo run fades
             // it out.
-            if(UnitySingletonPersistent<ConfigManager>.Instance.isMarketVideoMode)
+            if(ConfigManager.Instance.isMarketVideoMode)
             {
-                UnitySingletonPersistent<UIManager>.Instance.UIFadeBlack.gameObject.SetActive(true);
+                UIManager.Instance.UIFadeBlack.gameObject.SetActive(true);
             }
             else
             {
-                UnitySingletonPersistent<UIManager>.Instance.UIFadeBlack.gameObject.SetActive(false);
+                UIManager.Instance.UIFadeBlack.gameObject.SetActive(false);
             }
 
             // Reset must come before LoadLevel and CreateLevel, and InitPlayerData after them, so
             // the player state matches the new level.
-            UnitySingletonPersistent<PlayerManager>.Instance.ResetPlayerData();
+            PlayerManager.Instance.ResetPlayerData();
 
             //--Load & Init Level
-            UnitySingletonPersistent<LevelManager>.Instance.LoadLevel(UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID);
-            UnitySingletonPersistent<LevelManager>.Instance.CreateLevel();
+            LevelManager.Instance.LoadLevel(PlayerManager.Instance.currentLevelID);
+            LevelManager.Instance.CreateLevel();
 
             //--Player
-            UnitySingletonPersistent<PlayerManager>.Instance.InitPlayerData();
+            PlayerManager.Instance.InitPlayerData();
             AdjustToolBarIconPosition();
 
-            UnitySingletonPersistent<UIManager>.Instance.RefreshToolBarLevelText();
+            UIManager.Instance.RefreshToolBarLevelText();
 
-            if(UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
+            if(PlayerManager.Instance.gameMode == GameMode.Challenge)
             {
                 // currentChallengeLevelID is 1-based and indexes levelChallengeRate at ID-1, so it
                 // must be at least 1. For example, 300 candy points at a rate of 0.5 gives 150
                 // points per tick. A result of 250 would be capped to 200.
-                challengeAddCandyPointsValue = Mathf.RoundToInt(UnitySingletonPersistent<LevelManager>.Instance.successData.CandyPoints*GameLogic.levelChallengeRate[UnitySingletonPersistent<PlayerManager>.Instance.currentChallengeLevelID-1]);
+                challengeAddCandyPointsValue = Mathf.RoundToInt(LevelManager.Instance.successData.CandyPoints*GameLogic.levelChallengeRate[PlayerManager.Instance.currentChallengeLevelID-1]);
                 if(challengeAddCandyPointsValue > 200)
                 {
                     challengeAddCandyPointsValue = 200;
@@ -407,67 +407,67 @@ public class GameStatePlayLevel : FSMGameState
 
             // Returns the points text to its default animation, in case a red flash from a
             // challenge tick was still playing.
-            UnitySingletonPersistent<UIManager>.Instance.toolBarIconPoints_TextController.Play("Default", 1, 0.0f);
+            UIManager.Instance.toolBarIconPoints_TextController.Play("Default", 1, 0.0f);
 
             //--Music
-            UnitySingletonPersistent<SoundManager>.Instance.TitleFadeOut(0.5f);
-            UnitySingletonPersistent<SoundManager>.Instance.CreditFadeOut(0.5f);
+            SoundManager.Instance.TitleFadeOut(0.5f);
+            SoundManager.Instance.CreditFadeOut(0.5f);
 
             // Fades out every other scene track and fades in the matching one only if it is not
             // already playing, so staying on the same background keeps the music running.
             // Background IDs other than 1 to 4 fall back to the scene 1 track.
-            if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 1)
+            if(LevelManager.Instance.sceneData.BackgroundID == 1)
             {
-                UnitySingletonPersistent<SoundManager>.Instance.Scene2FadeOut(0.5f);
-                UnitySingletonPersistent<SoundManager>.Instance.Scene3FadeOut(0.5f);
-                UnitySingletonPersistent<SoundManager>.Instance.Scene4FadeOut(0.5f);
+                SoundManager.Instance.Scene2FadeOut(0.5f);
+                SoundManager.Instance.Scene3FadeOut(0.5f);
+                SoundManager.Instance.Scene4FadeOut(0.5f);
 
-                if(!UnitySingletonPersistent<SoundManager>.Instance.musicScene1.isPlaying)
+                if(!SoundManager.Instance.musicScene1.isPlaying)
                 {
-                    UnitySingletonPersistent<SoundManager>.Instance.Scene1FadeIn(1.5f);
+                    SoundManager.Instance.Scene1FadeIn(1.5f);
                 }
             }
-            else if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+            else if(LevelManager.Instance.sceneData.BackgroundID == 2)
             {
-                UnitySingletonPersistent<SoundManager>.Instance.Scene1FadeOut(0.5f);
-                UnitySingletonPersistent<SoundManager>.Instance.Scene3FadeOut(0.5f);
-                UnitySingletonPersistent<SoundManager>.Instance.Scene4FadeOut(0.5f);
+                SoundManager.Instance.Scene1FadeOut(0.5f);
+                SoundManager.Instance.Scene3FadeOut(0.5f);
+                SoundManager.Instance.Scene4FadeOut(0.5f);
                 
-                if(!UnitySingletonPersistent<SoundManager>.Instance.musicScene2.isPlaying)
+                if(!SoundManager.Instance.musicScene2.isPlaying)
                 {
-                    UnitySingletonPersistent<SoundManager>.Instance.Scene2FadeIn(1.5f);
+                    SoundManager.Instance.Scene2FadeIn(1.5f);
                 }
             }
-            else if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 3)
+            else if(LevelManager.Instance.sceneData.BackgroundID == 3)
             {
-                UnitySingletonPersistent<SoundManager>.Instance.Scene2FadeOut(0.5f);
-                UnitySingletonPersistent<SoundManager>.Instance.Scene1FadeOut(0.5f);
-                UnitySingletonPersistent<SoundManager>.Instance.Scene4FadeOut(0.5f);
+                SoundManager.Instance.Scene2FadeOut(0.5f);
+                SoundManager.Instance.Scene1FadeOut(0.5f);
+                SoundManager.Instance.Scene4FadeOut(0.5f);
 
-                if(!UnitySingletonPersistent<SoundManager>.Instance.musicScene3.isPlaying)
+                if(!SoundManager.Instance.musicScene3.isPlaying)
                 {
-                    UnitySingletonPersistent<SoundManager>.Instance.Scene3FadeIn(1.5f);
+                    SoundManager.Instance.Scene3FadeIn(1.5f);
                 }
             }
-            else if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 4)
+            else if(LevelManager.Instance.sceneData.BackgroundID == 4)
             {
-                UnitySingletonPersistent<SoundManager>.Instance.Scene2FadeOut(0.5f);
-                UnitySingletonPersistent<SoundManager>.Instance.Scene3FadeOut(0.5f);
-                UnitySingletonPersistent<SoundManager>.Instance.Scene1FadeOut(0.5f);
+                SoundManager.Instance.Scene2FadeOut(0.5f);
+                SoundManager.Instance.Scene3FadeOut(0.5f);
+                SoundManager.Instance.Scene1FadeOut(0.5f);
 
-                if(!UnitySingletonPersistent<SoundManager>.Instance.musicScene4.isPlaying)
+                if(!SoundManager.Instance.musicScene4.isPlaying)
                 {
-                    UnitySingletonPersistent<SoundManager>.Instance.Scene4FadeIn(1.5f);
+                    SoundManager.Instance.Scene4FadeIn(1.5f);
                 }
             }
             else
             {
-                UnitySingletonPersistent<SoundManager>.Instance.Scene2FadeOut(0.5f);
-                UnitySingletonPersistent<SoundManager>.Instance.Scene3FadeOut(0.5f);
-                UnitySingletonPersistent<SoundManager>.Instance.Scene4FadeOut(0.5f);
-                if(!UnitySingletonPersistent<SoundManager>.Instance.musicScene1.isPlaying)
+                SoundManager.Instance.Scene2FadeOut(0.5f);
+                SoundManager.Instance.Scene3FadeOut(0.5f);
+                SoundManager.Instance.Scene4FadeOut(0.5f);
+                if(!SoundManager.Instance.musicScene1.isPlaying)
                 {
-                    UnitySingletonPersistent<SoundManager>.Instance.Scene1FadeIn(1.5f);
+                    SoundManager.Instance.Scene1FadeIn(1.5f);
                 }
             }
             
@@ -477,17 +477,17 @@ public class GameStatePlayLevel : FSMGameState
             // A normal run shows the goal popup after a short delay. A promotional run skips it
             // and gives the player snake to the AI. The AIControl component is added only if it is
             // missing, so reloads do not stack components.
-            if(!UnitySingletonPersistent<ConfigManager>.Instance.isMarketVideoMode)
+            if(!ConfigManager.Instance.isMarketVideoMode)
             {
                 messageDelayTimer.SetActive(true);
             }
             else
             {
                 //--AI Auto
-                AIControl ai = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.GetComponent<AIControl>();
+                AIControl ai = PlayerManager.Instance.playerSnake.GetComponent<AIControl>();
                 if(ai == null)
                 {
-                    ai = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.gameObject.AddComponent<AIControl>();
+                    ai = PlayerManager.Instance.playerSnake.gameObject.AddComponent<AIControl>();
                 }
                 ai.Enable();
                 ai.SetAIType(206);
@@ -502,7 +502,7 @@ public class GameStatePlayLevel : FSMGameState
     /// </summary>
     public void DemoModeGo()
     {
-        if(UnitySingletonPersistent<ConfigManager>.Instance.isMarketVideoMode)
+        if(ConfigManager.Instance.isMarketVideoMode)
         {
             if(demoModeTimer.GetActive())
             {
@@ -510,23 +510,23 @@ public class GameStatePlayLevel : FSMGameState
 
                 // The 101 check comes before the 102 check, so the switch to 102 and the 102 test
                 // can happen in the same frame if the timer is already past 14.
-                if(UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 101)
+                if(PlayerManager.Instance.currentLevelID == 101)
                 {
                     if(demoModeTimer.GetTime() >= 7.0f)
                     {
-                        UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID = 102;
-                        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
+                        PlayerManager.Instance.currentLevelID = 102;
+                        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
 
-                        ((GameStatePlayLevel)UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState).OpenLevel();
+                        ((GameStatePlayLevel)StateManager.Instance.GetGameStateSystem().CurrentState).OpenLevel();
                     }
                 }
 
-                if(UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 102)
+                if(PlayerManager.Instance.currentLevelID == 102)
                 {
                     if(demoModeTimer.GetTime() >= 14.0f)
                     {
-                        UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID = 103;                
-                        UnitySingletonPersistent<GameManager>.Instance.DemoModeFadeOut();
+                        PlayerManager.Instance.currentLevelID = 103;                
+                        GameManager.Instance.DemoModeFadeOut();
                     }
                 }
 
@@ -550,143 +550,143 @@ public class GameStatePlayLevel : FSMGameState
     /// </summary>
     public void ShowLevelMessage()
     {
-        UnitySingletonPersistent<LevelManager>.Instance.isPaused = true;
+        LevelManager.Instance.isPaused = true;
 
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
-        UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.SetActive(true);
+        UIManager.Instance.uiBlack.SetActive(true);
+        UIManager.Instance.dialogLevelMessage.SetActive(true);
 
-        UnitySingletonPersistent<UIManager>.Instance.AvatarSnake.gameObject.SetActive(false);
+        UIManager.Instance.AvatarSnake.gameObject.SetActive(false);
 
-        UnitySingletonPersistent<UIManager>.Instance.AvatarLength.gameObject.SetActive(false);
+        UIManager.Instance.AvatarLength.gameObject.SetActive(false);
 
-        UnitySingletonPersistent<UIManager>.Instance.AvatarMagnet.gameObject.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.AvatarTimer.gameObject.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.AvatarEmiter.gameObject.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.AvatarEgg.gameObject.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.AvatarLollipop.gameObject.SetActive(false);
+        UIManager.Instance.AvatarMagnet.gameObject.SetActive(false);
+        UIManager.Instance.AvatarTimer.gameObject.SetActive(false);
+        UIManager.Instance.AvatarEmiter.gameObject.SetActive(false);
+        UIManager.Instance.AvatarEgg.gameObject.SetActive(false);
+        UIManager.Instance.AvatarLollipop.gameObject.SetActive(false);
 
-        UnitySingletonPersistent<UIManager>.Instance.AvatarBoss.gameObject.SetActive(false);
+        UIManager.Instance.AvatarBoss.gameObject.SetActive(false);
 
-        if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.Avatar == AVATARENUM.Snake)
+        if(LevelManager.Instance.sceneData.Avatar == AVATARENUM.Snake)
         {
-            UnitySingletonPersistent<UIManager>.Instance.AvatarSnake.gameObject.SetActive(true);
+            UIManager.Instance.AvatarSnake.gameObject.SetActive(true);
         }
-        else if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.Avatar == AVATARENUM.Length)
+        else if(LevelManager.Instance.sceneData.Avatar == AVATARENUM.Length)
         {
-            UnitySingletonPersistent<UIManager>.Instance.AvatarLength.gameObject.SetActive(true);
+            UIManager.Instance.AvatarLength.gameObject.SetActive(true);
         }
-        else if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.Avatar == AVATARENUM.Magnet)
+        else if(LevelManager.Instance.sceneData.Avatar == AVATARENUM.Magnet)
         {
-            UnitySingletonPersistent<UIManager>.Instance.AvatarMagnet.gameObject.SetActive(true);
+            UIManager.Instance.AvatarMagnet.gameObject.SetActive(true);
         }
-        else if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.Avatar == AVATARENUM.Timer)
+        else if(LevelManager.Instance.sceneData.Avatar == AVATARENUM.Timer)
         {
-            UnitySingletonPersistent<UIManager>.Instance.AvatarTimer.gameObject.SetActive(true);
+            UIManager.Instance.AvatarTimer.gameObject.SetActive(true);
         }
-        else if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.Avatar == AVATARENUM.Emiter)
+        else if(LevelManager.Instance.sceneData.Avatar == AVATARENUM.Emiter)
         {
-            UnitySingletonPersistent<UIManager>.Instance.AvatarEmiter.gameObject.SetActive(true);
+            UIManager.Instance.AvatarEmiter.gameObject.SetActive(true);
         }
-        else if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.Avatar == AVATARENUM.Egg)
+        else if(LevelManager.Instance.sceneData.Avatar == AVATARENUM.Egg)
         {
-            UnitySingletonPersistent<UIManager>.Instance.AvatarEgg.gameObject.SetActive(true);
+            UIManager.Instance.AvatarEgg.gameObject.SetActive(true);
         }
-        else if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.Avatar == AVATARENUM.Lollipop)
+        else if(LevelManager.Instance.sceneData.Avatar == AVATARENUM.Lollipop)
         {
-            UnitySingletonPersistent<UIManager>.Instance.AvatarLollipop.gameObject.SetActive(true);
+            UIManager.Instance.AvatarLollipop.gameObject.SetActive(true);
         }
-        else if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.Avatar == AVATARENUM.Boss)
+        else if(LevelManager.Instance.sceneData.Avatar == AVATARENUM.Boss)
         {
-            UnitySingletonPersistent<UIManager>.Instance.AvatarBoss.gameObject.SetActive(true);
+            UIManager.Instance.AvatarBoss.gameObject.SetActive(true);
         }
         
-        UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale = new Vector3(0.01f, 0.01f, 1.0f);
+        UIManager.Instance.dialogLevelMessage.transform.localScale = new Vector3(0.01f, 0.01f, 1.0f);
         
         // The title and "LevelMessage-YourGoals" keys must exist in baseLanguageDict. Indexing a
         // missing key throws. The per-level hint is optional and is checked with ContainsKey.
-        UnitySingletonPersistent<UIManager>.Instance.LevelMessage_TitleText.text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-TitleText"];
+        UIManager.Instance.LevelMessage_TitleText.text = LanguageManager.Instance.baseLanguageDict["LevelMessage-TitleText"];
 
         string messageText = string.Empty;
 
-        if(UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict.ContainsKey("LevelMessage-Level" + UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID.ToString() + "Hint"))
+        if(LanguageManager.Instance.baseLanguageDict.ContainsKey("LevelMessage-Level" + PlayerManager.Instance.currentLevelID.ToString() + "Hint"))
         {
-            messageText += UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-Level" + UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID.ToString() + "Hint"] + System.Environment.NewLine + System.Environment.NewLine;
+            messageText += LanguageManager.Instance.baseLanguageDict["LevelMessage-Level" + PlayerManager.Instance.currentLevelID.ToString() + "Hint"] + System.Environment.NewLine + System.Environment.NewLine;
         }
 
-        messageText += UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-YourGoals"] + System.Environment.NewLine;
+        messageText += LanguageManager.Instance.baseLanguageDict["LevelMessage-YourGoals"] + System.Environment.NewLine;
 
         //--Goal
-        if(UnitySingletonPersistent<LevelManager>.Instance.successData.Time != -1.0f)
+        if(LevelManager.Instance.successData.Time != -1.0f)
         {
             // Convert.ToInt32 rounds half to even. For example, 90 seconds gives 1.5 and shows 2,
             // and 150 seconds gives 2.5 and also shows 2.
-            string minutes = System.Convert.ToInt32(UnitySingletonPersistent<LevelManager>.Instance.successData.Time/60.0f).ToString();
-            messageText += "<sprite index=0> " + UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-Goals0"].Replace("{{Minutes}}", minutes) + System.Environment.NewLine;
+            string minutes = System.Convert.ToInt32(LevelManager.Instance.successData.Time/60.0f).ToString();
+            messageText += "<sprite index=0> " + LanguageManager.Instance.baseLanguageDict["LevelMessage-Goals0"].Replace("{{Minutes}}", minutes) + System.Environment.NewLine;
         }
         // Candy points use 0, not -1, as the unused marker. The text key depends on the mode.
         // Modes other than these three add no candy line.
-        if(UnitySingletonPersistent<LevelManager>.Instance.successData.CandyPoints != 0)
+        if(LevelManager.Instance.successData.CandyPoints != 0)
         {
-            string candyPoints = UnitySingletonPersistent<LevelManager>.Instance.successData.CandyPoints.ToString();
-            if(UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Adventure)
+            string candyPoints = LevelManager.Instance.successData.CandyPoints.ToString();
+            if(PlayerManager.Instance.gameMode == GameMode.Adventure)
             {
-                messageText += "<sprite index=8> " + UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-Goals8"].Replace("{{CandyPoints}}", candyPoints) + System.Environment.NewLine;
+                messageText += "<sprite index=8> " + LanguageManager.Instance.baseLanguageDict["LevelMessage-Goals8"].Replace("{{CandyPoints}}", candyPoints) + System.Environment.NewLine;
             }
-            else if(UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.TimeTrial)
+            else if(PlayerManager.Instance.gameMode == GameMode.TimeTrial)
             {
-                messageText += "<sprite index=8> " + UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-Goals8-TimeTrial"].Replace("{{CandyPoints}}", candyPoints) + System.Environment.NewLine;
+                messageText += "<sprite index=8> " + LanguageManager.Instance.baseLanguageDict["LevelMessage-Goals8-TimeTrial"].Replace("{{CandyPoints}}", candyPoints) + System.Environment.NewLine;
             }
-            else if(UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
+            else if(PlayerManager.Instance.gameMode == GameMode.Challenge)
             {
-                messageText += "<sprite index=8> " + UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-Goals8-Challenge"].Replace("{{CandyPoints}}", candyPoints) + System.Environment.NewLine;
+                messageText += "<sprite index=8> " + LanguageManager.Instance.baseLanguageDict["LevelMessage-Goals8-Challenge"].Replace("{{CandyPoints}}", candyPoints) + System.Environment.NewLine;
             }
             
         }
-        if(UnitySingletonPersistent<LevelManager>.Instance.successData.PlayerLength != -1.0f)
+        if(LevelManager.Instance.successData.PlayerLength != -1.0f)
         {
-            string PlayerLength = UnitySingletonPersistent<LevelManager>.Instance.successData.PlayerLength.ToString();
-            messageText += "<sprite index=1> " + UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-Goals1"].Replace("{{Length}}", PlayerLength) + System.Environment.NewLine;
+            string PlayerLength = LevelManager.Instance.successData.PlayerLength.ToString();
+            messageText += "<sprite index=1> " + LanguageManager.Instance.baseLanguageDict["LevelMessage-Goals1"].Replace("{{Length}}", PlayerLength) + System.Environment.NewLine;
         }
-        if(UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelPowerUpCoin"] != -1.0f)
+        if(LevelManager.Instance.successData.Dict["levelPowerUpCoin"] != -1.0f)
         {
-            string levelPowerUpCoin = UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelPowerUpCoin"].ToString();
-            messageText += "<sprite index=2> " + UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-Goals2"].Replace("{{Coins}}", levelPowerUpCoin) + System.Environment.NewLine;
+            string levelPowerUpCoin = LevelManager.Instance.successData.Dict["levelPowerUpCoin"].ToString();
+            messageText += "<sprite index=2> " + LanguageManager.Instance.baseLanguageDict["LevelMessage-Goals2"].Replace("{{Coins}}", levelPowerUpCoin) + System.Environment.NewLine;
         }
-        if(UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelKilled"] != -1.0f)
+        if(LevelManager.Instance.successData.Dict["levelKilled"] != -1.0f)
         {
-            string levelKilled = UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelKilled"].ToString();
-            messageText += "<sprite index=3> " + UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-Goals3"].Replace("{{Enemies}}", levelKilled) +  System.Environment.NewLine;
+            string levelKilled = LevelManager.Instance.successData.Dict["levelKilled"].ToString();
+            messageText += "<sprite index=3> " + LanguageManager.Instance.baseLanguageDict["LevelMessage-Goals3"].Replace("{{Enemies}}", levelKilled) +  System.Environment.NewLine;
         }
-        if(UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelPowerUpChest"] != -1.0f)
+        if(LevelManager.Instance.successData.Dict["levelPowerUpChest"] != -1.0f)
         {
-            string levelPowerUpChest = UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelPowerUpChest"].ToString(); 
-            messageText += "<sprite index=4> " + UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-Goals4"].Replace("{{Chests}}", levelPowerUpChest) + System.Environment.NewLine;
+            string levelPowerUpChest = LevelManager.Instance.successData.Dict["levelPowerUpChest"].ToString(); 
+            messageText += "<sprite index=4> " + LanguageManager.Instance.baseLanguageDict["LevelMessage-Goals4"].Replace("{{Chests}}", levelPowerUpChest) + System.Environment.NewLine;
         }
-        if(UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelPlayerTopNumber"] != -1.0f)
+        if(LevelManager.Instance.successData.Dict["levelPlayerTopNumber"] != -1.0f)
         {
-            string levelPlayerTopNumber = UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelPlayerTopNumber"].ToString();
-            messageText += "<sprite index=5> " + UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-Goals5"].Replace("{{Rank}}", levelPlayerTopNumber) + System.Environment.NewLine;
+            string levelPlayerTopNumber = LevelManager.Instance.successData.Dict["levelPlayerTopNumber"].ToString();
+            messageText += "<sprite index=5> " + LanguageManager.Instance.baseLanguageDict["LevelMessage-Goals5"].Replace("{{Rank}}", levelPlayerTopNumber) + System.Environment.NewLine;
         }
-        if(UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelPowerUpDiamond"] != -1.0f)
+        if(LevelManager.Instance.successData.Dict["levelPowerUpDiamond"] != -1.0f)
         {
-            string levelPowerUpDiamond = UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelPowerUpDiamond"].ToString();
-            messageText += "<sprite index=6> " + UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-Goals6"].Replace("{{Diamonds}}", levelPowerUpDiamond) + System.Environment.NewLine;
+            string levelPowerUpDiamond = LevelManager.Instance.successData.Dict["levelPowerUpDiamond"].ToString();
+            messageText += "<sprite index=6> " + LanguageManager.Instance.baseLanguageDict["LevelMessage-Goals6"].Replace("{{Diamonds}}", levelPowerUpDiamond) + System.Environment.NewLine;
         }
-        if(UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelKilledBoss"] != -1.0f)
+        if(LevelManager.Instance.successData.Dict["levelKilledBoss"] != -1.0f)
         {
-            string levelKilledBoss = UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelKilledBoss"].ToString();
-            messageText += "<sprite index=7> " + UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-Goals7"].Replace("{{Bosses}}", levelKilledBoss) + System.Environment.NewLine;
+            string levelKilledBoss = LevelManager.Instance.successData.Dict["levelKilledBoss"].ToString();
+            messageText += "<sprite index=7> " + LanguageManager.Instance.baseLanguageDict["LevelMessage-Goals7"].Replace("{{Bosses}}", levelKilledBoss) + System.Environment.NewLine;
         }
         
-        UnitySingletonPersistent<UIManager>.Instance.LevelMessage_MessageText.text = messageText;
+        UIManager.Instance.LevelMessage_MessageText.text = messageText;
 
-        RectTransform dialogLevelMessageRectTransform = UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.GetComponent<RectTransform>();
-        RectTransform dialogGoalMiddleRectTransform = UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.Find("BackgroundMiddle").GetComponent<RectTransform>();
+        RectTransform dialogLevelMessageRectTransform = UIManager.Instance.dialogLevelMessage.GetComponent<RectTransform>();
+        RectTransform dialogGoalMiddleRectTransform = UIManager.Instance.dialogLevelMessage.transform.Find("BackgroundMiddle").GetComponent<RectTransform>();
 
         // ForceMeshUpdate is needed so renderedHeight reflects the text set just above in this
         // same frame.
-        UnitySingletonPersistent<UIManager>.Instance.LevelMessage_MessageText.ForceMeshUpdate();
-        float messageHeight = UnitySingletonPersistent<UIManager>.Instance.LevelMessage_MessageText.renderedHeight;
+        UIManager.Instance.LevelMessage_MessageText.ForceMeshUpdate();
+        float messageHeight = UIManager.Instance.LevelMessage_MessageText.renderedHeight;
         // Worked example: a rendered height of 60 is raised to 100. The dialog height becomes 331
         // + 100 = 431. The middle background is placed at y = -131 - 50 = -181 with a height of
         // 109.
@@ -698,7 +698,7 @@ public class GameStatePlayLevel : FSMGameState
         dialogGoalMiddleRectTransform.anchoredPosition = new Vector3(0.0f, -131.0f-messageHeight/2.0f, 0.0f);
         dialogGoalMiddleRectTransform.sizeDelta = new Vector2(dialogGoalMiddleRectTransform.sizeDelta.x, messageHeight+9.0f);
         
-        UnitySingletonPersistent<UIManager>.Instance.LevelMessage_MessageText.rectTransform.sizeDelta = new Vector2(UnitySingletonPersistent<UIManager>.Instance.LevelMessage_MessageText.rectTransform.sizeDelta.x, messageHeight);
+        UIManager.Instance.LevelMessage_MessageText.rectTransform.sizeDelta = new Vector2(UIManager.Instance.LevelMessage_MessageText.rectTransform.sizeDelta.x, messageHeight);
                 
         // Starts the grow animation only after layout is final.
         messageAnimationTimer.SetActive(true);
@@ -713,16 +713,16 @@ public class GameStatePlayLevel : FSMGameState
     {
         float animationSpeedMultiplyNumber = 5.0f;
         float scaleStep = animationSpeedMultiplyNumber*messageAnimationTimer.GetDuration();
-        UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale = new Vector3(UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale.x+scaleStep, UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale.y+scaleStep, 1.0f);
-        if(UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale.x > 1.0f)
+        UIManager.Instance.dialogLevelMessage.transform.localScale = new Vector3(UIManager.Instance.dialogLevelMessage.transform.localScale.x+scaleStep, UIManager.Instance.dialogLevelMessage.transform.localScale.y+scaleStep, 1.0f);
+        if(UIManager.Instance.dialogLevelMessage.transform.localScale.x > 1.0f)
         {
-            UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            UIManager.Instance.dialogLevelMessage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
             messageAnimationTimer.SetActive(false);
 
-            if(UnitySingletonPersistent<LevelManager>.Instance.sceneData.NewFeature)
+            if(LevelManager.Instance.sceneData.NewFeature)
             {
-                UnitySingletonPersistent<SoundManager>.Instance.PlayUINewFeature();
+                SoundManager.Instance.PlayUINewFeature();
             }
         }
     }
@@ -737,20 +737,20 @@ public class GameStatePlayLevel : FSMGameState
 
         float x = 0.0f;
 
-        if(UnitySingletonPersistent<LevelManager>.Instance.successData.Time != -1.0f)
+        if(LevelManager.Instance.successData.Time != -1.0f)
         {
             x = 120.0f;
-            tempRectTransform = UnitySingletonPersistent<UIManager>.Instance.toolBarPoints.GetComponent<RectTransform>();
+            tempRectTransform = UIManager.Instance.toolBarPoints.GetComponent<RectTransform>();
             tempRectTransform.anchoredPosition = new Vector2(x, tempRectTransform.anchoredPosition.y);
 
             x = -120.0f;
-            tempRectTransform = UnitySingletonPersistent<UIManager>.Instance.toolBarClock.GetComponent<RectTransform>();
+            tempRectTransform = UIManager.Instance.toolBarClock.GetComponent<RectTransform>();
             tempRectTransform.anchoredPosition = new Vector2(x, tempRectTransform.anchoredPosition.y);
         }
         else
         {
             x = 0.0f;
-            tempRectTransform = UnitySingletonPersistent<UIManager>.Instance.toolBarPoints.GetComponent<RectTransform>();
+            tempRectTransform = UIManager.Instance.toolBarPoints.GetComponent<RectTransform>();
             tempRectTransform.anchoredPosition = new Vector2(x, tempRectTransform.anchoredPosition.y);
         }
     }
@@ -773,83 +773,83 @@ public class GameStatePlayLevel : FSMGameState
             {
                 iconCount++;
                 x = (iconCount-1)*153.0f+iconCount*30.0f;
-                tempRectTransform = UnitySingletonPersistent<UIManager>.Instance.toolBarPoints.GetComponent<RectTransform>();
+                tempRectTransform = UIManager.Instance.toolBarPoints.GetComponent<RectTransform>();
                 tempRectTransform.anchoredPosition = new Vector2(x, tempRectTransform.anchoredPosition.y);
             }
             else if(i == 2)
             {
                 iconCount++;
                 x = (iconCount-1)*153.0f+iconCount*30.0f;
-                tempRectTransform = UnitySingletonPersistent<UIManager>.Instance.toolBarClock.GetComponent<RectTransform>();
+                tempRectTransform = UIManager.Instance.toolBarClock.GetComponent<RectTransform>();
                 tempRectTransform.anchoredPosition = new Vector2(x, tempRectTransform.anchoredPosition.y);
             }
             else if(i == 3)
             {
-                if(UnitySingletonPersistent<LevelManager>.Instance.successData.PlayerLength != -1.0f)
+                if(LevelManager.Instance.successData.PlayerLength != -1.0f)
                 {
                     iconCount++;
                     x = (iconCount-1)*153.0f+iconCount*30.0f;
-                    tempRectTransform = UnitySingletonPersistent<UIManager>.Instance.toolBarLength.GetComponent<RectTransform>();
+                    tempRectTransform = UIManager.Instance.toolBarLength.GetComponent<RectTransform>();
                     tempRectTransform.anchoredPosition = new Vector2(x, tempRectTransform.anchoredPosition.y);
                 }
             }
             else if(i == 4)
             {
-                if(UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelPowerUpCoin"] != -1)
+                if(LevelManager.Instance.successData.Dict["levelPowerUpCoin"] != -1)
                 {
                     iconCount++;
                     x = (iconCount-1)*153.0f+iconCount*30.0f;
-                    tempRectTransform = UnitySingletonPersistent<UIManager>.Instance.toolBarCoin.GetComponent<RectTransform>();
+                    tempRectTransform = UIManager.Instance.toolBarCoin.GetComponent<RectTransform>();
                     tempRectTransform.anchoredPosition = new Vector2(x, tempRectTransform.anchoredPosition.y);
                 }
             }
             else if(i == 5)
             {
-                if(UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelKilled"] != -1)
+                if(LevelManager.Instance.successData.Dict["levelKilled"] != -1)
                 {
                     iconCount++;
                     x = (iconCount-1)*153.0f+iconCount*30.0f;
-                    tempRectTransform = UnitySingletonPersistent<UIManager>.Instance.toolBarKilled.GetComponent<RectTransform>();
+                    tempRectTransform = UIManager.Instance.toolBarKilled.GetComponent<RectTransform>();
                     tempRectTransform.anchoredPosition = new Vector2(x, tempRectTransform.anchoredPosition.y);
                 }
             }
             else if(i == 6)
             {
-                if(UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelPowerUpChest"] != -1)
+                if(LevelManager.Instance.successData.Dict["levelPowerUpChest"] != -1)
                 {
                     iconCount++;
                     x = (iconCount-1)*153.0f+iconCount*30.0f;
-                    tempRectTransform = UnitySingletonPersistent<UIManager>.Instance.toolBarChest.GetComponent<RectTransform>();
+                    tempRectTransform = UIManager.Instance.toolBarChest.GetComponent<RectTransform>();
                     tempRectTransform.anchoredPosition = new Vector2(x, tempRectTransform.anchoredPosition.y);
                 }
             }
             else if(i == 7)
             {
-                if(UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelPlayerTopNumber"] != -1)
+                if(LevelManager.Instance.successData.Dict["levelPlayerTopNumber"] != -1)
                 {
                     iconCount++;
                     x = (iconCount-1)*153.0f+iconCount*30.0f;
-                    tempRectTransform = UnitySingletonPersistent<UIManager>.Instance.toolBarRank.GetComponent<RectTransform>();
+                    tempRectTransform = UIManager.Instance.toolBarRank.GetComponent<RectTransform>();
                     tempRectTransform.anchoredPosition = new Vector2(x, tempRectTransform.anchoredPosition.y);
                 }
             }
             else if(i == 8)
             {
-                if(UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelPowerUpDiamond"] != -1)
+                if(LevelManager.Instance.successData.Dict["levelPowerUpDiamond"] != -1)
                 {
                     iconCount++;
                     x = (iconCount-1)*153.0f+iconCount*30.0f;
-                    tempRectTransform = UnitySingletonPersistent<UIManager>.Instance.toolBarDiamond.GetComponent<RectTransform>();
+                    tempRectTransform = UIManager.Instance.toolBarDiamond.GetComponent<RectTransform>();
                     tempRectTransform.anchoredPosition = new Vector2(x, tempRectTransform.anchoredPosition.y);
                 }
             }
             else if(i == 9)
             {
-                if(UnitySingletonPersistent<LevelManager>.Instance.successData.Dict["levelKilledBoss"] != -1)
+                if(LevelManager.Instance.successData.Dict["levelKilledBoss"] != -1)
                 {
                     iconCount++;
                     x = (iconCount-1)*153.0f+iconCount*30.0f;
-                    tempRectTransform = UnitySingletonPersistent<UIManager>.Instance.toolBarBoss.GetComponent<RectTransform>();
+                    tempRectTransform = UIManager.Instance.toolBarBoss.GetComponent<RectTransform>();
                     tempRectTransform.anchoredPosition = new Vector2(x, tempRectTransform.anchoredPosition.y);
                 }
             }
@@ -863,22 +863,22 @@ public class GameStatePlayLevel : FSMGameState
     /// </summary>
     public void ExitDemoMode()
     {
-        UnitySingletonPersistent<ConfigManager>.Instance.isMarketVideoMode = false; 
+        ConfigManager.Instance.isMarketVideoMode = false; 
         Cursor.visible = true;
-        UnitySingletonPersistent<SoundManager>.Instance.SetSoundVolume(UnitySingletonPersistent<ConfigManager>.Instance.soundVolume);
-        UnitySingletonPersistent<PlayerManager>.Instance.showMarketVideo = false;
-        UnitySingletonPersistent<PlayerManager>.Instance.SavePlayerData();
-        if(UnitySingletonPersistent<UIManager>.Instance.playLevelFrom == "MainMenu_AdventureButton")
+        SoundManager.Instance.SetSoundVolume(ConfigManager.Instance.soundVolume);
+        PlayerManager.Instance.showMarketVideo = false;
+        PlayerManager.Instance.SavePlayerData();
+        if(UIManager.Instance.playLevelFrom == "MainMenu_AdventureButton")
         {
-            UnitySingletonPersistent<UIManager>.Instance.StartSingleLevel();
+            UIManager.Instance.StartSingleLevel();
         }
-        else if(UnitySingletonPersistent<UIManager>.Instance.playLevelFrom == "MainMenu_TeamModeButton")
+        else if(UIManager.Instance.playLevelFrom == "MainMenu_TeamModeButton")
         {
-            UnitySingletonPersistent<UIManager>.Instance.StartTeamLevel();
+            UIManager.Instance.StartTeamLevel();
         }
-        else if(UnitySingletonPersistent<UIManager>.Instance.playLevelFrom == "MainMenu_MiniGameButton")
+        else if(UIManager.Instance.playLevelFrom == "MainMenu_MiniGameButton")
         {
-            UnitySingletonPersistent<UIManager>.Instance.StartMiniLevel();
+            UIManager.Instance.StartMiniLevel();
         }
     }
     
@@ -894,7 +894,7 @@ public class GameStatePlayLevel : FSMGameState
 
                 relivePlayerTimer.SetActive(false);
 
-                UnitySingletonPersistent<GameManager>.Instance.RelivePlayer();
+                GameManager.Instance.RelivePlayer();
             }
         }
     }
@@ -913,9 +913,9 @@ public class GameStatePlayLevel : FSMGameState
             {
                 challengeAddCandyPointsTimer.Reset();
 
-                UnitySingletonPersistent<LevelManager>.Instance.successData.CandyPoints += challengeAddCandyPointsValue;
+                LevelManager.Instance.successData.CandyPoints += challengeAddCandyPointsValue;
 
-                UnitySingletonPersistent<UIManager>.Instance.toolBarIconPoints_TextController.Play("PointsTextColorRed", 1, 0.0f);
+                UIManager.Instance.toolBarIconPoints_TextController.Play("PointsTextColorRed", 1, 0.0f);
             }
         }
     }

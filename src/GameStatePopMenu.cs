@@ -12,16 +12,16 @@ public class GameStatePopMenu : FSMGameState
 
   public override void OnEnter()
   {
-    UnitySingletonPersistent<LevelManager>.Instance.isPaused = true;
+    LevelManager.Instance.isPaused = true;
 
-    UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
-    UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.SetActive(true);
-    UnitySingletonPersistent<UIManager>.Instance.dialogPopMenu.SetActive(true);
+    UIManager.Instance.uiBlack.SetActive(true);
+    UIManager.Instance.dialogPlayLevelToolBar.SetActive(true);
+    UIManager.Instance.dialogPopMenu.SetActive(true);
 
     {
       // Only children carrying a ButtonHover are touched; such children are assumed to also have a
       // Button, or GetComponent returns null and throws.
-      foreach (Transform t in UnitySingletonPersistent<UIManager>.Instance.dialogPopMenu.transform)
+      foreach (Transform t in UIManager.Instance.dialogPopMenu.transform)
       {
         if (t.GetComponent<ButtonHover>() == null)
         {
@@ -33,18 +33,18 @@ public class GameStatePopMenu : FSMGameState
       }
     }
 
-    UnitySingletonPersistent<SoundManager>.Instance.PlayUIDialogPop();
+    SoundManager.Instance.PlayUIDialogPop();
   }
 
   public override void OnExit()
   {
-    UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
-    UnitySingletonPersistent<UIManager>.Instance.dialogPlayLevelToolBar.SetActive(false);
-    UnitySingletonPersistent<UIManager>.Instance.dialogPopMenu.SetActive(false);
+    UIManager.Instance.uiBlack.SetActive(false);
+    UIManager.Instance.dialogPlayLevelToolBar.SetActive(false);
+    UIManager.Instance.dialogPopMenu.SetActive(false);
 
     {
       // Buttons are disabled again on exit so they cannot react while the menu is hidden.
-      foreach (Transform t in UnitySingletonPersistent<UIManager>.Instance.dialogPopMenu.transform)
+      foreach (Transform t in UIManager.Instance.dialogPopMenu.transform)
       {
         if (t.GetComponent<ButtonHover>() == null)
         {

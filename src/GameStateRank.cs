@@ -25,20 +25,20 @@ public class GameStateRank : FSMGameState
 
   public override void OnEnter()
   {
-    if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.TimeTrial)
+    if (PlayerManager.Instance.gameMode == GameMode.TimeTrial)
     {
-      dialogForm = UnitySingletonPersistent<UIManager>.Instance.dialogTimeTrialRank;
+      dialogForm = UIManager.Instance.dialogTimeTrialRank;
     }
-    else if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
+    else if (PlayerManager.Instance.gameMode == GameMode.Challenge)
     {
-      dialogForm = UnitySingletonPersistent<UIManager>.Instance.dialogChallengeRank;
+      dialogForm = UIManager.Instance.dialogChallengeRank;
     }
 
-    UnitySingletonPersistent<LevelManager>.Instance.isPaused = true;
-    UnitySingletonPersistent<UIManager>.Instance.dialogMainMenuBackground.SetActive(false);
-    UnitySingletonPersistent<UIManager>.Instance.dialogMainMenu.SetActive(false);
-    UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(true);
-    UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
+    LevelManager.Instance.isPaused = true;
+    UIManager.Instance.dialogMainMenuBackground.SetActive(false);
+    UIManager.Instance.dialogMainMenu.SetActive(false);
+    UIManager.Instance.uiBackground.SetActive(true);
+    UIManager.Instance.uiBlack.SetActive(true);
     // dialogForm is set only for TimeTrial and Challenge; in any other mode it keeps its earlier
     // value and may be null here.
     dialogForm.SetActive(true);
@@ -56,8 +56,8 @@ public class GameStateRank : FSMGameState
       timer.Reset();
       timer.SetActive(false);
     }
-    UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(false);
-    UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
+    UIManager.Instance.uiBackground.SetActive(false);
+    UIManager.Instance.uiBlack.SetActive(false);
     dialogForm.SetActive(false);
   }
 
@@ -150,7 +150,7 @@ public class GameStateRank : FSMGameState
   {
     dialogForm.transform.localScale = new Vector3(1f, 1f, 1f);
     numberChangeTimer.SetActive(true);
-    UnitySingletonPersistent<SoundManager>.Instance.PlayUIRankWrite();
+    SoundManager.Instance.PlayUIRankWrite();
   }
 
   public void NumberAdd()
@@ -163,10 +163,10 @@ public class GameStateRank : FSMGameState
 
     // Adventure and Challenge values are times, so they are shown as minutes instead of a raw
     // number.
-    if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Adventure ||
-        UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
+    if (PlayerManager.Instance.gameMode == GameMode.Adventure ||
+        PlayerManager.Instance.gameMode == GameMode.Challenge)
     {
-      t = UnitySingletonPersistent<UIManager>.Instance.SecondsToMin(valueLerp);
+      t = UIManager.Instance.SecondsToMin(valueLerp);
     }
 
     dialogForm.transform.Find("Rank" + (rankNumber + 1).ToString() + "/PlayerValue").GetComponent<UnityEngine.UI.Text>().text = t;
@@ -177,10 +177,10 @@ public class GameStateRank : FSMGameState
     // Writes the exact final value, since the last counting frame may stop short of 1.0.
     string t = playerValue.ToString();
 
-    if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Adventure ||
-        UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
+    if (PlayerManager.Instance.gameMode == GameMode.Adventure ||
+        PlayerManager.Instance.gameMode == GameMode.Challenge)
     {
-      t = UnitySingletonPersistent<UIManager>.Instance.SecondsToMin(playerValue);
+      t = UIManager.Instance.SecondsToMin(playerValue);
     }
 
     dialogForm.transform.Find("Rank" + (rankNumber + 1).ToString() + "/PlayerValue").GetComponent<UnityEngine.UI.Text>().text = t;
@@ -212,47 +212,47 @@ public class GameStateRank : FSMGameState
     // One shared effect is moved onto the star just turned yellow, so overlapping pops restart it.
     starEffectAnimator.transform.position = starYellow.transform.position;
     starEffectAnimator.Play("StarPopEffect", 0, 0.0f);
-    UnitySingletonPersistent<SoundManager>.Instance.PlayUnlockButtonStart();
+    SoundManager.Instance.PlayUnlockButtonStart();
   }
 
   public void InitForm()
   {
-    if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Adventure)
+    if (PlayerManager.Instance.gameMode == GameMode.Adventure)
     {
-      playerValue = UnitySingletonPersistent<PlayerManager>.Instance.currentSpendTime;
+      playerValue = PlayerManager.Instance.currentSpendTime;
       // Adventure IDs are one-based, so they are shifted down by one.
-      levelID = UnitySingletonPersistent<PlayerManager>.Instance.singleLevelID - 1;
+      levelID = PlayerManager.Instance.singleLevelID - 1;
     }
-    else if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.TimeTrial)
+    else if (PlayerManager.Instance.gameMode == GameMode.TimeTrial)
     {
-      playerValue = UnitySingletonPersistent<PlayerManager>.Instance.currentCandyPoints;
-      levelID = UnitySingletonPersistent<PlayerManager>.Instance.currentTimeTrialLevelID;
+      playerValue = PlayerManager.Instance.currentCandyPoints;
+      levelID = PlayerManager.Instance.currentTimeTrialLevelID;
     }
-    else if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
+    else if (PlayerManager.Instance.gameMode == GameMode.Challenge)
     {
-      playerValue = UnitySingletonPersistent<PlayerManager>.Instance.currentSpendTime;
-      levelID = UnitySingletonPersistent<PlayerManager>.Instance.currentChallengeLevelID;
+      playerValue = PlayerManager.Instance.currentSpendTime;
+      levelID = PlayerManager.Instance.currentChallengeLevelID;
     }
 
     // rankNumber is recalculated only for IDs 1 to 20; otherwise it keeps its value from the last
     // entry.
     if (levelID > 0 && levelID < 21)
     {
-      rankNumber = UnitySingletonPersistent<RankManager>.Instance.GetRankNumber(UnitySingletonPersistent<PlayerManager>.Instance.gameMode, levelID, UnitySingletonPersistent<PlayerManager>.Instance.playerName, playerValue);
+      rankNumber = RankManager.Instance.GetRankNumber(PlayerManager.Instance.gameMode, levelID, PlayerManager.Instance.playerName, playerValue);
     }
 
     // Five rows are filled from the stored table for this mode and level.
     for (int i = 0; i < 5; i++)
     {
-      RankData rData = UnitySingletonPersistent<RankManager>.Instance.GetRankData(UnitySingletonPersistent<PlayerManager>.Instance.gameMode, levelID, i);
+      RankData rData = RankManager.Instance.GetRankData(PlayerManager.Instance.gameMode, levelID, i);
       Transform rank = dialogForm.transform.Find("Rank" + (i + 1).ToString());
 
       string t = rData.playerValue.ToString();
 
-      if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Adventure ||
-        UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
+      if (PlayerManager.Instance.gameMode == GameMode.Adventure ||
+        PlayerManager.Instance.gameMode == GameMode.Challenge)
       {
-        t = UnitySingletonPersistent<UIManager>.Instance.SecondsToMin(rData.playerValue);
+        t = UIManager.Instance.SecondsToMin(rData.playerValue);
       }
 
       rank.Find("PlayerName").GetComponent<UnityEngine.UI.Text>().text = rData.playerName;
@@ -264,7 +264,7 @@ public class GameStateRank : FSMGameState
       if (i == rankNumber)
       {
         // set display values; a result that stayed off the board shows in the last row
-        rank.Find("PlayerName").GetComponent<UnityEngine.UI.Text>().text = UnitySingletonPersistent<PlayerManager>.Instance.playerName;
+        rank.Find("PlayerName").GetComponent<UnityEngine.UI.Text>().text = PlayerManager.Instance.playerName;
         rank.Find("PlayerValue").GetComponent<UnityEngine.UI.Text>().text = "0";
         // The player's row starts with gray stars so StarPop can reveal them one by one.
         SetRankStar(rank, 4);
@@ -274,7 +274,7 @@ public class GameStateRank : FSMGameState
     // Starts nearly invisible; a scale of exactly 0 is avoided.
     dialogForm.transform.localScale = new Vector3(0.01f, 0.01f, 1);
     windowAnimationTimer.SetActive(true);
-    UnitySingletonPersistent<SoundManager>.Instance.PlayUIDialogSlide();
+    SoundManager.Instance.PlayUIDialogSlide();
   }
 
   /// <summary>

@@ -15,21 +15,21 @@ public class GameStateRanking : FSMGameState
 
   public override void OnEnter()
   {
-    UnitySingletonPersistent<LevelManager>.Instance.isPaused = true;
-    UnitySingletonPersistent<UIManager>.Instance.dialogMainMenuBackground.SetActive(false);
-    UnitySingletonPersistent<UIManager>.Instance.dialogMainMenu.SetActive(false);
-    UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(true);
-    UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
-    UnitySingletonPersistent<UIManager>.Instance.dialogRanking.SetActive(true);
+    LevelManager.Instance.isPaused = true;
+    UIManager.Instance.dialogMainMenuBackground.SetActive(false);
+    UIManager.Instance.dialogMainMenu.SetActive(false);
+    UIManager.Instance.uiBackground.SetActive(true);
+    UIManager.Instance.uiBlack.SetActive(true);
+    UIManager.Instance.dialogRanking.SetActive(true);
 
     InitForm();
   }
 
   public override void OnExit()
   {
-    UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(false);
-    UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
-    UnitySingletonPersistent<UIManager>.Instance.dialogRanking.SetActive(false);
+    UIManager.Instance.uiBackground.SetActive(false);
+    UIManager.Instance.uiBlack.SetActive(false);
+    UIManager.Instance.dialogRanking.SetActive(false);
   }
 
   public override void Update()
@@ -60,13 +60,13 @@ public class GameStateRanking : FSMGameState
       windowScale = 1f;
     }
 
-    UnitySingletonPersistent<UIManager>.Instance.dialogRanking.transform.localScale = new Vector3(windowScale, windowScale, 1);
+    UIManager.Instance.dialogRanking.transform.localScale = new Vector3(windowScale, windowScale, 1);
   }
 
   public void PopupFinished()
   {
     // Forces exact full size once the timer ends.
-    UnitySingletonPersistent<UIManager>.Instance.dialogRanking.transform.localScale = new Vector3(1f, 1f, 1f);
+    UIManager.Instance.dialogRanking.transform.localScale = new Vector3(1f, 1f, 1f);
   }
 
   public void InitForm()
@@ -74,22 +74,22 @@ public class GameStateRanking : FSMGameState
     // Labels are set before the page and data are chosen so the first shown frame is already
     // localized.
     ChangeLanguage();
-    UnitySingletonPersistent<UIManager>.Instance.DialogRanking_ShowPage("page1");
-    UnitySingletonPersistent<UIManager>.Instance.DialogRanking_SetData("adventure");
-    UnitySingletonPersistent<UIManager>.Instance.DialogRanking_Select("Ranking_BtnAdventure");
+    UIManager.Instance.DialogRanking_ShowPage("page1");
+    UIManager.Instance.DialogRanking_SetData("adventure");
+    UIManager.Instance.DialogRanking_Select("Ranking_BtnAdventure");
     // The dialog is shrunk after its content is set so WindowPopup grows it from almost zero.
-    UnitySingletonPersistent<UIManager>.Instance.dialogRanking.transform.localScale = new Vector3(0.01f, 0.01f, 1);
+    UIManager.Instance.dialogRanking.transform.localScale = new Vector3(0.01f, 0.01f, 1);
     windowAnimationTimer.SetActive(true);
-    UnitySingletonPersistent<SoundManager>.Instance.PlayUIDialogSlide();
+    SoundManager.Instance.PlayUIDialogSlide();
   }
 
   public void ChangeLanguage()
   {
     // Each key is read with the dictionary indexer, so a key missing from baseLanguageDict throws.
-    UnitySingletonPersistent<UIManager>.Instance.dialogRanking.transform.Find("HeadLine/HeadLine_Text").GetComponent<UnityEngine.UI.Text>().text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Ranking-TitleText"];
-    UnitySingletonPersistent<UIManager>.Instance.dialogRanking.transform.Find("Ranking_BtnAdventure/Text").GetComponent<TMPro.TextMeshProUGUI>().text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Ranking-ButtonAdventure"];
-    UnitySingletonPersistent<UIManager>.Instance.dialogRanking.transform.Find("Ranking_BtnTimeTrial/Text").GetComponent<TMPro.TextMeshProUGUI>().text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Ranking-ButtonTimeTrial"];
-    UnitySingletonPersistent<UIManager>.Instance.dialogRanking.transform.Find("Ranking_BtnChallenge/Text").GetComponent<TMPro.TextMeshProUGUI>().text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Ranking-ButtonChallenge"];
-    UnitySingletonPersistent<UIManager>.Instance.dialogRanking.transform.Find("Ranking_BtnPersonal/Text").GetComponent<TMPro.TextMeshProUGUI>().text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Ranking-ButtonPersonal"];
+    UIManager.Instance.dialogRanking.transform.Find("HeadLine/HeadLine_Text").GetComponent<UnityEngine.UI.Text>().text = LanguageManager.Instance.baseLanguageDict["Ranking-TitleText"];
+    UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnAdventure/Text").GetComponent<TMPro.TextMeshProUGUI>().text = LanguageManager.Instance.baseLanguageDict["Ranking-ButtonAdventure"];
+    UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnTimeTrial/Text").GetComponent<TMPro.TextMeshProUGUI>().text = LanguageManager.Instance.baseLanguageDict["Ranking-ButtonTimeTrial"];
+    UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnChallenge/Text").GetComponent<TMPro.TextMeshProUGUI>().text = LanguageManager.Instance.baseLanguageDict["Ranking-ButtonChallenge"];
+    UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnPersonal/Text").GetComponent<TMPro.TextMeshProUGUI>().text = LanguageManager.Instance.baseLanguageDict["Ranking-ButtonPersonal"];
   }
 }

@@ -14,18 +14,18 @@ public class GameStateRetry : FSMGameState
 
   public override void OnEnter()
   {
-    UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
-    UnitySingletonPersistent<UIManager>.Instance.dialogRetry.SetActive(true);
-    UnitySingletonPersistent<UIManager>.Instance.dialogRetry.transform.localScale = new Vector3(0.01f, 0.01f, 1);
+    UIManager.Instance.uiBlack.SetActive(true);
+    UIManager.Instance.dialogRetry.SetActive(true);
+    UIManager.Instance.dialogRetry.transform.localScale = new Vector3(0.01f, 0.01f, 1);
 
     // The text must be localized before it is measured, or the old string's height is used.
-    UnitySingletonPersistent<UIManager>.Instance.ChangeRetryLanguage();
+    UIManager.Instance.ChangeRetryLanguage();
 
-    RectTransform tr = UnitySingletonPersistent<UIManager>.Instance.dialogRetry.GetComponent<RectTransform>();
-    RectTransform rec = UnitySingletonPersistent<UIManager>.Instance.dialogRetry.transform.Find("BackgroundMiddle").GetComponent<RectTransform>();
+    RectTransform tr = UIManager.Instance.dialogRetry.GetComponent<RectTransform>();
+    RectTransform rec = UIManager.Instance.dialogRetry.transform.Find("BackgroundMiddle").GetComponent<RectTransform>();
     // ForceMeshUpdate makes renderedHeight reflect the new text in this frame.
-    UnitySingletonPersistent<UIManager>.Instance.Retry_MessageText.ForceMeshUpdate();
-    float messageHeight = UnitySingletonPersistent<UIManager>.Instance.Retry_MessageText.renderedHeight;
+    UIManager.Instance.Retry_MessageText.ForceMeshUpdate();
+    float messageHeight = UIManager.Instance.Retry_MessageText.renderedHeight;
 
     // A minimum height of 100 keeps short messages from collapsing the panel.
     if (messageHeight < 100f)
@@ -38,17 +38,17 @@ public class GameStateRetry : FSMGameState
 
     rec.anchoredPosition = new Vector3(0f, -100f, 0);
     rec.sizeDelta = new Vector2(rec.sizeDelta.x, messageHeight);
-    UnitySingletonPersistent<UIManager>.Instance.Retry_MessageText.rectTransform.sizeDelta = new Vector2(UnitySingletonPersistent<UIManager>.Instance.Retry_MessageText.rectTransform.sizeDelta.x, messageHeight);
+    UIManager.Instance.Retry_MessageText.rectTransform.sizeDelta = new Vector2(UIManager.Instance.Retry_MessageText.rectTransform.sizeDelta.x, messageHeight);
 
     windowAnimationTimer.SetActive(true);
 
-    UnitySingletonPersistent<SoundManager>.Instance.PlayUIDialogSlide();
+    SoundManager.Instance.PlayUIDialogSlide();
   }
 
   public override void OnExit()
   {
-    UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
-    UnitySingletonPersistent<UIManager>.Instance.dialogRetry.SetActive(false);
+    UIManager.Instance.uiBlack.SetActive(false);
+    UIManager.Instance.dialogRetry.SetActive(false);
   }
 
   public override void Update()
@@ -72,29 +72,29 @@ public class GameStateRetry : FSMGameState
     float pass = 9f;
     float animationSpeed = pass * windowAnimationTimer.GetDuration();
 
-    UnitySingletonPersistent<UIManager>.Instance.dialogRetry.transform.localScale = new Vector3(
-      UnitySingletonPersistent<UIManager>.Instance.dialogRetry.transform.localScale.x + animationSpeed,
-      UnitySingletonPersistent<UIManager>.Instance.dialogRetry.transform.localScale.y + animationSpeed,
+    UIManager.Instance.dialogRetry.transform.localScale = new Vector3(
+      UIManager.Instance.dialogRetry.transform.localScale.x + animationSpeed,
+      UIManager.Instance.dialogRetry.transform.localScale.y + animationSpeed,
       1);
 
     // Clamps the overshoot, stops growing and plays the fail sound once.
-    if (UnitySingletonPersistent<UIManager>.Instance.dialogRetry.transform.localScale.x > 1f)
+    if (UIManager.Instance.dialogRetry.transform.localScale.x > 1f)
     {
-      UnitySingletonPersistent<UIManager>.Instance.dialogRetry.transform.localScale = new Vector3(1f, 1f, 1);
+      UIManager.Instance.dialogRetry.transform.localScale = new Vector3(1f, 1f, 1);
       windowAnimationTimer.SetActive(false);
-      UnitySingletonPersistent<SoundManager>.Instance.PlayUIRetryFail();
+      SoundManager.Instance.PlayUIRetryFail();
     }
   }
 
   public void RefreshScoreData()
   {
-    float timeLeftNum = UnitySingletonPersistent<PlayerManager>.Instance.currentLeftTime;
-    float lengthNum = UnitySingletonPersistent<PlayerManager>.Instance.currentPlayerLength;
-    int frogNum = UnitySingletonPersistent<PlayerManager>.Instance.currentMouthUp +
-                  UnitySingletonPersistent<PlayerManager>.Instance.currentSpeedUp +
-                  UnitySingletonPersistent<PlayerManager>.Instance.currentGrowUp;
-    int candyNum = UnitySingletonPersistent<PlayerManager>.Instance.currentCandy;
-    int killNum = UnitySingletonPersistent<PlayerManager>.Instance.currentKill + UnitySingletonPersistent<PlayerManager>.Instance.currentKillBoss;
+    float timeLeftNum = PlayerManager.Instance.currentLeftTime;
+    float lengthNum = PlayerManager.Instance.currentPlayerLength;
+    int frogNum = PlayerManager.Instance.currentMouthUp +
+                  PlayerManager.Instance.currentSpeedUp +
+                  PlayerManager.Instance.currentGrowUp;
+    int candyNum = PlayerManager.Instance.currentCandy;
+    int killNum = PlayerManager.Instance.currentKill + PlayerManager.Instance.currentKillBoss;
 
     // Weights: 6 per second left, 3 per length unit, 10 per frog pickup, 1 per candy, 15 per kill.
     int timeLeftScore = (int)(timeLeftNum * 6.0f);

@@ -12,7 +12,7 @@ public class GameStateScore : FSMGameState
         stateType = GAMESTATETYPE.GameStateScore;
 
         // Get unit parent
-        Transform unitParent = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("Unit");
+        Transform unitParent = UIManager.Instance.dialogScore.transform.Find("Unit");
         // Cache all unit variable
         int i = 0;
         foreach (Transform child in unitParent)
@@ -24,23 +24,23 @@ public class GameStateScore : FSMGameState
         }
 
         // Cache key
-        TimeLeftKey = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("TimeLeftKey").GetComponent<Text>();
-        LengthKey = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("LengthKey").GetComponent<Text>();
-        PowerUpsKey = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("PowerUpsKey").GetComponent<Text>();
-        CandyKey = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("CandyKey").GetComponent<Text>();
-        KillSnakesKey = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("KillSnakesKey").GetComponent<Text>();
-        LevelCoinsKey = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("LevelCoinsKey").GetComponent<Text>();
-        TotalCoinsKey = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("TotalCoinsKey").GetComponent<Text>();
+        TimeLeftKey = UIManager.Instance.dialogScore.transform.Find("TimeLeftKey").GetComponent<Text>();
+        LengthKey = UIManager.Instance.dialogScore.transform.Find("LengthKey").GetComponent<Text>();
+        PowerUpsKey = UIManager.Instance.dialogScore.transform.Find("PowerUpsKey").GetComponent<Text>();
+        CandyKey = UIManager.Instance.dialogScore.transform.Find("CandyKey").GetComponent<Text>();
+        KillSnakesKey = UIManager.Instance.dialogScore.transform.Find("KillSnakesKey").GetComponent<Text>();
+        LevelCoinsKey = UIManager.Instance.dialogScore.transform.Find("LevelCoinsKey").GetComponent<Text>();
+        TotalCoinsKey = UIManager.Instance.dialogScore.transform.Find("TotalCoinsKey").GetComponent<Text>();
 
         // Cache value
-        TimeLeftValue = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("TimeLeftValue").GetComponent<Text>();
-        LengthValue = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("LengthValue").GetComponent<Text>();
-        PowerUpsValue = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("PowerUpsValue").GetComponent<Text>();
-        CandyValue = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("CandyValue").GetComponent<Text>();
-        KillSnakesValue = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("KillSnakesValue").GetComponent<Text>();
-        LevelCoinsValue = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("LevelCoinsValue").GetComponent<Text>();
-        TotalCoinsValue = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("TotalCoinsValue").GetComponent<Text>();
-        ScoreText_LevelNumber = UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.Find("ScoreText_LevelNumber").GetComponent<Text>();
+        TimeLeftValue = UIManager.Instance.dialogScore.transform.Find("TimeLeftValue").GetComponent<Text>();
+        LengthValue = UIManager.Instance.dialogScore.transform.Find("LengthValue").GetComponent<Text>();
+        PowerUpsValue = UIManager.Instance.dialogScore.transform.Find("PowerUpsValue").GetComponent<Text>();
+        CandyValue = UIManager.Instance.dialogScore.transform.Find("CandyValue").GetComponent<Text>();
+        KillSnakesValue = UIManager.Instance.dialogScore.transform.Find("KillSnakesValue").GetComponent<Text>();
+        LevelCoinsValue = UIManager.Instance.dialogScore.transform.Find("LevelCoinsValue").GetComponent<Text>();
+        TotalCoinsValue = UIManager.Instance.dialogScore.transform.Find("TotalCoinsValue").GetComponent<Text>();
+        ScoreText_LevelNumber = UIManager.Instance.dialogScore.transform.Find("ScoreText_LevelNumber").GetComponent<Text>();
 
         // Change font
         ChangeFont();
@@ -51,11 +51,11 @@ public class GameStateScore : FSMGameState
     #region BuildIn Function
     public override void OnEnter()
     {
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
-        UnitySingletonPersistent<UIManager>.Instance.dialogScore.SetActive(true);
+        UIManager.Instance.uiBlack.SetActive(true);
+        UIManager.Instance.dialogScore.SetActive(true);
         // The dialog starts almost invisible and is grown by WindowPopup. Update sets it to
         // exactly 1 when the popup finishes.
-        UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.localScale = new Vector3(0.01f, 0.01f, 1.0f);
+        UIManager.Instance.dialogScore.transform.localScale = new Vector3(0.01f, 0.01f, 1.0f);
 
         // Reset timer
         windowAnimationTimer.Reset();
@@ -76,14 +76,14 @@ public class GameStateScore : FSMGameState
         RefreshScoreData();
 
         // Sound
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIDialogSlide();
+        SoundManager.Instance.PlayUIDialogSlide();
     }
 
     public override void OnExit()
     {
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.EffectRays.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogScore.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(false);
+        UIManager.Instance.EffectRays.SetActive(false);
+        UIManager.Instance.dialogScore.SetActive(false);
     }
 
     // Update is called once per frame
@@ -115,13 +115,13 @@ public class GameStateScore : FSMGameState
                 // Counting stops after 1.1 seconds of frame time (1.3 minus 0.2), whatever the
                 // frame rate, and the display then snaps to the real levelCoins. A running sum
                 // that went past or fell short of the total is corrected here.
-                currentCoins = UnitySingletonPersistent<PlayerManager>.Instance.levelCoins;
+                currentCoins = PlayerManager.Instance.levelCoins;
                 startCalcCoins = false;
                 soundDuration = 1.3f;
                 // The total coins row is revealed only once the level coins have finished
                 // counting. RefreshScoreData hides it on every entry.
                 TotalCoinsValue.gameObject.SetActive(true);
-                UnitySingletonPersistent<SoundManager>.Instance.PlayUIScoreTotalCoins();
+                SoundManager.Instance.PlayUIScoreTotalCoins();
             }
 
             LevelCoinsValue.text = currentCoins.ToString("N0");
@@ -144,7 +144,7 @@ public class GameStateScore : FSMGameState
                 CalcCoins();
 
                 // Sound
-                UnitySingletonPersistent<SoundManager>.Instance.PlayUIScoreCoins();
+                SoundManager.Instance.PlayUIScoreCoins();
             }
         }
     }
@@ -165,23 +165,23 @@ public class GameStateScore : FSMGameState
         float scale = size * windowAnimationTimer.GetDuration();
 
         // Change localscale to popup window
-        UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.localScale = new Vector3(
-            UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.localScale.x + scale,
-            UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.localScale.y + scale, 1.0f);
+        UIManager.Instance.dialogScore.transform.localScale = new Vector3(
+            UIManager.Instance.dialogScore.transform.localScale.x + scale,
+            UIManager.Instance.dialogScore.transform.localScale.y + scale, 1.0f);
 
         // Check if localscale arrive normal size, Stop timer
-        if (UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.localScale.x > 1.0f)
+        if (UIManager.Instance.dialogScore.transform.localScale.x > 1.0f)
         {
             // Clamping removes the overshoot from the last step. It also ends the animation, so
             // the rays, the sound and the congratulation timer start only once.
-            UnitySingletonPersistent<UIManager>.Instance.dialogScore.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            UIManager.Instance.dialogScore.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             windowAnimationTimer.SetActive(false);
 
             // Active ray effect
-            UnitySingletonPersistent<UIManager>.Instance.EffectRays.SetActive(true);
+            UIManager.Instance.EffectRays.SetActive(true);
 
             // Sound
-            UnitySingletonPersistent<SoundManager>.Instance.PlayUIScoreCongratulation();
+            SoundManager.Instance.PlayUIScoreCongratulation();
 
             // Counting waits for this timer, which runs 5 seconds as set in its field, after the
             // rays and congratulation sound. CalcCoins runs only when it expires.
@@ -197,17 +197,17 @@ public class GameStateScore : FSMGameState
         // Units
         foreach (Text unit in units)
         {
-            unit.text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Score-Coins"];
+            unit.text = LanguageManager.Instance.baseLanguageDict["Score-Coins"];
         }
 
         // Key
-        TimeLeftKey.text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Score-LabelTime"];
-        LengthKey.text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Score-LabelLength"];
-        PowerUpsKey.text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Score-LabelPowerUp"];
-        CandyKey.text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Score-LabelCandy"];
-        KillSnakesKey.text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Score-LabelEnemy"];
-        LevelCoinsKey.text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Score-LabelLevelCoins"];
-        TotalCoinsKey.text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["Score-LabelTotalCoins"];
+        TimeLeftKey.text = LanguageManager.Instance.baseLanguageDict["Score-LabelTime"];
+        LengthKey.text = LanguageManager.Instance.baseLanguageDict["Score-LabelLength"];
+        PowerUpsKey.text = LanguageManager.Instance.baseLanguageDict["Score-LabelPowerUp"];
+        CandyKey.text = LanguageManager.Instance.baseLanguageDict["Score-LabelCandy"];
+        KillSnakesKey.text = LanguageManager.Instance.baseLanguageDict["Score-LabelEnemy"];
+        LevelCoinsKey.text = LanguageManager.Instance.baseLanguageDict["Score-LabelLevelCoins"];
+        TotalCoinsKey.text = LanguageManager.Instance.baseLanguageDict["Score-LabelTotalCoins"];
     }
 
     /// <summary>
@@ -216,31 +216,31 @@ public class GameStateScore : FSMGameState
     public void RefreshScoreData()
     {
         // Level number
-        if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID <= 41)
+        if (PlayerManager.Instance.currentLevelID <= 41)
         {
             // IDs up to 41 are shown minus one, so ID 2 is displayed as 1. IDs 42 to 61 are shown
             // minus 41, giving 1 to 20. ID 62 shows only its label. Any other ID leaves the
             // previous text in place.
-            ScoreText_LevelNumber.text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["ToolBar-LevelText1"] + " " + (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID - 1).ToString();
+            ScoreText_LevelNumber.text = LanguageManager.Instance.baseLanguageDict["ToolBar-LevelText1"] + " " + (PlayerManager.Instance.currentLevelID - 1).ToString();
         }
-        else if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID >= 42 && UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID <= 61)
+        else if (PlayerManager.Instance.currentLevelID >= 42 && PlayerManager.Instance.currentLevelID <= 61)
         {
-            ScoreText_LevelNumber.text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["ToolBar-LevelText2"] + " " + (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID - 41).ToString();
+            ScoreText_LevelNumber.text = LanguageManager.Instance.baseLanguageDict["ToolBar-LevelText2"] + " " + (PlayerManager.Instance.currentLevelID - 41).ToString();
         }
-        else if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID == 62)
+        else if (PlayerManager.Instance.currentLevelID == 62)
         {
-            ScoreText_LevelNumber.text = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["ToolBar-LevelText3"];
+            ScoreText_LevelNumber.text = LanguageManager.Instance.baseLanguageDict["ToolBar-LevelText3"];
         }
 
         // Refresh values
-        TimeLeftValue.text = UnitySingletonPersistent<PlayerManager>.Instance.timeLeftCoins.ToString("N0");
-        LengthValue.text = UnitySingletonPersistent<PlayerManager>.Instance.lengthCoins.ToString("N0");
-        PowerUpsValue.text = UnitySingletonPersistent<PlayerManager>.Instance.powerUpsCoins.ToString("N0");
-        CandyValue.text = UnitySingletonPersistent<PlayerManager>.Instance.candyCoins.ToString("N0");
-        KillSnakesValue.text = UnitySingletonPersistent<PlayerManager>.Instance.killSnakesCoins.ToString("N0");
+        TimeLeftValue.text = PlayerManager.Instance.timeLeftCoins.ToString("N0");
+        LengthValue.text = PlayerManager.Instance.lengthCoins.ToString("N0");
+        PowerUpsValue.text = PlayerManager.Instance.powerUpsCoins.ToString("N0");
+        CandyValue.text = PlayerManager.Instance.candyCoins.ToString("N0");
+        KillSnakesValue.text = PlayerManager.Instance.killSnakesCoins.ToString("N0");
         // This starts at 0 because Update counts it up after the congratulation delay.
         LevelCoinsValue.text = "0";
-        TotalCoinsValue.text = UnitySingletonPersistent<PlayerManager>.Instance.totalCoins.ToString("N0");
+        TotalCoinsValue.text = PlayerManager.Instance.totalCoins.ToString("N0");
         TotalCoinsValue.gameObject.SetActive(false);
     }
 
@@ -250,77 +250,77 @@ public class GameStateScore : FSMGameState
     public void ChangeFont()
     {
         // EN
-        if (UnitySingletonPersistent<ConfigManager>.Instance.Language == LANGUAGETYPE.english)
+        if (ConfigManager.Instance.Language == LANGUAGETYPE.english)
         {
             // Unit
             foreach (Text unit in units)
             {
-                unit.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
+                unit.font = UIManager.Instance.fontDefault;
             }
 
-            ScoreText_LevelNumber.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
+            ScoreText_LevelNumber.font = UIManager.Instance.fontDefault;
 
             // Key
-            TimeLeftKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            LengthKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            PowerUpsKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            CandyKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            KillSnakesKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            LevelCoinsKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            TotalCoinsKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
+            TimeLeftKey.font = UIManager.Instance.fontDefault;
+            LengthKey.font = UIManager.Instance.fontDefault;
+            PowerUpsKey.font = UIManager.Instance.fontDefault;
+            CandyKey.font = UIManager.Instance.fontDefault;
+            KillSnakesKey.font = UIManager.Instance.fontDefault;
+            LevelCoinsKey.font = UIManager.Instance.fontDefault;
+            TotalCoinsKey.font = UIManager.Instance.fontDefault;
 
             // Value
-            TimeLeftValue.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            LengthValue.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            PowerUpsValue.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            CandyValue.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            KillSnakesValue.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            LevelCoinsValue.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            TotalCoinsValue.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
+            TimeLeftValue.font = UIManager.Instance.fontDefault;
+            LengthValue.font = UIManager.Instance.fontDefault;
+            PowerUpsValue.font = UIManager.Instance.fontDefault;
+            CandyValue.font = UIManager.Instance.fontDefault;
+            KillSnakesValue.font = UIManager.Instance.fontDefault;
+            LevelCoinsValue.font = UIManager.Instance.fontDefault;
+            TotalCoinsValue.font = UIManager.Instance.fontDefault;
         }
 
         // SChinese
-        if (UnitySingletonPersistent<ConfigManager>.Instance.Language == LANGUAGETYPE.schinese)
+        if (ConfigManager.Instance.Language == LANGUAGETYPE.schinese)
         {
             // Unit
             foreach (Text unit in units)
             {
-                unit.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
+                unit.font = UIManager.Instance.fontDefault;
             }
 
             // Level number;
-            ScoreText_LevelNumber.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
+            ScoreText_LevelNumber.font = UIManager.Instance.fontDefault;
 
             // Key
-            TimeLeftKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            LengthKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            PowerUpsKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            CandyKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            KillSnakesKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            LevelCoinsKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            TotalCoinsKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
+            TimeLeftKey.font = UIManager.Instance.fontDefault;
+            LengthKey.font = UIManager.Instance.fontDefault;
+            PowerUpsKey.font = UIManager.Instance.fontDefault;
+            CandyKey.font = UIManager.Instance.fontDefault;
+            KillSnakesKey.font = UIManager.Instance.fontDefault;
+            LevelCoinsKey.font = UIManager.Instance.fontDefault;
+            TotalCoinsKey.font = UIManager.Instance.fontDefault;
         }
 
         // TChinese
-        if (UnitySingletonPersistent<ConfigManager>.Instance.Language == LANGUAGETYPE.tchinese)
+        if (ConfigManager.Instance.Language == LANGUAGETYPE.tchinese)
         {
             // Unit
             foreach (Text unit in units)
             {
-                unit.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
+                unit.font = UIManager.Instance.fontDefault;
             }
 
             // Level number;
-            ScoreText_LevelNumber.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
+            ScoreText_LevelNumber.font = UIManager.Instance.fontDefault;
 
             // Key
-            TimeLeftKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            LengthKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            PowerUpsKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            CandyKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            KillSnakesKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            LevelCoinsKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
-            TotalCoinsKey.font = UnitySingletonPersistent<UIManager>.Instance.fontDefault;
+            TimeLeftKey.font = UIManager.Instance.fontDefault;
+            LengthKey.font = UIManager.Instance.fontDefault;
+            PowerUpsKey.font = UIManager.Instance.fontDefault;
+            CandyKey.font = UIManager.Instance.fontDefault;
+            KillSnakesKey.font = UIManager.Instance.fontDefault;
+            LevelCoinsKey.font = UIManager.Instance.fontDefault;
+            TotalCoinsKey.font = UIManager.Instance.fontDefault;
         }
     }
 
@@ -335,7 +335,7 @@ public class GameStateScore : FSMGameState
         // Each frame adds one step of ceil(levelCoins / 66), so the count needs about 66 frames to
         // reach the total. For example, 1000 coins gives ceil(15.15) = 16 per frame. With 0 coins
         // the step is 0 and the label stays at 0 until the snap in Update.
-        currentCoinsDelta = (int)Mathf.Ceil(UnitySingletonPersistent<PlayerManager>.Instance.levelCoins / 66f);
+        currentCoinsDelta = (int)Mathf.Ceil(PlayerManager.Instance.levelCoins / 66f);
         soundDuration = 1.3f;
     }
     #endregion
@@ -391,19 +391,19 @@ public class GameStateShowVideo : FSMGameState
     public override void OnEnter()
     {
         // Market video mode
-        UnitySingletonPersistent<ConfigManager>.Instance.isMarketVideoMode = true;
+        ConfigManager.Instance.isMarketVideoMode = true;
 
         // Disable cursor
         Cursor.visible = false;
 
         // Level
-        UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID = 101;
+        PlayerManager.Instance.currentLevelID = 101;
         // The state change must happen first because the next two lines cast CurrentState to
         // GameStatePlayLevel. The cast gives null if the state system has not switched.
-        UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
-        (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
-        (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).SetDemoTimer(true, 16.5f);
-        UnitySingletonPersistent<GameManager>.Instance.DemoModeFadeIn();
+        StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
+        (StateManager.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
+        (StateManager.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).SetDemoTimer(true, 16.5f);
+        GameManager.Instance.DemoModeFadeIn();
 
         // Analytics
         Analytics.CustomEvent("showVideo");
@@ -438,21 +438,21 @@ public class GameStateTeamModeEndMessage : FSMGameState
     public override void OnEnter()
     {
         // Dialog
-        UnitySingletonPersistent<UIManager>.Instance.dialogMainMenu.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogMainMenuBackground.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
+        UIManager.Instance.dialogMainMenu.SetActive(false);
+        UIManager.Instance.dialogMainMenuBackground.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(true);
 
         // Animation
-        string messageText = UnitySingletonPersistent<LanguageManager>.Instance.baseLanguageDict["LevelMessage-TeamModeEnd"].Replace("{{NewLine}}", System.Environment.NewLine) + System.Environment.NewLine;
-        UnitySingletonPersistent<UIManager>.Instance.ShowMessageDialog(ref messageAnimationTimer, messageText);
+        string messageText = LanguageManager.Instance.baseLanguageDict["LevelMessage-TeamModeEnd"].Replace("{{NewLine}}", System.Environment.NewLine) + System.Environment.NewLine;
+        UIManager.Instance.ShowMessageDialog(ref messageAnimationTimer, messageText);
     }
 
     public override void OnExit()
     {
         // Dialog
-        UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
+        UIManager.Instance.dialogLevelMessage.SetActive(false);
+        UIManager.Instance.uiBackground.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(false);
     }
 
     public override void Update()
@@ -480,16 +480,16 @@ public class GameStateTeamModeEndMessage : FSMGameState
         float scale = size * messageAnimationTimer.GetDuration();
 
         // Change localscale to popup window
-        UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale = new Vector3(
-            UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale.x + scale,
-            UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale.y + scale, 1.0f);
+        UIManager.Instance.dialogLevelMessage.transform.localScale = new Vector3(
+            UIManager.Instance.dialogLevelMessage.transform.localScale.x + scale,
+            UIManager.Instance.dialogLevelMessage.transform.localScale.y + scale, 1.0f);
 
         // Check if localscale arrive normal size, Stop timer
-        if (UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale.x > 1.0f)
+        if (UIManager.Instance.dialogLevelMessage.transform.localScale.x > 1.0f)
         {
             // The scale is clamped to exactly 1 and the timer is stopped, so the growth happens
             // only once per activation.
-            UnitySingletonPersistent<UIManager>.Instance.dialogLevelMessage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            UIManager.Instance.dialogLevelMessage.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             messageAnimationTimer.SetActive(false);
         }
     }
@@ -509,14 +509,14 @@ public class GameStateTimeTrial : FSMGameState
     public override void OnEnter()
     {
         // Pause
-        UnitySingletonPersistent<LevelManager>.Instance.isPaused = true;
+        LevelManager.Instance.isPaused = true;
 
         // Dialog
-        UnitySingletonPersistent<UIManager>.Instance.dialogMainMenuBackground.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogMainMenu.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(true);
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(true);
-        UnitySingletonPersistent<UIManager>.Instance.dialogTimeTrial.SetActive(true);
+        UIManager.Instance.dialogMainMenuBackground.SetActive(false);
+        UIManager.Instance.dialogMainMenu.SetActive(false);
+        UIManager.Instance.uiBackground.SetActive(true);
+        UIManager.Instance.uiBlack.SetActive(true);
+        UIManager.Instance.dialogTimeTrial.SetActive(true);
 
         // Active star icon
         ActiveStarIcon();
@@ -525,9 +525,9 @@ public class GameStateTimeTrial : FSMGameState
     public override void OnExit()
     {
         // Dialog
-        UnitySingletonPersistent<UIManager>.Instance.uiBackground.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.uiBlack.SetActive(false);
-        UnitySingletonPersistent<UIManager>.Instance.dialogTimeTrial.SetActive(false);
+        UIManager.Instance.uiBackground.SetActive(false);
+        UIManager.Instance.uiBlack.SetActive(false);
+        UIManager.Instance.dialogTimeTrial.SetActive(false);
     }
 
     public override void Update()
@@ -543,7 +543,7 @@ public class GameStateTimeTrial : FSMGameState
         for (int i = 1; i < 21; i++)
         {
             // Highest rank
-            int highestRank = UnitySingletonPersistent<RankManager>.Instance.GetHighestRankNumber(GameMode.TimeTrial, i, UnitySingletonPersistent<PlayerManager>.Instance.playerName);
+            int highestRank = RankManager.Instance.GetHighestRankNumber(GameMode.TimeTrial, i, PlayerManager.Instance.playerName);
 
             // Active star
             ActiveLevelStar(i, highestRank);
@@ -556,14 +556,14 @@ public class GameStateTimeTrial : FSMGameState
     public void ActiveLevelStar(int _levelID, int _rank)
     {
         // Star Yellow
-        Transform star1Yellow = UnitySingletonPersistent<UIManager>.Instance.dialogTimeTrial.transform.Find("Level" + _levelID.ToString() + "/Star1Yellow");
+        Transform star1Yellow = UIManager.Instance.dialogTimeTrial.transform.Find("Level" + _levelID.ToString() + "/Star1Yellow");
         // The path must match Level<n>/Star<k>Yellow or Star<k>Gray exactly. A missing child gives
         // null and fails when it is activated below.
-        Transform star1Gray = UnitySingletonPersistent<UIManager>.Instance.dialogTimeTrial.transform.Find("Level" + _levelID.ToString() + "/Star1Gray");
-        Transform star2Yellow = UnitySingletonPersistent<UIManager>.Instance.dialogTimeTrial.transform.Find("Level" + _levelID.ToString() + "/Star2Yellow");
-        Transform star2Gray = UnitySingletonPersistent<UIManager>.Instance.dialogTimeTrial.transform.Find("Level" + _levelID.ToString() + "/Star2Gray");
-        Transform star3Yellow = UnitySingletonPersistent<UIManager>.Instance.dialogTimeTrial.transform.Find("Level" + _levelID.ToString() + "/Star3Yellow");
-        Transform star3Gray = UnitySingletonPersistent<UIManager>.Instance.dialogTimeTrial.transform.Find("Level" + _levelID.ToString() + "/Star3Gray");
+        Transform star1Gray = UIManager.Instance.dialogTimeTrial.transform.Find("Level" + _levelID.ToString() + "/Star1Gray");
+        Transform star2Yellow = UIManager.Instance.dialogTimeTrial.transform.Find("Level" + _levelID.ToString() + "/Star2Yellow");
+        Transform star2Gray = UIManager.Instance.dialogTimeTrial.transform.Find("Level" + _levelID.ToString() + "/Star2Gray");
+        Transform star3Yellow = UIManager.Instance.dialogTimeTrial.transform.Find("Level" + _levelID.ToString() + "/Star3Yellow");
+        Transform star3Gray = UIManager.Instance.dialogTimeTrial.transform.Find("Level" + _levelID.ToString() + "/Star3Gray");
 
         // Active star
         if (_rank == 1)

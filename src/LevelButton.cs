@@ -31,7 +31,7 @@ public class LevelButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
             return;
         // Hotspot (10, 4) is the click point within the hand texture, in pixels from its top-left.
         Cursor.SetCursor(cursorHand, new Vector2(10, 4), CursorMode.Auto);
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIButtonBubbleHover();
+        SoundManager.Instance.PlayUIButtonBubbleHover();
     }
 
     //Method called when mouse is not over the button
@@ -54,25 +54,25 @@ public class LevelButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
         int currentLevel = System.Convert.ToInt32(name.Substring(5, name.Length - 5));
         if (currentLevel >= 11)
         {
-            if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.TimeTrial)
-                UnitySingletonPersistent<PlayerManager>.Instance.currentTimeTrialLevelID = currentLevel;
-            else if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
-                UnitySingletonPersistent<PlayerManager>.Instance.currentChallengeLevelID = currentLevel;
-            UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID = currentLevel;
+            if (PlayerManager.Instance.gameMode == GameMode.TimeTrial)
+                PlayerManager.Instance.currentTimeTrialLevelID = currentLevel;
+            else if (PlayerManager.Instance.gameMode == GameMode.Challenge)
+                PlayerManager.Instance.currentChallengeLevelID = currentLevel;
+            PlayerManager.Instance.currentLevelID = currentLevel;
             // The cast after this assumes the new state is a GameStatePlayLevel. Otherwise it
             // yields null and OpenLevel throws.
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
-            (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
+            (StateManager.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
         }
         else
         {
-            if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.TimeTrial)
-                UnitySingletonPersistent<PlayerManager>.Instance.currentTimeTrialLevelID = currentLevel;
-            else if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
-                UnitySingletonPersistent<PlayerManager>.Instance.currentChallengeLevelID = currentLevel;
-            UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID = currentLevel;
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
-            (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
+            if (PlayerManager.Instance.gameMode == GameMode.TimeTrial)
+                PlayerManager.Instance.currentTimeTrialLevelID = currentLevel;
+            else if (PlayerManager.Instance.gameMode == GameMode.Challenge)
+                PlayerManager.Instance.currentChallengeLevelID = currentLevel;
+            PlayerManager.Instance.currentLevelID = currentLevel;
+            StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStatePlayLevel);
+            (StateManager.Instance.GetGameStateSystem().CurrentState as GameStatePlayLevel).OpenLevel();
         }
 
         // Clearing the selection stops this button from staying selected after the click.

@@ -65,9 +65,9 @@ public class LevelClearCircle : MonoBehaviour
             }
         }
         // Follows the snake every frame, even when the timer is inactive; keeps the current z.
-        if (UnitySingletonPersistent<PlayerManager>.Instance.playerSnake != null)
+        if (PlayerManager.Instance.playerSnake != null)
         {
-            transform.position = new Vector2(UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position.x, UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position.y);
+            transform.position = new Vector2(PlayerManager.Instance.playerSnake.transform.position.x, PlayerManager.Instance.playerSnake.transform.position.y);
         }
 
 

@@ -75,7 +75,7 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
 	{
 		// The slow-down timer only counts down during level play and while the game is not paused,
 		// so a pause stops the countdown.
-		if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel && !isPaused) 
+		if (StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel && !isPaused) 
 		{
 			AllSnakeSpeedDownTick();
 		}
@@ -89,9 +89,9 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
 		enemyList.Clear();
         // Relive queues are emptied together with their lists, so no pending respawn points at
         // data from the old level.
-        UnitySingletonPersistent<GameManager>.Instance.ClearReliveSnakeStack();
+        GameManager.Instance.ClearReliveSnakeStack();
 		powerUpList.Clear();
-        UnitySingletonPersistent<GameManager>.Instance.ClearRelivePowerUpStack();
+        GameManager.Instance.ClearRelivePowerUpStack();
 		successData.Reset ();
         // Restores the slow-down timer to inactive with its starting 10-second duration, so no
         // slow-down carries over into the next level.
@@ -198,16 +198,16 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
     {
         // The checker and the background are set up before the border and the snakes, and every
         // element is built from the sceneData and lists filled by LoadLevel.
-        UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker();
-        UnitySingletonPersistent<GameManager>.Instance.CreateBackgroundChecker(sceneData.BackgroundID);
-        UnitySingletonPersistent<GameManager>.Instance.SetSceneBackground(sceneData.BackgroundID);
-		UnitySingletonPersistent<GameManager>.Instance.CreateBorder (sceneData.BackgroundID, sceneData.XBlockNum, sceneData.YBlockNum);
+        GameManager.Instance.ClearSnakeCandyChecker();
+        GameManager.Instance.CreateBackgroundChecker(sceneData.BackgroundID);
+        GameManager.Instance.SetSceneBackground(sceneData.BackgroundID);
+		GameManager.Instance.CreateBorder (sceneData.BackgroundID, sceneData.XBlockNum, sceneData.YBlockNum);
 		// A zero delay creates the snake at once. Any other value passes the delay on to
 		// CreateSnake.
 		if (player.reliveDelay == 0) {
-            UnitySingletonPersistent<GameManager>.Instance.CreateSnake(player);//player 是SnakeData的一个实例吧
+            GameManager.Instance.CreateSnake(player);//player 是SnakeData的一个实例吧
 		} else {
-            UnitySingletonPersistent<GameManager>.Instance.CreateSnake(player, player.reliveDelay);//，用level txt生成的player数据，创建player
+            GameManager.Instance.CreateSnake(player, player.reliveDelay);//，用level txt生成的player数据，创建player
 		}
 		
         //set enemies sprites
@@ -221,9 +221,9 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
                 continue;
             }
             if (enemy.reliveDelay == 0) {
-                UnitySingletonPersistent<GameManager>.Instance.CreateSnake(enemy);
+                GameManager.Instance.CreateSnake(enemy);
             } else {
-                UnitySingletonPersistent<GameManager>.Instance.CreateSnake(enemy, enemy.reliveDelay);
+                GameManager.Instance.CreateSnake(enemy, enemy.reliveDelay);
             }
         }
 
@@ -237,23 +237,23 @@ public class LevelManager : UnitySingletonPersistent<LevelManager>
                 continue;
             }
             if (powerUp.reliveDelay == 0) {
-                UnitySingletonPersistent<GameManager>.Instance.CreatePowerUp(powerUp);
+                GameManager.Instance.CreatePowerUp(powerUp);
             } else {
-                UnitySingletonPersistent<GameManager>.Instance.CreatePowerUp(powerUp, powerUp.reliveDelay);
+                GameManager.Instance.CreatePowerUp(powerUp, powerUp.reliveDelay);
             }
         }
 
 
 		// 用level数据填充Success 条件
-		if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.TimeTrial) {
+		if (PlayerManager.Instance.gameMode == GameMode.TimeTrial) {
 			GameLogic.Init ();
 			// Time-trial levels ignore any "time" in the level file. The limit comes from
 			// GameLogic.levelTime, which is 0-based, so level 1 reads index 0. GameLogic.Init runs
 			// first so that the table is filled.
-			successData.Time = GameLogic.levelTime [UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID - 1];
+			successData.Time = GameLogic.levelTime [PlayerManager.Instance.currentLevelID - 1];
 		}
 
-		if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge) {
+		if (PlayerManager.Instance.gameMode == GameMode.Challenge) {
 			GameLogic.Init ();
 		}
     }//create level

@@ -28,13 +28,13 @@ public class ListItem : MonoBehaviour
     public void OnListItemClick()
     {
         Select();
-        UnitySingletonPersistent<PlayerManager>.Instance.ChangePlayerTo(itemText);
+        PlayerManager.Instance.ChangePlayerTo(itemText);
     }
 
     public void Select()
     {
         // Clears every entry's highlight first so only this one stays selected.
-        UnitySingletonPersistent<UIManager>.Instance.ResetListBoxColor();
+        UIManager.Instance.ResetListBoxColor();
         // Select can be called before Start, so the components are fetched lazily here.
         if (image == null)
         {

@@ -48,7 +48,7 @@ public class Mouse : MonoBehaviour
                 if( isDisapear )
                 {
                     isDisapear = false;
-                    UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(gameObject);
+                    ObjectManager.Instance.PushObjectToPool(gameObject);
                 }
                 else
                 {
@@ -77,7 +77,7 @@ public class Mouse : MonoBehaviour
     public void SetDuration(float _seconds)
     {
         durationTimer.SetDuration(_seconds);
-        UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(gameObject, _seconds + 4.0f );
+        ObjectManager.Instance.PushObjectToPool(gameObject, _seconds + 4.0f );
 
     }
 

@@ -20,7 +20,7 @@ public class MyPhysics
         // A bit test against each mask; all the bits of the mask must be set in layerMask.
         if ((layerMask & SnakeBodyLayerMask) == SnakeBodyLayerMask)
         {
-            foreach (ExtendGameObject item in UnitySingletonPersistent<ObjectManager>.Instance.bodyObjectList)
+            foreach (ExtendGameObject item in ObjectManager.Instance.bodyObjectList)
             {
                 // Only objects currently placed in the scene count; pooled idle ones are skipped.
                 if (item.groupName == GROUPNAME.Scened)
@@ -44,7 +44,7 @@ public class MyPhysics
 
         if ((layerMask & PowerLayerMask) == PowerLayerMask)
         {
-            foreach (ExtendGameObject item in UnitySingletonPersistent<ObjectManager>.Instance.pooledExtendObjects)
+            foreach (ExtendGameObject item in ObjectManager.Instance.pooledExtendObjects)
             {
                 if (item.groupName == GROUPNAME.Scened)
                 {

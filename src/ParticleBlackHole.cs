@@ -15,12 +15,12 @@ public class ParticleBlackHole : MonoBehaviour
     {
         // Only the success cutscene and score states keep the effect alive; it tracks the player's
         // snake position each frame, and any other state stops and hides it every frame.
-        if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateCutSceneSuccess
-            || UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateScore)
+        if (StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateCutSceneSuccess
+            || StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateScore)
         {
-            if (UnitySingletonPersistent<PlayerManager>.Instance.playerSnake != null)
+            if (PlayerManager.Instance.playerSnake != null)
             {
-                this.transform.position = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.transform.position;
+                this.transform.position = PlayerManager.Instance.playerSnake.transform.position;
             }            
         }
         else

@@ -24,10 +24,10 @@ public class ParticleMaker : MonoBehaviour
     {
         // The pooled EFFECTPARTICLE object's mainBehaviour must be a Particle, or this cast
         // throws.
-        Particle particle = (Particle)UnitySingletonPersistent<ObjectManager>.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTPARTICLE).mainBehaviour;
+        Particle particle = (Particle)ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.EFFECTPARTICLE).mainBehaviour;
         // Parented under the UI particle box before randomising, so the position is set in that
         // box's space.
-        particle.transform.SetParent(UnitySingletonPersistent<UIManager>.Instance.ParticleBox.transform);
+        particle.transform.SetParent(UIManager.Instance.ParticleBox.transform);
         particle.RandomColor();
         particle.RandomScale();
         particle.RandomPosition();

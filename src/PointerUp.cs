@@ -15,9 +15,9 @@ public class PointerUp : MonoBehaviour, IPointerUpHandler
     void Start()
     {
         // Assumes the option dialog and these named children exist when Start runs.
-        sliderMusic = UnitySingletonPersistent<UIManager>.Instance.dialogOption.transform.Find("Option_SliderMusic").GetComponent<Slider>();
-        sliderSound = UnitySingletonPersistent<UIManager>.Instance.dialogOption.transform.Find("Option_SliderSound").GetComponent<Slider>();
-        toggleIsFullScreen = UnitySingletonPersistent<UIManager>.Instance.dialogOption.transform.Find("Option_ToggleIsFullScreen").GetComponent<Toggle>();
+        sliderMusic = UIManager.Instance.dialogOption.transform.Find("Option_SliderMusic").GetComponent<Slider>();
+        sliderSound = UIManager.Instance.dialogOption.transform.Find("Option_SliderSound").GetComponent<Slider>();
+        toggleIsFullScreen = UIManager.Instance.dialogOption.transform.Find("Option_ToggleIsFullScreen").GetComponent<Toggle>();
     }
 
     // Update is called once per frame
@@ -48,50 +48,50 @@ public class PointerUp : MonoBehaviour, IPointerUpHandler
     public void MusicSliderRelease()
     {
         // Saving only on a real change avoids rewriting the config on every release.
-        if(sliderMusic.value != UnitySingletonPersistent<ConfigManager>.Instance.musicVolume)
+        if(sliderMusic.value != ConfigManager.Instance.musicVolume)
         {
-            UnitySingletonPersistent<ConfigManager>.Instance.musicVolume = sliderMusic.value;
-            UnitySingletonPersistent<SoundManager>.Instance.SetMusicVolume(UnitySingletonPersistent<ConfigManager>.Instance.musicVolume);
-            UnitySingletonPersistent<ConfigManager>.Instance.SaveConfigData();
+            ConfigManager.Instance.musicVolume = sliderMusic.value;
+            SoundManager.Instance.SetMusicVolume(ConfigManager.Instance.musicVolume);
+            ConfigManager.Instance.SaveConfigData();
         }
     }
 
     public void SoundSliderRelease()
     {
-        if (sliderSound.value != UnitySingletonPersistent<ConfigManager>.Instance.soundVolume)
+        if (sliderSound.value != ConfigManager.Instance.soundVolume)
         {
-            UnitySingletonPersistent<ConfigManager>.Instance.soundVolume = sliderSound.value;
-            UnitySingletonPersistent<SoundManager>.Instance.SetSoundVolume(UnitySingletonPersistent<ConfigManager>.Instance.soundVolume);
-            UnitySingletonPersistent<ConfigManager>.Instance.SaveConfigData();
+            ConfigManager.Instance.soundVolume = sliderSound.value;
+            SoundManager.Instance.SetSoundVolume(ConfigManager.Instance.soundVolume);
+            ConfigManager.Instance.SaveConfigData();
         }
 
         // The click sound plays on every release, changed or not, so it reflects the volume just
         // set.
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIOptionVolumeClick();
+        SoundManager.Instance.PlayUIOptionVolumeClick();
     }
 
     public void IsFullScreenToggleClick()
     {
         // Negated because pointer-up runs before the toggle flips its isOn, so the new state is
         // the opposite of the current value.
-        UnitySingletonPersistent<ConfigManager>.Instance.isFullScreen = !toggleIsFullScreen.isOn;
-        UnitySingletonPersistent<ConfigManager>.Instance.SaveConfigData();
-        if (UnitySingletonPersistent<ConfigManager>.Instance.isFullScreen)
+        ConfigManager.Instance.isFullScreen = !toggleIsFullScreen.isOn;
+        ConfigManager.Instance.SaveConfigData();
+        if (ConfigManager.Instance.isFullScreen)
         {
             Resolution tempResolution = Screen.currentResolution;
             Screen.SetResolution(tempResolution.width, tempResolution.height, true);
             // Half the screen height gives one world unit per pixel; at 1080 tall the size is 540.
-            UnitySingletonPersistent<ConfigManager>.Instance.normalCameraSize = tempResolution.height / 2.0f;
-            Camera.main.orthographicSize = UnitySingletonPersistent<ConfigManager>.Instance.normalCameraSize;
-            UnitySingletonPersistent<SoundManager>.Instance.PlayUIOptionFullScreen();
+            ConfigManager.Instance.normalCameraSize = tempResolution.height / 2.0f;
+            Camera.main.orthographicSize = ConfigManager.Instance.normalCameraSize;
+            SoundManager.Instance.PlayUIOptionFullScreen();
         }
         else
         {
             // Windowed mode is always 1024x768, giving a camera size of 384.
             Screen.SetResolution(1024, 768, false);
-            UnitySingletonPersistent<ConfigManager>.Instance.normalCameraSize = 768 / 2;
-            Camera.main.orthographicSize = UnitySingletonPersistent<ConfigManager>.Instance.normalCameraSize;
-            UnitySingletonPersistent<SoundManager>.Instance.PlayUIOptionWindow();
+            ConfigManager.Instance.normalCameraSize = 768 / 2;
+            Camera.main.orthographicSize = ConfigManager.Instance.normalCameraSize;
+            SoundManager.Instance.PlayUIOptionWindow();
         }
     }
 }

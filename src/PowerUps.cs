@@ -84,7 +84,7 @@ public class PowerUps : MonoBehaviour
 	void Start ()
 	{
 		objectType = GetComponent<ExtendGameObject>().objectType;
-		speed = UnitySingletonPersistent<ConfigManager>.Instance.powerUpsSpeed;
+		speed = ConfigManager.Instance.powerUpsSpeed;
 		sr = GetComponent<SpriteRenderer> ();
 		// Radii are taken from the sprite rect width in pixels, so they assume a scale of 1;
 		// Update rescales colliderRadius every frame.
@@ -192,8 +192,8 @@ public class PowerUps : MonoBehaviour
 
 			// Lifetime and colour cycling run only during level play when not paused, so menus and
 			// pauses freeze them.
-			if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem ().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel
-                && !UnitySingletonPersistent<LevelManager>.Instance.isPaused) {
+			if (StateManager.Instance.GetGameStateSystem ().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel
+                && !LevelManager.Instance.isPaused) {
 				PowerUpDuration ();
 				ChangeLightColor ();
 			}
@@ -222,11 +222,11 @@ public class PowerUps : MonoBehaviour
 			durationTick = 0f;
 
 			ResetPowerUp ();
-			UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool (gameObject);
-			PowerUpData _powerUpData = UnitySingletonPersistent<LevelManager>.Instance.GetPowerUpByID (id);
+			ObjectManager.Instance.PushObjectToPool (gameObject);
+			PowerUpData _powerUpData = LevelManager.Instance.GetPowerUpByID (id);
 			if (_powerUpData != null) {
 				if (_powerUpData.relive) {
-					UnitySingletonPersistent<GameManager>.Instance.PushPowerUpData (_powerUpData);
+					GameManager.Instance.PushPowerUpData (_powerUpData);
 				}
 			}
 		}
@@ -237,7 +237,7 @@ public class PowerUps : MonoBehaviour
 	/// </summary>
 	public void Movement ()
 	{
-		if (UnitySingletonPersistent<LevelManager>.Instance.isPaused) {
+		if (LevelManager.Instance.isPaused) {
 			return;
 		}
 
@@ -267,7 +267,7 @@ public class PowerUps : MonoBehaviour
 
 	public void NewDestPosition ()
 	{
-		destPosition = UnitySingletonPersistent<GameManager>.Instance.GetRandomPosition (100f, 100f);
+		destPosition = GameManager.Instance.GetRandomPosition (100f, 100f);
 	}
 
 	public void SetLightColor (LIGHTCOLOR _colorCode)
@@ -289,15 +289,15 @@ public class PowerUps : MonoBehaviour
 		Color ltColor = Color.white;
 		if (_colorCode == LIGHTCOLOR.Red) {
 			ltColor = new Color32 (255, 127, 127, 255);
-			sr.sprite = UnitySingletonPersistent<ObjectManager>.Instance.FireFlyRed;
+			sr.sprite = ObjectManager.Instance.FireFlyRed;
 		} else if (_colorCode == LIGHTCOLOR.Green) {
 			ltColor = new Color32 (127, 255, 128, 255);
-			sr.sprite = UnitySingletonPersistent<ObjectManager>.Instance.FireFlyGreen;
+			sr.sprite = ObjectManager.Instance.FireFlyGreen;
 		} else if (_colorCode == LIGHTCOLOR.Blue) {
 			ltColor = new Color32 (127, 142, 255, 255);
-			sr.sprite = UnitySingletonPersistent<ObjectManager>.Instance.FireFlyBlue;
+			sr.sprite = ObjectManager.Instance.FireFlyBlue;
 		} else {
-			sr.sprite = UnitySingletonPersistent<ObjectManager>.Instance.FireFlyWhite;
+			sr.sprite = ObjectManager.Instance.FireFlyWhite;
 		}
 		lt.color = ltColor;
 	}

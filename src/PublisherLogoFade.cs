@@ -45,7 +45,7 @@ public class PublisherLogoFade : MonoBehaviour
 		else if (state == 2) //gounding
 		{
 			// The hold time comes from LoadingManager, unlike the studio logo's fixed 3 s.
-			if (Time.time - lasttime > UnitySingletonPersistent<LoadingManager>.Instance.publisherDuration)
+			if (Time.time - lasttime > LoadingManager.Instance.publisherDuration)
 				state = 3;
 		}
 		else if (state == 3) //fade// out
@@ -60,7 +60,7 @@ public class PublisherLogoFade : MonoBehaviour
 				gameObject.SetActive(false);
 				// Hands off to the studio logo, which begins its own fade from its Awake and
 				// Start.
-				UnitySingletonPersistent<LoadingManager>.Instance.studioLogo.SetActive(true);
+				LoadingManager.Instance.studioLogo.SetActive(true);
 			}
 		}
 	}

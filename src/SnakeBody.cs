@@ -38,10 +38,10 @@ public class SnakeBody : MonoBehaviour
     public void Reset() {
         SetAlpha(1.0f);
         transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-        if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2) {
-            sr.material = UnitySingletonPersistent<ConfigManager>.Instance.lightMaterial;
+        if (LevelManager.Instance.sceneData.BackgroundID == 2) {
+            sr.material = ConfigManager.Instance.lightMaterial;
         } else {
-            sr.material = UnitySingletonPersistent<ConfigManager>.Instance.defaultMaterial;
+            sr.material = ConfigManager.Instance.defaultMaterial;
         }
     }
 
@@ -108,7 +108,7 @@ public class SnakeBody : MonoBehaviour
 	{
 		this.deadDelayTimer.SetActive (true);
 		this.head = null;
-		this.sr.material = UnitySingletonPersistent<ConfigManager>.Instance.additiveMaterial;
+		this.sr.material = ConfigManager.Instance.additiveMaterial;
         if (this.ego == null) {
 			this.ego = GetComponent<ExtendGameObject> ();
 		}
@@ -122,6 +122,6 @@ public class SnakeBody : MonoBehaviour
 	{
         Reset();
 
-		UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool (gameObject);
+		ObjectManager.Instance.PushObjectToPool (gameObject);
 	}
 }

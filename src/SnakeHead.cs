@@ -202,7 +202,7 @@ public class SnakeHead : MonoBehaviour
 
         hasPowerUpsSpeedUp = false;
 
-        this.mouthRadius = UnitySingletonPersistent<ConfigManager>.Instance.snakeMouthRadius;
+        this.mouthRadius = ConfigManager.Instance.snakeMouthRadius;
         if (this.sr != null)
         {
         	this.sr.color = spriteRendererUniformColor;
@@ -241,26 +241,26 @@ public class SnakeHead : MonoBehaviour
 			this.bubbleTransform = this.transform.Find("HeadBubble");
 		}
 		this.bubbleTransform.gameObject.SetActive(true);
-		this.bubbleTransform.GetComponent<SpriteRenderer>().sprite = UnitySingletonPersistent<ObjectManager>.Instance.HeadBubble_s;
+		this.bubbleTransform.GetComponent<SpriteRenderer>().sprite = ObjectManager.Instance.HeadBubble_s;
 		this.bubbleTransform.localScale = new Vector3(0.5f, 0.5f, 1.0f);
 
         if (this.mouthUpEffect != null)
         {
             this.mouthUpEffect.PlayAnimationDefault();
-            UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(this.mouthUpEffect.gameObject);
+            ObjectManager.Instance.PushObjectToPool(this.mouthUpEffect.gameObject);
             this.mouthUpEffect = null;
         }
         if (this.bossParticleEffect != null)
         {
             this.bossParticleEffect.StopParticle();
             this.bossParticleEffect.transform.SetParent(null);
-            UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(this.bossParticleEffect.gameObject);
+            ObjectManager.Instance.PushObjectToPool(this.bossParticleEffect.gameObject);
             this.bossParticleEffect = null;
         }
         if (this.emitIndicatorEffect != null)
         {
             this.emitIndicatorEffect.transform.SetParent(null);
-            UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(this.emitIndicatorEffect.gameObject);
+            ObjectManager.Instance.PushObjectToPool(this.emitIndicatorEffect.gameObject);
             this.emitIndicatorEffect = null;
 
             this.emitCandyNumber = 0;
@@ -270,12 +270,12 @@ public class SnakeHead : MonoBehaviour
             this.blinkingEffect.OpenEye();
 
             this.blinkingEffect.transform.SetParent(null);
-            UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(this.blinkingEffect.gameObject);
+            ObjectManager.Instance.PushObjectToPool(this.blinkingEffect.gameObject);
             this.blinkingEffect = null;
         }
         if (this.mapPointRectTransform != null)
         {
-        	UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(this.mapPointRectTransform.gameObject);
+        	ObjectManager.Instance.PushObjectToPool(this.mapPointRectTransform.gameObject);
         	this.mapPointRectTransform = null;
         }
         // The camera stops following this snake. An AI that was attacking is sent back to
@@ -318,7 +318,7 @@ public class SnakeHead : MonoBehaviour
 				body.sr.color = Color.white;
 			}
 			body.Reset();
-			UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(body.gameObject);
+			ObjectManager.Instance.PushObjectToPool(body.gameObject);
 		}
 		this.bodyList.Clear();
 	}
@@ -350,7 +350,7 @@ public class SnakeHead : MonoBehaviour
 		growDownTimer = new TimedTask2(true, 0.1f);
 		changeSkinTimer = new TimedTask2(false, 0.03f);
 
-		this.mouthRadius = UnitySingletonPersistent<ConfigManager>.Instance.snakeMouthRadius;
+		this.mouthRadius = ConfigManager.Instance.snakeMouthRadius;
 
 		this.circleCollider2D = this.GetComponent<CircleCollider2D>();
 
@@ -379,7 +379,7 @@ public class SnakeHead : MonoBehaviour
 
     public	void SnakeControl()
     {
-		if (UnitySingletonPersistent<LevelManager>.Instance.isPaused == true)
+		if (LevelManager.Instance.isPaused == true)
 		{
 			return;
 		}
@@ -413,12 +413,12 @@ public class SnakeHead : MonoBehaviour
 	            	this.BubbleDuration();
 	            }
 
-	            if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
+	            if (StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
 	            {
 		            this.CheckSpreadCandy();
 	             	this.CheckMouthUpEffect();
 
-		            if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID == 2)
+		            if (LevelManager.Instance.sceneData.BackgroundID == 2)
 		            {
 		            	this.PlayerLightFade();
 		            }
@@ -436,7 +436,7 @@ public class SnakeHead : MonoBehaviour
 	            }
 	        }
 
-	        if (isPlayer && UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
+	        if (isPlayer && StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
 	        {
 				this.CalcPlayerData();
 				this.LevelComplete();
@@ -488,7 +488,7 @@ public class SnakeHead : MonoBehaviour
     		SnakeBody snakeBody = this.bodyList[id];
     		if (snakeBody.skinID != this.skinID)
 			{
-				snakeBody.sr.sprite = UnitySingletonPersistent<SkinManager>.Instance.GetBodySprite(this.skinID, id, this.skinSize);
+				snakeBody.sr.sprite = SkinManager.Instance.GetBodySprite(this.skinID, id, this.skinSize);
 				snakeBody.skinID = this.skinID;
 
 				if (id == bodyCount - 1)
@@ -503,25 +503,25 @@ public class SnakeHead : MonoBehaviour
 
     public void LevelComplete()
     {
-    	if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Adventure)
+    	if (PlayerManager.Instance.gameMode == GameMode.Adventure)
 		{
-			if (UnitySingletonPersistent<GameManager>.Instance.IsCandyPointsEnough() == true)
+			if (GameManager.Instance.IsCandyPointsEnough() == true)
 			{
-				UnitySingletonPersistent<UIManager>.Instance.ChangeToCutSceneSuccess();
+				UIManager.Instance.ChangeToCutSceneSuccess();
 			}
 		}
-		else if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.TimeTrial)
+		else if (PlayerManager.Instance.gameMode == GameMode.TimeTrial)
 		{
-			if (UnitySingletonPersistent<GameManager>.Instance.IsTimeUp() == true)
+			if (GameManager.Instance.IsTimeUp() == true)
 			{
-				UnitySingletonPersistent<UIManager>.Instance.ChangeToCutSceneSuccess();
+				UIManager.Instance.ChangeToCutSceneSuccess();
 			}
 		}
-		else if (UnitySingletonPersistent<PlayerManager>.Instance.gameMode == GameMode.Challenge)
+		else if (PlayerManager.Instance.gameMode == GameMode.Challenge)
 		{
-			if (UnitySingletonPersistent<GameManager>.Instance.IsCandyPointsEnough() == true)
+			if (GameManager.Instance.IsCandyPointsEnough() == true)
 			{
-				UnitySingletonPersistent<UIManager>.Instance.ChangeToCutSceneSuccess();
+				UIManager.Instance.ChangeToCutSceneSuccess();
 			}
 		}
     }
@@ -536,7 +536,7 @@ public class SnakeHead : MonoBehaviour
 		// Boosting costs 0.012 energy every 0.1 s, but only for growable snakes with more than 6
 		// segments, and not while the speed-up power-up is active. Note the single '&': every
 		// operand is evaluated.
-		if (this.lineSpeed == UnitySingletonPersistent<ConfigManager>.Instance.lineSpeedHigh & this.hasPowerUpsSpeedUp == false &
+		if (this.lineSpeed == ConfigManager.Instance.lineSpeedHigh & this.hasPowerUpsSpeedUp == false &
 			canGrow && growDownTimer.GetActive())
 		{
 			growDownTimer.AddTime();
@@ -553,7 +553,7 @@ public class SnakeHead : MonoBehaviour
 
     public void Movement2()
     {
-    	if (this.isPlayer && UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
+    	if (this.isPlayer && StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
     	{
 			destination = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			destination.z = 0;
@@ -571,8 +571,8 @@ public class SnakeHead : MonoBehaviour
 	{
 		// In market-video mode the player's destination is not taken from the mouse, so another
 		// source can drive it.
-		if (isPlayer && UnitySingletonPersistent<ConfigManager>.Instance.isMarketVideoMode == false &&
-            UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
+		if (isPlayer && ConfigManager.Instance.isMarketVideoMode == false &&
+            StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
 		{
 			destination = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		}
@@ -587,9 +587,9 @@ public class SnakeHead : MonoBehaviour
         float sign = 0;
         // While allSnakeSpeedDown is set, AI snakes use the config speeds instead of their own.
         // The player is never slowed by it.
-        if (UnitySingletonPersistent<LevelManager>.Instance.allSnakeSpeedDown == true && this.isPlayer == false)
+        if (LevelManager.Instance.allSnakeSpeedDown == true && this.isPlayer == false)
         {
-        	sign = cross * Time.deltaTime * UnitySingletonPersistent<ConfigManager>.Instance.angleSpeed;
+        	sign = cross * Time.deltaTime * ConfigManager.Instance.angleSpeed;
         }
         else
         {
@@ -608,9 +608,9 @@ public class SnakeHead : MonoBehaviour
         this.transform.Rotate(Vector3.forward, sign);
 
         Vector3 velocity = Vector3.zero;
-        if (UnitySingletonPersistent<LevelManager>.Instance.allSnakeSpeedDown == true && this.isPlayer == false)
+        if (LevelManager.Instance.allSnakeSpeedDown == true && this.isPlayer == false)
         {
-        	velocity = this.headDirection.normalized * (Time.deltaTime * UnitySingletonPersistent<ConfigManager>.Instance.lineSpeed);
+        	velocity = this.headDirection.normalized * (Time.deltaTime * ConfigManager.Instance.lineSpeed);
         }
         else
         {
@@ -646,10 +646,10 @@ public class SnakeHead : MonoBehaviour
 
     public void HighSpeed()
     {
-    	if (isPlayer && UnitySingletonPersistent<ConfigManager>.Instance.isMarketVideoMode == false && UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
+    	if (isPlayer && ConfigManager.Instance.isMarketVideoMode == false && StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
     	{
-			lineSpeed = UnitySingletonPersistent<ConfigManager>.Instance.lineSpeedHigh;
-			angleSpeed = UnitySingletonPersistent<ConfigManager>.Instance.angleSpeedHigh;
+			lineSpeed = ConfigManager.Instance.lineSpeedHigh;
+			angleSpeed = ConfigManager.Instance.angleSpeedHigh;
 		}
     }
 
@@ -664,7 +664,7 @@ public class SnakeHead : MonoBehaviour
 			extendMouthRadius += 35.0f * Mathf.Pow(0.5f, i);
 		}
 
-		float mouthRadiusTemp = UnitySingletonPersistent<ConfigManager>.Instance.snakeMouthRadius + extendMouthRadius;
+		float mouthRadiusTemp = ConfigManager.Instance.snakeMouthRadius + extendMouthRadius;
 		// The catch radius is the head collider scaled by the head, plus the base mouth radius and
 		// the magnet extension.
 		float mouthRadius = this.circleCollider2D.radius * this.transform.localScale.x + mouthRadiusTemp;
@@ -711,7 +711,7 @@ public class SnakeHead : MonoBehaviour
 			extendMouthRadius += 35.0f * Mathf.Pow(0.5f, i);
 		}
 
-		float mouthRadiusTemp = UnitySingletonPersistent<ConfigManager>.Instance.snakeMouthRadius + extendMouthRadius;
+		float mouthRadiusTemp = ConfigManager.Instance.snakeMouthRadius + extendMouthRadius;
 		float mouthRadius = this.circleCollider2D.radius * this.transform.localScale.x + mouthRadiusTemp;
 
         SensorSystem.AttrackCandyPowerUps(this, mouthRadius);
@@ -728,13 +728,13 @@ public class SnakeHead : MonoBehaviour
 			return;
 		}
 
-		if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType != GAMESTATETYPE.GameStatePlayLevel)
+		if (StateManager.Instance.GetGameStateSystem().CurrentStateType != GAMESTATETYPE.GameStatePlayLevel)
 		{
 			return;
 		}
 
 		//hit head
-		if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
+		if (StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
 		{
 			SnakeHead head = other.GetComponent<SnakeHead>();
 			if (head != null)
@@ -743,7 +743,7 @@ public class SnakeHead : MonoBehaviour
 				{
 					return;
 				}
-				if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode == true &&
+				if (LevelManager.Instance.sceneData.IsTeamMode == true &&
 					head.teamID == this.teamID && this.teamID != -1)
 				{
 					return;
@@ -766,7 +766,7 @@ public class SnakeHead : MonoBehaviour
 		}
 
 		//hit wall
-		if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
+		if (StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
 		{
 			this.SnakeDie(null, "by wall");
 			return;
@@ -833,12 +833,12 @@ public class SnakeHead : MonoBehaviour
 		this.GrowLength(false);
 		if (this.bodyList.Count < 6)
 		{
-        	this.lineSpeed = UnitySingletonPersistent<ConfigManager>.Instance.lineSpeed;
+        	this.lineSpeed = ConfigManager.Instance.lineSpeed;
 		}
 
 		this.SetSizeTo(this.snakeSizeTo*0.977f);
 		// The camera never zooms in closer than normalCameraSize.
-		float cameraSizeTemp = Mathf.Max(this.cameraZoomSizeTo * 0.998f, UnitySingletonPersistent<ConfigManager>.Instance.normalCameraSize);
+		float cameraSizeTemp = Mathf.Max(this.cameraZoomSizeTo * 0.998f, ConfigManager.Instance.normalCameraSize);
 		this.SetCameraZoomSizeTo(cameraSizeTemp);
 	}
 
@@ -873,17 +873,17 @@ public class SnakeHead : MonoBehaviour
 	{
 		if (isPlayer == true)
 		{
-			UnitySingletonPersistent<PlayerManager>.Instance.isPlayerDead = true;
+			PlayerManager.Instance.isPlayerDead = true;
 
 
-			GameStatePlayLevel playLevelState = (GameStatePlayLevel)UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().GetState(GAMESTATETYPE.GameStatePlayLevel);
+			GameStatePlayLevel playLevelState = (GameStatePlayLevel)StateManager.Instance.GetGameStateSystem().GetState(GAMESTATETYPE.GameStatePlayLevel);
 			playLevelState.relivePlayerTimer.SetActive(true);
 
 			// Each player death adds reliveDelayDelta to the respawn delay, which is floored at 0.
-			UnitySingletonPersistent<LevelManager>.Instance.player.reliveDelay += UnitySingletonPersistent<LevelManager>.Instance.player.reliveDelayDelta;
-			if (UnitySingletonPersistent<LevelManager>.Instance.player.reliveDelay <= 0)
+			LevelManager.Instance.player.reliveDelay += LevelManager.Instance.player.reliveDelayDelta;
+			if (LevelManager.Instance.player.reliveDelay <= 0)
 			{
-				UnitySingletonPersistent<LevelManager>.Instance.player.reliveDelay = 0;
+				LevelManager.Instance.player.reliveDelay = 0;
 			}
 
 			//centipede
@@ -893,7 +893,7 @@ public class SnakeHead : MonoBehaviour
 				// then on, rounded up, but never shorter than the level's starting segments. For
 				// example, 20 segments give 15 before level 17.
 				int reliveLengthTemp = 9;
-				if (UnitySingletonPersistent<PlayerManager>.Instance.currentLevelID < 17)
+				if (PlayerManager.Instance.currentLevelID < 17)
 				{
 					reliveLengthTemp = Mathf.CeilToInt(this.bodyList.Count * 0.75f);
 				}
@@ -901,30 +901,30 @@ public class SnakeHead : MonoBehaviour
 				{
 					reliveLengthTemp = Mathf.CeilToInt(this.bodyList.Count * 0.85f);
 				}
-				if (reliveLengthTemp < UnitySingletonPersistent<LevelManager>.Instance.player.segments)
+				if (reliveLengthTemp < LevelManager.Instance.player.segments)
 				{
-					reliveLengthTemp = UnitySingletonPersistent<LevelManager>.Instance.player.segments;
+					reliveLengthTemp = LevelManager.Instance.player.segments;
 				}
-				UnitySingletonPersistent<LevelManager>.Instance.player.reliveLength = reliveLengthTemp;
+				LevelManager.Instance.player.reliveLength = reliveLengthTemp;
 			}
 
 			// The map red cross object is created on the first death only. Later deaths reuse it
 			// and restart its timer.
-			if (UnitySingletonPersistent<UIManager>.Instance.mapRedCrossRectTransform == null)
+			if (UIManager.Instance.mapRedCrossRectTransform == null)
 			{
-				UnitySingletonPersistent<PlayerManager>.Instance.lastPlayerDeadPosition = this.transform.position;
+				PlayerManager.Instance.lastPlayerDeadPosition = this.transform.position;
 
-				UnitySingletonPersistent<UIManager>.Instance.showRedCrossTimer.SetActive(true);
-				ExtendGameObject eGOTemp = UnitySingletonPersistent<ObjectManager>.Instance.GetObjectFromPool(OBJECTTYPE.MAPREDCROSS);
-				UnitySingletonPersistent<UIManager>.Instance.mapRedCrossRectTransform = eGOTemp.GetComponent<RectTransform>();
-				eGOTemp.transform.SetParent(UnitySingletonPersistent<UIManager>.Instance.toolBarMap.transform);
+				UIManager.Instance.showRedCrossTimer.SetActive(true);
+				ExtendGameObject eGOTemp = ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.MAPREDCROSS);
+				UIManager.Instance.mapRedCrossRectTransform = eGOTemp.GetComponent<RectTransform>();
+				eGOTemp.transform.SetParent(UIManager.Instance.toolBarMap.transform);
 			}
 			else
 			{
-				UnitySingletonPersistent<PlayerManager>.Instance.lastPlayerDeadPosition = this.transform.position;
+				PlayerManager.Instance.lastPlayerDeadPosition = this.transform.position;
 
-                UnitySingletonPersistent<UIManager>.Instance.showRedCrossTimer.Reset();
-         		UnitySingletonPersistent<UIManager>.Instance.showRedCrossTimer.SetActive(true);
+                UIManager.Instance.showRedCrossTimer.Reset();
+         		UIManager.Instance.showRedCrossTimer.SetActive(true);
 			}
 		}
 		else
@@ -955,11 +955,11 @@ public class SnakeHead : MonoBehaviour
 		}
 
 		//dead candy
-		if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.DeadCandy == true)
+		if (LevelManager.Instance.sceneData.DeadCandy == true)
 		{
 			// SpreadDeadCandy gets headPath before ResetSnakeHead clears it, so the candy follows
 			// the snake's shape.
-			UnitySingletonPersistent<GameManager>.Instance.SpreadDeadCandy(this.headPath, this, _killedBySnakeHead);
+			GameManager.Instance.SpreadDeadCandy(this.headPath, this, _killedBySnakeHead);
 		}
 
 		//dead item
@@ -970,11 +970,11 @@ public class SnakeHead : MonoBehaviour
 
         if (this.bSmallBoss == true || this.bMiddleBoss == true || this.bLargeBoss == true)
         {
-            UnitySingletonPersistent<SoundManager>.Instance.PlayBossDead(this.transform.position);
+            SoundManager.Instance.PlayBossDead(this.transform.position);
         }
         else
 		{
-			UnitySingletonPersistent<SoundManager>.Instance.PlaySnakeDead(this.transform.position);
+			SoundManager.Instance.PlaySnakeDead(this.transform.position);
 		}
 
 		if (isPlayer == true)
@@ -984,8 +984,8 @@ public class SnakeHead : MonoBehaviour
 
 		this.ResetSnakeHead();
 		this.SnakeBodyDead();
-		UnitySingletonPersistent<ObjectManager>.Instance.allSnakesList.Remove(this);
-		UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(this.gameObject);
+		ObjectManager.Instance.allSnakesList.Remove(this);
+		ObjectManager.Instance.PushObjectToPool(this.gameObject);
 	}
 
 	/// <summary>
@@ -1003,9 +1003,9 @@ public class SnakeHead : MonoBehaviour
 
 	public void PushSnakeData(SnakeHead _killedBySnakeHead)
 	{
-		UnitySingletonPersistent<LevelManager>.Instance.AdjustEnemyReliveDelay(this.id);
+		LevelManager.Instance.AdjustEnemyReliveDelay(this.id);
 
-		UnitySingletonPersistent<GameManager>.Instance.reliveSnakeStack.Push(this.id);
+		GameManager.Instance.reliveSnakeStack.Push(this.id);
 	}
 
 	public void AddBody(int num)
@@ -1024,11 +1024,11 @@ public class SnakeHead : MonoBehaviour
 	{
     	float currentSize = this.snakeSize;
 
-        ExtendGameObject eGO = UnitySingletonPersistent<ObjectManager>.Instance.GetObjectFromPool(OBJECTTYPE.SNAKEBODY);
+        ExtendGameObject eGO = ObjectManager.Instance.GetObjectFromPool(OBJECTTYPE.SNAKEBODY);
         SpriteRenderer sr = eGO.spriteRenderer;
 		SnakeBody snakeBody = (SnakeBody)eGO.mainBehaviour;
         snakeBody.sr = sr;
-		snakeBody.sr.sprite = UnitySingletonPersistent<SkinManager>.Instance.GetBodySprite(this.skinID, this.bodyList.Count, this.skinSize);
+		snakeBody.sr.sprite = SkinManager.Instance.GetBodySprite(this.skinID, this.bodyList.Count, this.skinSize);
 		snakeBody.SetAlpha(1.0f);
 		snakeBody.colliderRadius = sr.sprite.rect.width / 2;
 		snakeBody.rigidBody = eGO.GetComponent<Rigidbody2D>();
@@ -1112,7 +1112,7 @@ public class SnakeHead : MonoBehaviour
     	this.bodyList[this.bodyList.Count - 1].isTail = false;
     	this.bodyList[this.bodyList.Count - 2].isTail = true;
 
-    	UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(this.bodyList[this.bodyList.Count - 1].gameObject);
+    	ObjectManager.Instance.PushObjectToPool(this.bodyList[this.bodyList.Count - 1].gameObject);
         this.bodyList.RemoveAt(this.bodyList.Count - 1);
     }
 
@@ -1129,7 +1129,7 @@ public class SnakeHead : MonoBehaviour
 
 		if (this.snakeSize < this.snakeSizeTo)
 		{
-			this.snakeSize += UnitySingletonPersistent<ConfigManager>.Instance.sizeSpeed * Time.deltaTime;
+			this.snakeSize += ConfigManager.Instance.sizeSpeed * Time.deltaTime;
 			if (this.snakeSize > this.snakeSizeTo)
 			{
 				this.snakeSize = this.snakeSizeTo;
@@ -1137,7 +1137,7 @@ public class SnakeHead : MonoBehaviour
 		}
 		else
 		{
-			this.snakeSize -= UnitySingletonPersistent<ConfigManager>.Instance.sizeSpeed * Time.deltaTime;
+			this.snakeSize -= ConfigManager.Instance.sizeSpeed * Time.deltaTime;
 			if (this.snakeSize < this.snakeSizeTo)
 			{
 				this.snakeSize = this.snakeSizeTo;
@@ -1162,7 +1162,7 @@ public class SnakeHead : MonoBehaviour
 			return;
 		}
 
-		float currentSize = UnitySingletonPersistent<ConfigManager>.Instance.scaleSpeed * Time.deltaTime;
+		float currentSize = ConfigManager.Instance.scaleSpeed * Time.deltaTime;
 		if (this.currentScale < this.snakeScaleTo)
 		{
 			currentSize = Mathf.Sign(this.snakeScaleTo - this.currentScale) * currentSize;
@@ -1220,7 +1220,7 @@ public class SnakeHead : MonoBehaviour
 
     public void GrowCameraZoom()
     {
-		float currentSize = UnitySingletonPersistent<ConfigManager>.Instance.cameraZoomSpeed * Time.deltaTime;
+		float currentSize = ConfigManager.Instance.cameraZoomSpeed * Time.deltaTime;
 		if (Camera.main.orthographicSize == this.cameraZoomSizeTo)
 		{
 			return;
@@ -1348,7 +1348,7 @@ public class SnakeHead : MonoBehaviour
 
         float originSpriteWdith = this.sr.sprite.rect.width;
 
-		this.sr.sprite = UnitySingletonPersistent<SkinManager>.Instance.GetHeadSprite(this.skinID, _skinSize);
+		this.sr.sprite = SkinManager.Instance.GetHeadSprite(this.skinID, _skinSize);
         float afterResizeSpriteWidth = this.sr.sprite.rect.width;
 
 		// This uses the threshold 1.5 rather than the current scale, so it assumes the size change
@@ -1360,7 +1360,7 @@ public class SnakeHead : MonoBehaviour
 
         if (this.blinkingEffect != null)
         {
-            this.blinkingEffect.GetComponent<SpriteRenderer>().sprite = UnitySingletonPersistent<UIManager>.Instance.PlayerBlinkingLarge;
+            this.blinkingEffect.GetComponent<SpriteRenderer>().sprite = UIManager.Instance.PlayerBlinkingLarge;
             this.blinkingEffect.transform.SetParent(this.transform);
             this.blinkingEffect.transform.localPosition = new Vector3(-23, -1, 0);
         }
@@ -1371,7 +1371,7 @@ public class SnakeHead : MonoBehaviour
 
 			SpriteRenderer bodySR = body.sr;
 
-			bodySR.sprite = UnitySingletonPersistent<SkinManager>.Instance.GetBodySprite(this.skinID, i, _skinSize);
+			bodySR.sprite = SkinManager.Instance.GetBodySprite(this.skinID, i, _skinSize);
 			body.transform.localScale = new Vector3(this.currentScale, this.currentScale, 1);
 
 			body.colliderRadius = bodySR.sprite.rect.width / 2 * this.currentScale;
@@ -1384,11 +1384,11 @@ public class SnakeHead : MonoBehaviour
 		this.bubbleTransform.gameObject.SetActive(true);
 		if (_skinSize == SKINSIZE.Middle)
 		{
-			this.bubbleTransform.GetComponent<SpriteRenderer>().sprite = UnitySingletonPersistent<ObjectManager>.Instance.HeadBubble_m;
+			this.bubbleTransform.GetComponent<SpriteRenderer>().sprite = ObjectManager.Instance.HeadBubble_m;
 		}
 		else if (_skinSize == SKINSIZE.Small)
 		{
-			this.bubbleTransform.GetComponent<SpriteRenderer>().sprite = UnitySingletonPersistent<ObjectManager>.Instance.HeadBubble_s;
+			this.bubbleTransform.GetComponent<SpriteRenderer>().sprite = ObjectManager.Instance.HeadBubble_s;
 		}
 		this.bubbleTransform.localScale = new Vector3(this.currentScale, this.currentScale, 1);
 		// The bubble sprite and scale are updated even though the bubble is hidden at the end, so
@@ -1486,40 +1486,40 @@ public class SnakeHead : MonoBehaviour
     /// </summary>
     public void CalcPlayerData()
     {
-    	UnitySingletonPersistent<PlayerManager>.Instance.currentLeftTime -= Time.deltaTime;
-    	UnitySingletonPersistent<PlayerManager>.Instance.currentSpendTime += Time.deltaTime;
-    	UnitySingletonPersistent<PlayerManager>.Instance.currentPlayerLength = this.bodyList.Count;
+    	PlayerManager.Instance.currentLeftTime -= Time.deltaTime;
+    	PlayerManager.Instance.currentSpendTime += Time.deltaTime;
+    	PlayerManager.Instance.currentPlayerLength = this.bodyList.Count;
 
-    	if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode)
+    	if (LevelManager.Instance.sceneData.IsTeamMode)
     	{
-    		UnitySingletonPersistent<GameManager>.Instance.CalcTeamEnergy();
-    		UnitySingletonPersistent<PlayerManager>.Instance.currentTeamTopNumber = 1;
-    		float playerTeamCount = UnitySingletonPersistent<GameManager>.Instance.teamCountDict[UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID];
-			foreach (KeyValuePair<int, float> kvp in UnitySingletonPersistent<GameManager>.Instance.teamCountDict)
+    		GameManager.Instance.CalcTeamEnergy();
+    		PlayerManager.Instance.currentTeamTopNumber = 1;
+    		float playerTeamCount = GameManager.Instance.teamCountDict[PlayerManager.Instance.playerSnake.teamID];
+			foreach (KeyValuePair<int, float> kvp in GameManager.Instance.teamCountDict)
 			{
-				if (kvp.Key == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.teamID)
+				if (kvp.Key == PlayerManager.Instance.playerSnake.teamID)
 				{
 					continue;
 				}
 				if (kvp.Value > playerTeamCount)
 				{
-					UnitySingletonPersistent<PlayerManager>.Instance.currentTeamTopNumber++;
+					PlayerManager.Instance.currentTeamTopNumber++;
 				}
 			}
     	}
     	else
     	{
-    		UnitySingletonPersistent<PlayerManager>.Instance.currentTopNumber = 1;
-	    	foreach (SnakeHead snake in UnitySingletonPersistent<ObjectManager>.Instance.allSnakesList)
+    		PlayerManager.Instance.currentTopNumber = 1;
+	    	foreach (SnakeHead snake in ObjectManager.Instance.allSnakesList)
 	    	{
-	    		if (snake == UnitySingletonPersistent<PlayerManager>.Instance.playerSnake)
+	    		if (snake == PlayerManager.Instance.playerSnake)
 	    		{
 	    			continue;
 	    		}
-	    		if (UnitySingletonPersistent<PlayerManager>.Instance.playerSnake != null &&
-	    			snake.currentEnergy > UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.currentEnergy)
+	    		if (PlayerManager.Instance.playerSnake != null &&
+	    			snake.currentEnergy > PlayerManager.Instance.playerSnake.currentEnergy)
 	    		{
-	    			UnitySingletonPersistent<PlayerManager>.Instance.currentTopNumber++;
+	    			PlayerManager.Instance.currentTopNumber++;
 	    		}
 	    	}
 	    }
@@ -1583,9 +1583,9 @@ public class SnakeHead : MonoBehaviour
     {
     	if (this.canRevenge == true)
     	{
-    		if (UnitySingletonPersistent<PlayerManager>.Instance.playerSnake.snakeState != STATETYPE.StateDead)
+    		if (PlayerManager.Instance.playerSnake.snakeState != STATETYPE.StateDead)
     		{
-				this.revengeSnakeHead = UnitySingletonPersistent<PlayerManager>.Instance.playerSnake;
+				this.revengeSnakeHead = PlayerManager.Instance.playerSnake;
     		}
     		else
     		{
@@ -1603,7 +1603,7 @@ public class SnakeHead : MonoBehaviour
 
 		if (this.revengeSnakeHead != null)
 		{
-    		if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode == true &&
+    		if (LevelManager.Instance.sceneData.IsTeamMode == true &&
     			this.teamID == revengeSnakeHead.teamID)
     		{
     			this.revengeSnakeHead = null;
@@ -1619,9 +1619,9 @@ public class SnakeHead : MonoBehaviour
 			if (this.spreadCandyTimer.IsTimeUp())
 			{
 				this.spreadCandyTimer.Reset();
-				UnitySingletonPersistent<GameManager>.Instance.EmitPowerUpsCandy(this, 1);
+				GameManager.Instance.EmitPowerUpsCandy(this, 1);
 
-	            UnitySingletonPersistent<SoundManager>.Instance.PlayEffectSpreadCandy(this.transform.position);
+	            SoundManager.Instance.PlayEffectSpreadCandy(this.transform.position);
 	            this.emitCandyNumber++;
 	            // The spread power-up emits 15 candies, one per timer tick, and then removes the
 	            // indicator.
@@ -1632,7 +1632,7 @@ public class SnakeHead : MonoBehaviour
 	            	if (this.emitIndicatorEffect != null)
 		            {
 		                this.emitIndicatorEffect.transform.SetParent(null);
-		                UnitySingletonPersistent<ObjectManager>.Instance.PushObjectToPool(this.emitIndicatorEffect.gameObject);
+		                ObjectManager.Instance.PushObjectToPool(this.emitIndicatorEffect.gameObject);
 		                this.emitIndicatorEffect = null;
 		                this.emitCandyNumber = 0;
 		            }
@@ -1653,7 +1653,7 @@ public class SnakeHead : MonoBehaviour
 				{
                     // The small animation plays only when the mouth radius equals the config's
                     // medium radius. Any other radius plays the large one.
-                    if (this.mouthRadius == UnitySingletonPersistent<ConfigManager>.Instance.snakeMouthRadiusMedia)
+                    if (this.mouthRadius == ConfigManager.Instance.snakeMouthRadiusMedia)
 					{
 						this.mouthUpEffect.PlayAnimationSmall();
 					}
@@ -1661,7 +1661,7 @@ public class SnakeHead : MonoBehaviour
 					{
 						this.mouthUpEffect.PlayAnimationLarge();
 					}
-			        UnitySingletonPersistent<SoundManager>.Instance.PlayEffectAbsorbCandy(this.transform.position);
+			        SoundManager.Instance.PlayEffectAbsorbCandy(this.transform.position);
 				}
 			}
 		}
@@ -1699,12 +1699,12 @@ public class SnakeHead : MonoBehaviour
 			return;
 		}
 
-		if (UnitySingletonPersistent<StateManager>.Instance.GetGameStateSystem().CurrentStateType != GAMESTATETYPE.GameStatePlayLevel)
+		if (StateManager.Instance.GetGameStateSystem().CurrentStateType != GAMESTATETYPE.GameStatePlayLevel)
 		{
 			return;
 		}
 
-		if (UnitySingletonPersistent<LevelManager>.Instance.isPaused == true)
+		if (LevelManager.Instance.isPaused == true)
 		{
 			return;
 		}
@@ -1715,9 +1715,9 @@ public class SnakeHead : MonoBehaviour
 		// to avoid a square root.
 		float distance = this.sr.sprite.rect.width / 2 * this.transform.localScale.x;
 
-		List<ExtendGameObject> bodyObjectList = UnitySingletonPersistent<ObjectManager>.Instance.bodyObjectList;
+		List<ExtendGameObject> bodyObjectList = ObjectManager.Instance.bodyObjectList;
 		int count = bodyObjectList.Count;
-		if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.IsTeamMode)
+		if (LevelManager.Instance.sceneData.IsTeamMode)
 		{
 			for (int i = 0; i < count; i++)
 			{
@@ -1782,7 +1782,7 @@ public class SnakeHead : MonoBehaviour
 			}
 		}
 
-		List<ExtendGameObject> pooledExtendObjects = UnitySingletonPersistent<ObjectManager>.Instance.pooledExtendObjects;
+		List<ExtendGameObject> pooledExtendObjects = ObjectManager.Instance.pooledExtendObjects;
 		count = pooledExtendObjects.Count;
 		for (int i = 0; i < count; i++)
 		{
@@ -1859,7 +1859,7 @@ public class SnakeHead : MonoBehaviour
     public void EatOneFireFly(PowerUps _powerUps)
     {
         // Light only matters on background 2.
-        if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID != 2)
+        if (LevelManager.Instance.sceneData.BackgroundID != 2)
         {
             return;
         }
@@ -1899,7 +1899,7 @@ public class SnakeHead : MonoBehaviour
 
     public void EatOneLittleFireFly()
     {
-        if (UnitySingletonPersistent<LevelManager>.Instance.sceneData.BackgroundID != 2)
+        if (LevelManager.Instance.sceneData.BackgroundID != 2)
         {
             return;
         }
@@ -1991,7 +1991,7 @@ public class SnakeHead : MonoBehaviour
     		{
     			this.hatchCandyTimer.Reset();
     			Vector3 bodyPosition = this.bodyList[bodyList.Count - 1].transform.position;
-    			UnitySingletonPersistent<GameManager>.Instance.GenerateCandy(this.hatchCandyAbility.hatchCandyType, 1, this.hatchCandyAbility.hatchCandyDuration, bodyPosition, true);
+    			GameManager.Instance.GenerateCandy(this.hatchCandyAbility.hatchCandyType, 1, this.hatchCandyAbility.hatchCandyDuration, bodyPosition, true);
     		}
     	}
     }

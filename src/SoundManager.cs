@@ -123,8 +123,8 @@ public class SoundManager : UnitySingletonPersistent<SoundManager>
 	/// </summary>
 	public void Init()
 	{
-		SetMusicVolume (UnitySingletonPersistent<ConfigManager>.Instance.musicVolume);
-		SetSoundVolume (UnitySingletonPersistent<ConfigManager>.Instance.soundVolume);
+		SetMusicVolume (ConfigManager.Instance.musicVolume);
+		SetSoundVolume (ConfigManager.Instance.soundVolume);
 		musicExtTitle.music = musicTitle;
 		musicExtScene1.music = musicScene1;
 		musicExtScene2.music = musicScene2;
@@ -135,7 +135,7 @@ public class SoundManager : UnitySingletonPersistent<SoundManager>
 
 	private void Start()
 	{
-		UnitySingletonPersistent<GameManager>.Instance.ClearSnakeCandyChecker ();
+		GameManager.Instance.ClearSnakeCandyChecker ();
 	}
 
 	/// <summary>
@@ -785,7 +785,7 @@ public class SoundManager : UnitySingletonPersistent<SoundManager>
 
 	private IEnumerator _SoundVolumeFadeOut(float _fadeTime)
 	{
-		float startVolume = UnitySingletonPersistent<ConfigManager>.Instance.soundVolume;
+		float startVolume = ConfigManager.Instance.soundVolume;
 		while (AudioListener.volume > 0) 
 		{
 			// Lowers by the configured sound volume over the fade time, so a start of 1 with a
@@ -835,16 +835,16 @@ public class SoundManager : UnitySingletonPersistent<SoundManager>
 
 		_music.music.volume = 0;
 		_music.music.Play ();
-		while (_music.music.volume < UnitySingletonPersistent<ConfigManager>.Instance.musicVolume && _music.isFadeIn) 
+		while (_music.music.volume < ConfigManager.Instance.musicVolume && _music.isFadeIn) 
 		{
-			_music.music.volume += UnitySingletonPersistent<ConfigManager>.Instance.musicVolume * Time.deltaTime / _fadeTime;
+			_music.music.volume += ConfigManager.Instance.musicVolume * Time.deltaTime / _fadeTime;
 			yield return null;
 		}
 		_music.isFadeIn = false;
 		// The last step can overshoot, so the volume is clamped to the configured level.
-		if (_music.music.volume >= UnitySingletonPersistent<ConfigManager>.Instance.musicVolume) 
+		if (_music.music.volume >= ConfigManager.Instance.musicVolume) 
 		{
-			_music.music.volume = UnitySingletonPersistent<ConfigManager>.Instance.musicVolume;
+			_music.music.volume = ConfigManager.Instance.musicVolume;
 		}
 	}
 }

@@ -13,15 +13,15 @@ public class StateManager : UnitySingletonPersistent<StateManager>
 	void Start()
 	{
 		// Prefabs before the border sprites that GameManager caches from them.
-		UnitySingletonPersistent<ObjectManager>.Instance.Init();
-		UnitySingletonPersistent<GameManager>.Instance.Init();
-		UnitySingletonPersistent<LevelManager>.Instance.Init();
-		UnitySingletonPersistent<SoundManager>.Instance.Init();
-		UnitySingletonPersistent<PlayerManager>.Instance.Init();
+		ObjectManager.Instance.Init();
+		GameManager.Instance.Init();
+		LevelManager.Instance.Init();
+		SoundManager.Instance.Init();
+		PlayerManager.Instance.Init();
 
 		gameStateSystem.AddState(new GameStateMainMenu());
 		gameStateSystem.AddState(new GameStateCreatePlayer());
-		gameStateSystem.AddState(new GameStateEnterName(UnitySingletonPersistent<UIManager>.Instance.enterName_Input));
+		gameStateSystem.AddState(new GameStateEnterName(UIManager.Instance.enterName_Input));
 		gameStateSystem.AddState(new GameStateShowVideo());
 		gameStateSystem.AddState(new GameStatePlayLevel());
 		gameStateSystem.AddState(new GameStatePopMenu());

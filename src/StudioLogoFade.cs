@@ -59,8 +59,8 @@ public class StudioLogoFade : MonoBehaviour
 				// The last step of the logo chain: it shows the loading screen and then starts the
 				// async load of the "Main" scene.
 				gameObject.SetActive(false);
-				UnitySingletonPersistent<LoadingManager>.Instance.ActiveLoadingScreen(true);
-				UnitySingletonPersistent<LoadingManager>.Instance.loadingWindow.GetComponent<LoadingWindow>().RunLoading();
+				LoadingManager.Instance.ActiveLoadingScreen(true);
+				LoadingManager.Instance.loadingWindow.GetComponent<LoadingWindow>().RunLoading();
 			}
 		}
 	}

@@ -1205,7 +1205,7 @@ public class UIManager : UnitySingletonPersistent<UIManager>
 
         _timer.SetActive(true);
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIDialogSlide();
+        SoundManager.Instance.PlayUIDialogSlide();
     }
 
     /// <summary>
@@ -1251,7 +1251,7 @@ public class UIManager : UnitySingletonPersistent<UIManager>
         backgroundRect.sizeDelta = new Vector2(backgroundRect.sizeDelta.x, messageHeight + 9);
         UIManager.Instance.LevelMessage_MessageText.rectTransform.sizeDelta = new Vector2(UIManager.Instance.LevelMessage_MessageText.rectTransform.sizeDelta.x, messageHeight);
 
-        UnitySingletonPersistent<SoundManager>.Instance.PlayUIDialogSlide();
+        SoundManager.Instance.PlayUIDialogSlide();
 
     }
 
