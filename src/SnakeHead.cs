@@ -1540,7 +1540,6 @@ public class SnakeHead : MonoBehaviour
 
     public void CalcSnakeFade()
     {
-        Color afsdf = Color.white;
     	float currentFadeAlpha = 1.0f;
 
 		currentFadeAlpha = sr.color.a - this.bodyFadeStep;
