@@ -1250,7 +1250,7 @@ public class SnakeHead : MonoBehaviour
     /// Places each body segment along the recorded head path at its followDistance, measured along
     /// the path (not in a straight line) from the newest point. The walk goes once through the path
     /// and the segments, front to back, so the segments must stay sorted by increasing
-    /// followDistance. The name distanceSqred holds a plain distance, not a squared one.
+    /// followDistance.
     /// </summary>
     public void CalcBodyPosition()
     {
@@ -1259,7 +1259,7 @@ public class SnakeHead : MonoBehaviour
     		return;
     	}
 
-    	float distanceSqred = 0;
+    	float walkedDistance = 0;
 
     	Vector3 currentPoint = this.headPath.First.Value;
 		LinkedListNode<Vector3> nextPoint = this.headPath.First.Next;
@@ -1268,21 +1268,21 @@ public class SnakeHead : MonoBehaviour
 		{
 			// How far past the previous segment this segment still needs to go. Because
 			// followDistance is (index + 1) * snakeSize, this is usually one snakeSize.
-			float distanceLeft = body.followDistance - distanceSqred;
+			float distanceLeft = body.followDistance - walkedDistance;
 
 			for (;nextPoint != null; nextPoint = nextPoint.Next)
 			{
 				Vector3 tempPoint = nextPoint.Value;
 				Vector3 tempDifference = tempPoint - currentPoint;
-				float tempDistanceSqred = tempDifference.magnitude;
+				float stepDistance = tempDifference.magnitude;
 
 				// The target falls inside this path step. Interpolate between currentPoint and
 				// nextPoint. For example, a step of length 10 with 4 left gives a ratio of 0.4.
-				if (tempDistanceSqred >= distanceLeft)
+				if (stepDistance >= distanceLeft)
 				{
-					float ratio = distanceLeft / tempDistanceSqred;
+					float ratio = distanceLeft / stepDistance;
 
-					distanceSqred += tempDistanceSqred * ratio;
+					walkedDistance += stepDistance * ratio;
 
 					tempPoint = currentPoint + tempDifference * ratio;
 					body.transform.position = tempPoint;
@@ -1319,8 +1319,8 @@ public class SnakeHead : MonoBehaviour
 					// A whole step is used up without reaching the target. pathNode records the
 					// last node this segment has fully passed.
 					body.pathNode = nextPoint;
-					distanceLeft -= tempDistanceSqred;
-					distanceSqred += tempDistanceSqred;
+					distanceLeft -= stepDistance;
+					walkedDistance += stepDistance;
 					currentPoint = tempPoint;
 				}
 			}
