@@ -582,30 +582,30 @@ public class SnakeHead : MonoBehaviour
 
         // Turns the head toward the destination by at most angleSpeed degrees per second. The sign
         // of the z component of the cross product picks clockwise or counter-clockwise.
-        float twoAngles = Vector2.Angle(this.headDirection, dir);
+        float angleToTarget = Vector2.Angle(this.headDirection, dir);
         float cross = Mathf.Sign(Vector3.Cross(this.headDirection, dir).z);
-        float sign = 0;
+        float turnAngle = 0;
         // While allSnakeSpeedDown is set, AI snakes use the config speeds instead of their own.
         // The player is never slowed by it.
         if (LevelManager.Instance.allSnakeSpeedDown == true && this.isPlayer == false)
         {
-        	sign = cross * Time.deltaTime * ConfigManager.Instance.angleSpeed;
+        	turnAngle = cross * Time.deltaTime * ConfigManager.Instance.angleSpeed;
         }
         else
         {
-        	sign = cross * Time.deltaTime * this.angleSpeed;
+        	turnAngle = cross * Time.deltaTime * this.angleSpeed;
         }
         // Clamp the turn to the angle that remains, so the head lands exactly on the target
         // direction instead of turning past it and wobbling.
-        if (Mathf.Abs(sign) > twoAngles)
+        if (Mathf.Abs(turnAngle) > angleToTarget)
         {
-            sign = cross * twoAngles;
+            turnAngle = cross * angleToTarget;
         }
         // headDirection and the transform rotation are turned by the same angle, so both stay in
         // step. Moving uses headDirection, not transform.right.
-        this.headDirection = Quaternion.Euler(0, 0, sign) * this.headDirection;
+        this.headDirection = Quaternion.Euler(0, 0, turnAngle) * this.headDirection;
 
-        this.transform.Rotate(Vector3.forward, sign);
+        this.transform.Rotate(Vector3.forward, turnAngle);
 
         Vector3 velocity = Vector3.zero;
         if (LevelManager.Instance.allSnakeSpeedDown == true && this.isPlayer == false)
