@@ -632,9 +632,9 @@ public class SnakeHead : MonoBehaviour
             // The indicator sits above the head by the head's scaled radius, plus a gap that grows
             // with its own scale, plus a fixed 25 units. This is converted to screen space because
             // the effect lives on the UI.
-            float angleHalf = bodyRadius + gapRatio + gap;
+            float indicatorHeight = bodyRadius + gapRatio + gap;
             Vector3 emitEffectPosition = new Vector3(this.transform.position.x,
-                                                          this.transform.position.y + angleHalf, this.transform.position.z);
+                                                          this.transform.position.y + indicatorHeight, this.transform.position.z);
             this.emitIndicatorEffect.transform.position = Camera.main.WorldToScreenPoint(emitEffectPosition);
             this.emitIndicatorEffect.transform.localScale = new Vector3(emitEffectScale, emitEffectScale, 1.0f);
         }
