@@ -9,7 +9,7 @@ public class MyPhysics
     public static int OverlapCircleNonAlloc(Vector2 point, float radius, ExtendGameObject[] results, int layerMask)
     {
         // Count of entries written to results.
-        int snakeNumber = 0; //number of found objects
+        int foundCount = 0; //number of found objects
         int WallLayerMask = 1 << LayerMask.NameToLayer("WallLayer");
         int SnakeHeadLayerMask = 1 << LayerMask.NameToLayer("SnakeHeadLayer");
         int SnakeBodyLayerMask = 1 << LayerMask.NameToLayer("SnakeBodyLayer");
@@ -29,13 +29,13 @@ public class MyPhysics
                     // radius plus the body collider radius.
                     if (((Vector2)item.transform.position - point).sqrMagnitude < Mathf.Pow(radius + ((SnakeBody)item.mainBehaviour).colliderRadius, 2))
                     {
-                        results[snakeNumber] = item;
-                        snakeNumber++;
+                        results[foundCount] = item;
+                        foundCount++;
                         // Stops when results is full, so later matches are dropped and body hits
                         // fill the array first.
-                        if (snakeNumber == results.Length)
+                        if (foundCount == results.Length)
                         {
-                            return snakeNumber;
+                            return foundCount;
                         }
                     }
                 }
@@ -65,11 +65,11 @@ public class MyPhysics
                         // Same squared-distance test using the power-up's collider radius.
                         if (((Vector2)item.transform.position - point).sqrMagnitude < Mathf.Pow(radius + ((PowerUps)item.mainBehaviour).colliderRadius, 2))
                         {
-                            results[snakeNumber] = item;
-                            snakeNumber++;
-                            if (snakeNumber == results.Length)
+                            results[foundCount] = item;
+                            foundCount++;
+                            if (foundCount == results.Length)
                             {
-                                return snakeNumber;
+                                return foundCount;
                             }
                         }
                     }
@@ -77,6 +77,6 @@ public class MyPhysics
             }
         }
 
-        return snakeNumber;
+        return foundCount;
     }
 }
