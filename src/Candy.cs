@@ -287,9 +287,9 @@ public class Candy : MonoBehaviour
         Collider2D[] results;
 
         float radius = 100.0f;
-        int layerMask1 = LayerMask.NameToLayer("WallLayer");
+        int wallLayer = LayerMask.NameToLayer("WallLayer");
         // NameToLayer returns a layer index, so it is shifted into a bit mask.
-        int layerMask = 1 << layerMask1;
+        int layerMask = 1 << wallLayer;
         results = Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), radius, layerMask);
 
         int outerWallCount = 0;
