@@ -1162,25 +1162,25 @@ public class SnakeHead : MonoBehaviour
 			return;
 		}
 
-		float currentSize = ConfigManager.Instance.scaleSpeed * Time.deltaTime;
+		float scaleStep = ConfigManager.Instance.scaleSpeed * Time.deltaTime;
 		if (this.currentScale < this.snakeScaleTo)
 		{
-			currentSize = Mathf.Sign(this.snakeScaleTo - this.currentScale) * currentSize;
-			if (this.currentScale + currentSize > this.snakeScaleTo)
+			scaleStep = Mathf.Sign(this.snakeScaleTo - this.currentScale) * scaleStep;
+			if (this.currentScale + scaleStep > this.snakeScaleTo)
 			{
-				currentSize = this.snakeScaleTo - this.currentScale;
+				scaleStep = this.snakeScaleTo - this.currentScale;
 			}
 		}
 		else
 		{
-			currentSize = Mathf.Sign(this.snakeScaleTo - this.currentScale) * currentSize;
-			if (this.currentScale + currentSize < this.snakeScaleTo)
+			scaleStep = Mathf.Sign(this.snakeScaleTo - this.currentScale) * scaleStep;
+			if (this.currentScale + scaleStep < this.snakeScaleTo)
 			{
-				currentSize = this.snakeScaleTo - this.currentScale;
+				scaleStep = this.snakeScaleTo - this.currentScale;
 			}
 		}
 
-		this.currentScale += currentSize;
+		this.currentScale += scaleStep;
 
 		this.transform.localScale = new Vector3(this.currentScale, this.currentScale, 1);
 		if (this.bossParticleEffect != null)
@@ -1220,7 +1220,7 @@ public class SnakeHead : MonoBehaviour
 
     public void GrowCameraZoom()
     {
-		float currentSize = ConfigManager.Instance.cameraZoomSpeed * Time.deltaTime;
+		float zoomStep = ConfigManager.Instance.cameraZoomSpeed * Time.deltaTime;
 		if (Camera.main.orthographicSize == this.cameraZoomSizeTo)
 		{
 			return;
@@ -1228,22 +1228,22 @@ public class SnakeHead : MonoBehaviour
 
 		if (Camera.main.orthographicSize < this.cameraZoomSizeTo)
 		{
-			currentSize = Mathf.Sign(this.cameraZoomSizeTo - Camera.main.orthographicSize) * currentSize;
-			if (Camera.main.orthographicSize + currentSize > this.cameraZoomSizeTo)
+			zoomStep = Mathf.Sign(this.cameraZoomSizeTo - Camera.main.orthographicSize) * zoomStep;
+			if (Camera.main.orthographicSize + zoomStep > this.cameraZoomSizeTo)
 			{
-				currentSize = this.cameraZoomSizeTo - Camera.main.orthographicSize;
+				zoomStep = this.cameraZoomSizeTo - Camera.main.orthographicSize;
 			}
 		}
 		else
 		{
-			currentSize = Mathf.Sign(this.cameraZoomSizeTo - Camera.main.orthographicSize) * currentSize;
-			if (Camera.main.orthographicSize + currentSize < this.cameraZoomSizeTo)
+			zoomStep = Mathf.Sign(this.cameraZoomSizeTo - Camera.main.orthographicSize) * zoomStep;
+			if (Camera.main.orthographicSize + zoomStep < this.cameraZoomSizeTo)
 			{
-				currentSize = this.cameraZoomSizeTo - Camera.main.orthographicSize;
+				zoomStep = this.cameraZoomSizeTo - Camera.main.orthographicSize;
 			}
 		}
 
-		Camera.main.orthographicSize += currentSize;
+		Camera.main.orthographicSize += zoomStep;
     }
 
     /// <summary>
