@@ -16,11 +16,11 @@ public class CandyPointsNumber : MonoBehaviour
 	
     void Update ()
     {
-		if(durationTimer.GetActive() == true)
+		if(durationTimer.GetActive())
         {
             this.FadeOut();
             durationTimer.AddTime();
-            if(durationTimer.IsTimeUp() == true)
+            if(durationTimer.IsTimeUp())
             {
                 durationTimer.Reset();
                 durationTimer.SetActive(false);

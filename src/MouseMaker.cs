@@ -17,10 +17,10 @@ public class MouseMaker : MonoBehaviour
 	
     private void Update ()
     {        
-        if(waitTimer.GetActive() == true)
+        if(waitTimer.GetActive())
         {
             waitTimer.AddTime();
-            if(waitTimer.IsTimeUp() == true)
+            if(waitTimer.IsTimeUp())
             {
                 waitTimer.Reset();
 

@@ -280,7 +280,7 @@ public class SnakeHead : MonoBehaviour
         }
         // The camera stops following this snake. An AI that was attacking is sent back to
         // wandering before its states are cleared.
-        if (isPlayer == true)
+        if (isPlayer)
         {
         	Camera.main.GetComponent<CameraLookat>().player = null;
         }
@@ -369,7 +369,7 @@ public class SnakeHead : MonoBehaviour
     /// </summary>
     void FixedUpdate()
     {
-		if (bubbleTimer.GetActive() == true)
+		if (bubbleTimer.GetActive())
 		{
             return;
 		}
@@ -379,7 +379,7 @@ public class SnakeHead : MonoBehaviour
 
     public	void SnakeControl()
     {
-		if (LevelManager.Instance.isPaused == true)
+		if (LevelManager.Instance.isPaused)
 		{
 			return;
 		}
@@ -397,7 +397,7 @@ public class SnakeHead : MonoBehaviour
 
 		// The first frame after a reset only clears the flag and does not move, so the head path
 		// starts from the spawn position.
-		if (firstFrame == true)
+		if (firstFrame)
 		{
 			firstFrame = false;
 		}
@@ -408,7 +408,7 @@ public class SnakeHead : MonoBehaviour
 	            this.Movement();
 	            this.CalcBodyPosition();
 
-                if (bubbleTimer.GetActive() == true)
+                if (bubbleTimer.GetActive())
 	            {
 	            	this.BubbleDuration();
 	            }
@@ -425,11 +425,11 @@ public class SnakeHead : MonoBehaviour
 
 		            this.HatchCandy();
 
-		            if (growScaleAnimationDelayTimer.GetActive() == true)
+		            if (growScaleAnimationDelayTimer.GetActive())
 		            {
 						this.GrowScaleAnimationDelay();
 		            }
-		            if (isGrowScaleAnimation == true)
+		            if (isGrowScaleAnimation)
 		            {
 		            	this.GrowScaleAnimation();
 		            }
@@ -445,7 +445,7 @@ public class SnakeHead : MonoBehaviour
 	        }
         }
 
-		if (this.canHide == true)
+		if (this.canHide)
 		{
 			this.HideBody();
 		}
@@ -505,21 +505,21 @@ public class SnakeHead : MonoBehaviour
     {
     	if (PlayerManager.Instance.gameMode == GameMode.Adventure)
 		{
-			if (GameManager.Instance.IsCandyPointsEnough() == true)
+			if (GameManager.Instance.IsCandyPointsEnough())
 			{
 				UIManager.Instance.ChangeToCutSceneSuccess();
 			}
 		}
 		else if (PlayerManager.Instance.gameMode == GameMode.TimeTrial)
 		{
-			if (GameManager.Instance.IsTimeUp() == true)
+			if (GameManager.Instance.IsTimeUp())
 			{
 				UIManager.Instance.ChangeToCutSceneSuccess();
 			}
 		}
 		else if (PlayerManager.Instance.gameMode == GameMode.Challenge)
 		{
-			if (GameManager.Instance.IsCandyPointsEnough() == true)
+			if (GameManager.Instance.IsCandyPointsEnough())
 			{
 				UIManager.Instance.ChangeToCutSceneSuccess();
 			}
@@ -587,7 +587,7 @@ public class SnakeHead : MonoBehaviour
         float turnAngle = 0;
         // While allSnakeSpeedDown is set, AI snakes use the config speeds instead of their own.
         // The player is never slowed by it.
-        if (LevelManager.Instance.allSnakeSpeedDown == true && this.isPlayer == false)
+        if (LevelManager.Instance.allSnakeSpeedDown && this.isPlayer == false)
         {
         	turnAngle = cross * Time.deltaTime * ConfigManager.Instance.angleSpeed;
         }
@@ -608,7 +608,7 @@ public class SnakeHead : MonoBehaviour
         this.transform.Rotate(Vector3.forward, turnAngle);
 
         Vector3 velocity = Vector3.zero;
-        if (LevelManager.Instance.allSnakeSpeedDown == true && this.isPlayer == false)
+        if (LevelManager.Instance.allSnakeSpeedDown && this.isPlayer == false)
         {
         	velocity = this.headDirection.normalized * (Time.deltaTime * ConfigManager.Instance.lineSpeed);
         }
@@ -683,11 +683,11 @@ public class SnakeHead : MonoBehaviour
 			Candy candy = (Candy)eGO.mainBehaviour;
 			// Candy that was just emitted, or is still in its birth delay, is skipped so it cannot
 			// be sucked straight back in.
-			if (candy.isEmitted == true)
+			if (candy.isEmitted)
 			{
 				continue;
 			}
-			if (candy.bornDelayTimer.GetActive() == true)
+			if (candy.bornDelayTimer.GetActive())
 			{
 				continue;
 			}
@@ -739,11 +739,11 @@ public class SnakeHead : MonoBehaviour
 			SnakeHead head = other.GetComponent<SnakeHead>();
 			if (head != null)
 			{
-				if (this.bubbleTimer.GetActive() == true || head.bubbleTimer.GetActive() == true)
+				if (this.bubbleTimer.GetActive() || head.bubbleTimer.GetActive())
 				{
 					return;
 				}
-				if (LevelManager.Instance.sceneData.IsTeamMode == true &&
+				if (LevelManager.Instance.sceneData.IsTeamMode &&
 					head.teamID == this.teamID && this.teamID != -1)
 				{
 					return;
@@ -757,7 +757,7 @@ public class SnakeHead : MonoBehaviour
 		Candy candy = other.GetComponent<Candy>();
 		if (candy != null)
 		{
-			if (bubbleTimer.GetActive() == true)
+			if (bubbleTimer.GetActive())
 			{
 				return;
 			}
@@ -821,7 +821,7 @@ public class SnakeHead : MonoBehaviour
 
 		this.SetSizeTo(this.snakeSizeTo * 1.023f);
         this.SetCameraZoomSizeTo(this.cameraZoomSizeTo * 1.002f);
-        if (isPlayer == true)
+        if (isPlayer)
     	{
     		this.AddSpeed();
     	}
@@ -871,7 +871,7 @@ public class SnakeHead : MonoBehaviour
     /// </summary>
     public void SnakeDie(SnakeHead _killedBySnakeHead = null, string _byWhat = "none")
 	{
-		if (isPlayer == true)
+		if (isPlayer)
 		{
 			PlayerManager.Instance.isPlayerDead = true;
 
@@ -887,7 +887,7 @@ public class SnakeHead : MonoBehaviour
 			}
 
 			//centipede
-			if (this.canGrow == true)
+			if (this.canGrow)
 			{
 				// A growable player respawns with 75% of its length before level 17, and 85% from
 				// then on, rounded up, but never shorter than the level's starting segments. For
@@ -930,7 +930,7 @@ public class SnakeHead : MonoBehaviour
 		else
 		{
 			// A non-player snake is queued for respawn only when relive is set.
-			if (this.relive == true)
+			if (this.relive)
 			{
 				this.PushSnakeData(_killedBySnakeHead);
 			}
@@ -955,7 +955,7 @@ public class SnakeHead : MonoBehaviour
 		}
 
 		//dead candy
-		if (LevelManager.Instance.sceneData.DeadCandy == true)
+		if (LevelManager.Instance.sceneData.DeadCandy)
 		{
 			// SpreadDeadCandy gets headPath before ResetSnakeHead clears it, so the candy follows
 			// the snake's shape.
@@ -968,7 +968,7 @@ public class SnakeHead : MonoBehaviour
 			GameLogic.CreateSnakeDeadItem(this);
 		}
 
-        if (this.bSmallBoss == true || this.bMiddleBoss == true || this.bLargeBoss == true)
+        if (this.bSmallBoss || this.bMiddleBoss || this.bLargeBoss)
         {
             SoundManager.Instance.PlayBossDead(this.transform.position);
         }
@@ -977,7 +977,7 @@ public class SnakeHead : MonoBehaviour
 			SoundManager.Instance.PlaySnakeDead(this.transform.position);
 		}
 
-		if (isPlayer == true)
+		if (isPlayer)
 		{
 			Camera.main.GetComponent<CameraLookat>().SetCameraShake(0.1f);
 		}
@@ -1048,7 +1048,7 @@ public class SnakeHead : MonoBehaviour
 		sr.sortingOrder = -(this.bodyList.Count + 1);
 
 		//auto fade region
-		if (this.canHide == true)
+		if (this.canHide)
 		{
 			float fadeAlpha = 1.0f;
 			if (this.bodyList.Count <= 0)
@@ -1299,7 +1299,7 @@ public class SnakeHead : MonoBehaviour
 					// Once the tail is placed, every path point after the current one is dropped,
 					// so headPath only grows as long as the snake needs. If no segment is marked
 					// isTail, the path is never trimmed.
-					if (body.isTail == true)
+					if (body.isTail)
 					{
 						while (nextPoint.Next != null)
 						{
@@ -1580,7 +1580,7 @@ public class SnakeHead : MonoBehaviour
     /// </summary>
     public void RevengeLockPlayer()
     {
-    	if (this.canRevenge == true)
+    	if (this.canRevenge)
     	{
     		if (PlayerManager.Instance.playerSnake.snakeState != STATETYPE.StateDead)
     		{
@@ -1602,7 +1602,7 @@ public class SnakeHead : MonoBehaviour
 
 		if (this.revengeSnakeHead != null)
 		{
-    		if (LevelManager.Instance.sceneData.IsTeamMode == true &&
+    		if (LevelManager.Instance.sceneData.IsTeamMode &&
     			this.teamID == revengeSnakeHead.teamID)
     		{
     			this.revengeSnakeHead = null;
@@ -1612,7 +1612,7 @@ public class SnakeHead : MonoBehaviour
 
 	public void CheckSpreadCandy()
 	{
-		if (this.spreadCandyTimer.GetActive() == true)
+		if (this.spreadCandyTimer.GetActive())
 		{
 			this.spreadCandyTimer.AddTime();
 			if (this.spreadCandyTimer.IsTimeUp())
@@ -1642,7 +1642,7 @@ public class SnakeHead : MonoBehaviour
 
 	public void CheckMouthUpEffect()
 	{
-		if (this.mouthUpEffectTimer.GetActive() == true)
+		if (this.mouthUpEffectTimer.GetActive())
 		{
 			this.mouthUpEffectTimer.AddTime();
 			if (this.mouthUpEffectTimer.IsTimeUp())
@@ -1674,7 +1674,7 @@ public class SnakeHead : MonoBehaviour
         }
 
 		// After each blink the next one comes at a random time between 5 and 10 seconds.
-		if (this.blinkingEyeTimer.GetActive() == true)
+		if (this.blinkingEyeTimer.GetActive())
 		{
 			this.blinkingEyeTimer.AddTime();
 			if (this.blinkingEyeTimer.IsTimeUp())
@@ -1703,7 +1703,7 @@ public class SnakeHead : MonoBehaviour
 			return;
 		}
 
-		if (LevelManager.Instance.isPaused == true)
+		if (LevelManager.Instance.isPaused)
 		{
 			return;
 		}
@@ -1726,12 +1726,12 @@ public class SnakeHead : MonoBehaviour
 		            continue;
 		        }
 				SnakeBody snakeBody = (SnakeBody)eGOTemp.mainBehaviour;
-				if (snakeBody.deadDelayTimer.GetActive() == true)
+				if (snakeBody.deadDelayTimer.GetActive())
 				{
 					continue;
 				}
 
-				if (snakeBody.head.bubbleTimer.GetActive() == true)
+				if (snakeBody.head.bubbleTimer.GetActive())
 				{
 					continue;
 				}
@@ -1761,11 +1761,11 @@ public class SnakeHead : MonoBehaviour
 		            continue;
 		        }
 				SnakeBody snakeBody = (SnakeBody)eGOTemp.mainBehaviour;
-				if (snakeBody.deadDelayTimer.GetActive() == true)
+				if (snakeBody.deadDelayTimer.GetActive())
 				{
 					continue;
 				}
-				if (snakeBody.head.bubbleTimer.GetActive() == true)
+				if (snakeBody.head.bubbleTimer.GetActive())
 				{
 					continue;
 				}
@@ -1810,7 +1810,7 @@ public class SnakeHead : MonoBehaviour
                 eGOTemp.objectType == OBJECTTYPE.POWERUPSSTRONGMAGNET)
             {
 				PowerUps powerUps = (PowerUps)eGOTemp.mainBehaviour;
-				if (powerUps.bornDelayTimer.GetActive() == true)
+				if (powerUps.bornDelayTimer.GetActive())
 				{
 					continue;
 				}
@@ -1824,7 +1824,7 @@ public class SnakeHead : MonoBehaviour
             else if (eGOTemp.objectType == OBJECTTYPE.POWERUPSCHEST && this.isPlayer)
             {
 				PowerUps powerUps = (PowerUps)eGOTemp.mainBehaviour;
-				if (powerUps.bornDelayTimer.GetActive() == true)
+				if (powerUps.bornDelayTimer.GetActive())
 				{
 					continue;
 				}
