@@ -115,11 +115,11 @@ public class SensorSystem : MonoBehaviour {
     /// </summary>
     static public int GetSnakePoints(SnakeHead _snakeHead, Vector2[] _points)
     {
-        _points[0] = ((Vector3)_snakeHead.transform.position).ToVector2();
+        _points[0] = _snakeHead.transform.position.ToVector2();
         int bodyCount = _snakeHead.bodyList.Count;
         for (int i = 0; i < bodyCount; i++)
         {
-            _points[i + 1] = ((Vector3)(_snakeHead.bodyList[i].transform.position)).ToVector2();
+            _points[i + 1] = _snakeHead.bodyList[i].transform.position.ToVector2();
         }
         return bodyCount + 1;
     }
