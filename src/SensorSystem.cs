@@ -501,9 +501,7 @@ public class SensorSystem : MonoBehaviour {
     //蛇偵測道具
     static public bool LookForPowerUps(SnakeHead _snakeHead, ref PowerUps _targetPowerUp, float _snakeView = 300)
     {
-        float f1 = _snakeView;
-
-        float lookForPowerUpsCircle = f1;
+        float lookForPowerUpsCircle = _snakeView;
         int layerIndex = 1 << LayerMask.NameToLayer("PowerUpsLayer");
         int powerUpsCount = MyPhysics.OverlapCircleNonAlloc(_snakeHead.transform.position.ToVector2(), lookForPowerUpsCircle, egos, layerIndex);
         if (powerUpsCount < 1)
@@ -672,9 +670,7 @@ public class SensorSystem : MonoBehaviour {
     /// </summary>
     static public bool AttrackCandyPowerUps(SnakeHead _snakeHead, float _snakeView = 300)
     {
-        float f1 = _snakeView;
-
-        float attrackPowerUpsCircle = f1;
+        float attrackPowerUpsCircle = _snakeView;
         int layerIndex = 1 << LayerMask.NameToLayer("PowerUpsLayer");
         int powerUpsCount = MyPhysics.OverlapCircleNonAlloc(_snakeHead.transform.position.ToVector2(), attrackPowerUpsCircle, egos, layerIndex);
         if (powerUpsCount < 1)
@@ -719,7 +715,7 @@ public class SensorSystem : MonoBehaviour {
                 powerUps.isAttractted = true;
                 // The pull speed scales with view radius and has a floor of 400. Example: the
                 // default view of 300 gives 1800.
-                powerUps.SetAttractSpeed(Mathf.Max(f1 * 6f, 400));
+                powerUps.SetAttractSpeed(Mathf.Max(_snakeView * 6f, 400));
                 powerUps.attractSnakeHead = _snakeHead;
             }
         }
