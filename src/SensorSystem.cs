@@ -290,7 +290,7 @@ public class SensorSystem : MonoBehaviour {
         }
 
         float checkRadius = _checkRadius;
-        int anticipation = 0;
+        int obstacleCount = 0;
 
 
 
@@ -354,7 +354,7 @@ public class SensorSystem : MonoBehaviour {
             //目標是往障礙物相反方向的
             Vector3 vector = (_snakeHead.transform.position - ego.transform.position).normalized * curveMax;
             _vector3 += vector;
-            anticipation++;
+            obstacleCount++;
         }
 
         //蛇身/蛇頭到Wall碰撞
@@ -401,11 +401,11 @@ public class SensorSystem : MonoBehaviour {
             //目標是往障礙物相反方向的
             Vector3 vector = (_snakeHead.transform.position - co.transform.position).normalized * curveMax;
             _vector3 += vector;
-            anticipation++;
+            obstacleCount++;
 
         }
 
-        if (anticipation == 0)
+        if (obstacleCount == 0)
         {
             return false;
         }
