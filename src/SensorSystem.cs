@@ -853,7 +853,7 @@ public class SensorSystem : MonoBehaviour {
                 uniqueHeads.Add(sb.snakeID, sb.head);
             }
 
-            float maxDis = -1000000;
+            float maxRatio = -1000000;
             int index = -1;
             foreach (KeyValuePair<int, SnakeHead> kv in uniqueHeads)
             {
@@ -875,9 +875,9 @@ public class SensorSystem : MonoBehaviour {
                     continue;
                 }
 
-                if (bodyRatio > maxDis)
+                if (bodyRatio > maxRatio)
                 {
-                    maxDis = bodyRatio;
+                    maxRatio = bodyRatio;
                     index = kv.Key;
                 }
             }
@@ -1201,7 +1201,7 @@ public class SensorSystem : MonoBehaviour {
             uniqueHeads.Add(sb.snakeID, sb.head);
         }
 
-        float minV = -10000;
+        float maxRatio = -10000;
         foreach(KeyValuePair<int,SnakeHead> kv in uniqueHeads)
         {
             SnakeHead sh = kv.Value;
@@ -1223,9 +1223,9 @@ public class SensorSystem : MonoBehaviour {
                     {
                         
                         float ratio = (float)ss.bodyList.Count / (float)sh.bodyList.Count;
-                        if (ratio > minV)
+                        if (ratio > maxRatio)
                         {
-                            minV = ratio;
+                            maxRatio = ratio;
                             _assistSnakeHead = ss;
                             _beAttackSnakeHead = sh;
                         }
