@@ -133,8 +133,8 @@ public class SensorSystem : MonoBehaviour {
         Vector2 massCenter = _snakeHead.transform.position;
         for (int i = 0; i < _snakeHead.bodyList.Count; i++)
         {
-            Vector2 ss = _snakeHead.bodyList[i].transform.position;
-            massCenter += ss;
+            Vector2 bodyPosition = _snakeHead.bodyList[i].transform.position;
+            massCenter += bodyPosition;
         }
 
         // Dividing by Count + 1 counts the head, so the divisor is never zero.
@@ -790,8 +790,8 @@ public class SensorSystem : MonoBehaviour {
                 }
 
 
-                Vector2 ss = SensorSystem.CalcMassCenter(sh);
-                float sd = (ss - _snakeHead.transform.position.ToVector2()).sqrMagnitude;
+                Vector2 massCenter = SensorSystem.CalcMassCenter(sh);
+                float sd = (massCenter - _snakeHead.transform.position.ToVector2()).sqrMagnitude;
                 if (sd < minDis)
                 {
                     minDis = sd;
@@ -958,8 +958,8 @@ public class SensorSystem : MonoBehaviour {
                 }
 
 
-                Vector2 ss = SensorSystem.CalcMassCenter(sh);
-                float sd = (ss - _snakeHead.transform.position.ToVector2()).sqrMagnitude;
+                Vector2 massCenter = SensorSystem.CalcMassCenter(sh);
+                float sd = (massCenter - _snakeHead.transform.position.ToVector2()).sqrMagnitude;
                 if (sd < minDis)
                 {
                     minDis = sd;
@@ -1210,23 +1210,23 @@ public class SensorSystem : MonoBehaviour {
                 continue;
             }
 
-            SnakeHead ss = null;
+            SnakeHead attackerHead = null;
             // CheckEscape fills uniqueHeads2 and not uniqueHeads, so the foreach over uniqueHeads
             // stays valid.
-            if (CheckEscape(sh,ref ss))
+            if (CheckEscape(sh,ref attackerHead))
             {
-                if (IsEncloseDegree(ss, sh, 90f))
+                if (IsEncloseDegree(attackerHead, sh, 90f))
                 {
 
 
-                    if (ss.teamID == _snakeHead.teamID)
+                    if (attackerHead.teamID == _snakeHead.teamID)
                     {
                         
-                        float ratio = (float)ss.bodyList.Count / (float)sh.bodyList.Count;
+                        float ratio = (float)attackerHead.bodyList.Count / (float)sh.bodyList.Count;
                         if (ratio > maxRatio)
                         {
                             maxRatio = ratio;
-                            _assistSnakeHead = ss;
+                            _assistSnakeHead = attackerHead;
                             _beAttackSnakeHead = sh;
                         }
                     }
