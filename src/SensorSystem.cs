@@ -465,9 +465,9 @@ public class SensorSystem : MonoBehaviour {
 
         for (int i = 0; i < 5; i++)
         {
-            float lfe = (i + 1) * lookForFoodCircle;
+            float ringRadius = (i + 1) * lookForFoodCircle;
             int layerIndex = 1 << LayerMask.NameToLayer("LargeCandyLayer");
-            int foodsCount = Physics2D.OverlapCircleNonAlloc(_snakeHead.transform.position.ToVector2(), lfe, colliders, layerIndex);
+            int foodsCount = Physics2D.OverlapCircleNonAlloc(_snakeHead.transform.position.ToVector2(), ringRadius, colliders, layerIndex);
             if (foodsCount < 1)
             {
                 continue;
