@@ -154,9 +154,9 @@ public class FSMStateApproach : FSMState
             Vector3 dangerousPosition = Vector3.zero;
             if (SensorSystem.CheckRevenge(_snakeHead, ref dangerousPosition, 640f))//检查危险蛇
             {
-                FSMState stateAttack = fsmSys.GetState(STATETYPE.StateRevenge);
+                FSMState stateRevenge = fsmSys.GetState(STATETYPE.StateRevenge);
                 // Revenge only starts once that state's cooldown has elapsed.
-                if ((stateAttack as FSMStateRevenge).IsRechargeOK())
+                if ((stateRevenge as FSMStateRevenge).IsRechargeOK())
                 {
                     _snakeHead.destination = dangerousPosition;
                     fsmSys.ChangeState(STATETYPE.StateRevenge);

@@ -112,8 +112,8 @@ public class FSMStateAssistAttack : FSMState
             Vector3 dangerousPosition = Vector3.zero;
             if (SensorSystem.CheckRevenge(_snakeHead, ref dangerousPosition, 640f))//检查危险蛇
             {
-                FSMState stateAttack = fsmSys.GetState(STATETYPE.StateRevenge);
-                if ((stateAttack as FSMStateRevenge).IsRechargeOK())
+                FSMState stateRevenge = fsmSys.GetState(STATETYPE.StateRevenge);
+                if ((stateRevenge as FSMStateRevenge).IsRechargeOK())
                 {
                     _snakeHead.destination = dangerousPosition;
                     fsmSys.ChangeState(STATETYPE.StateRevenge);
