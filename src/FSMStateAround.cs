@@ -98,10 +98,10 @@ public class FSMStateAround : FSMState
         // 判断当前是否拥挤，进入避障状态
         if (fsmSys.HasState(STATETYPE.StateAvoidance))
         {
-            SnakeHead selfSnakeHead = null;
+            SnakeHead escapeFromSnakeHead = null;
             // 360 degrees is used as the enclosure threshold here, and a match triggers avoidance
             // rather than escape.
-            if (SensorSystem.CheckEscape(_snakeHead, ref selfSnakeHead, 3) && SensorSystem.IsNeedEscape(_snakeHead, selfSnakeHead, 360))
+            if (SensorSystem.CheckEscape(_snakeHead, ref escapeFromSnakeHead, 3) && SensorSystem.IsNeedEscape(_snakeHead, escapeFromSnakeHead, 360))
                 fsmSys.ChangeState(STATETYPE.StateAvoidance);
         }
 

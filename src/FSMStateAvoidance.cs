@@ -115,8 +115,8 @@ public class FSMStateAvoidance : FSMState
         // 四周封闭进入逃跑状态
         if (fsmSys.HasState(STATETYPE.StateEscape))
         {
-            SnakeHead selfSnakeHead = null;
-            if (SensorSystem.CheckEscape(_snakeHead, ref selfSnakeHead,3) && SensorSystem.IsNeedEscape(_snakeHead, selfSnakeHead, escapeEnclosedDegree))
+            SnakeHead escapeFromSnakeHead = null;
+            if (SensorSystem.CheckEscape(_snakeHead, ref escapeFromSnakeHead,3) && SensorSystem.IsNeedEscape(_snakeHead, escapeFromSnakeHead, escapeEnclosedDegree))
                 fsmSys.ChangeState(STATETYPE.StateEscape);
         }
 
