@@ -98,7 +98,7 @@ public class FSMStateAssistAttack : FSMState
             }
         }
         // 火力全开，包抄几蛇，让他们无处可逃
-        if (fsmSys.HasState(STATETYPE.StateToEat) == true)
+        if (fsmSys.HasState(STATETYPE.StateToEat))
         {
             // Leaves the assist once the pair no longer encloses the target by 120 degrees.
             if (SensorSystem.IsEncloseDegree(assistAttackerSnakeHead,beAttackedSnakeHead, 120) == false)
