@@ -773,8 +773,8 @@ public class SensorSystem : MonoBehaviour {
 
                 // Example: with this snake at 30 segments, a 20-segment target gives 1.5 and
                 // passes the default 1.3. A 2-segment target gives 15 and is rejected.
-                float v = (float)_snakeHead.bodyList.Count / (float)sh.bodyList.Count;
-                if (v < _bodyRatio || v > 10)
+                float ratio = (float)_snakeHead.bodyList.Count / (float)sh.bodyList.Count;
+                if (ratio < _bodyRatio || ratio > 10)
                 {
                     continue;
                 }
