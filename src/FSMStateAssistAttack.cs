@@ -98,7 +98,7 @@ public class FSMStateAssistAttack : FSMState
             }
         }
         // 火力全开，包抄几蛇，让他们无处可逃
-        if (fsmSys.HasState(STATETYPE.StateToEat) == true)
+        if (fsmSys.HasState(STATETYPE.StateToEat))
         {
             // Leaves the assist once the pair no longer encloses the target by 120 degrees.
             if (SensorSystem.IsEncloseDegree(assistAttackerSnakeHead,beAttackedSnakeHead, 120) == false)
@@ -112,8 +112,8 @@ public class FSMStateAssistAttack : FSMState
             Vector3 dangerousPosition = Vector3.zero;
             if (SensorSystem.CheckRevenge(_snakeHead, ref dangerousPosition, 640f))//检查危险蛇
             {
-                FSMState stateAttack = fsmSys.GetState(STATETYPE.StateRevenge);
-                if ((stateAttack as FSMStateRevenge).IsRechargeOK())
+                FSMState stateRevenge = fsmSys.GetState(STATETYPE.StateRevenge);
+                if ((stateRevenge as FSMStateRevenge).IsRechargeOK())
                 {
                     _snakeHead.destination = dangerousPosition;
                     fsmSys.ChangeState(STATETYPE.StateRevenge);
@@ -124,8 +124,8 @@ public class FSMStateAssistAttack : FSMState
         // 四周封闭进入逃跑状态
         if (fsmSys.HasState(STATETYPE.StateEscape))
         {
-            SnakeHead selfSnakeHead = null;
-            if (SensorSystem.CheckEscape(_snakeHead, ref selfSnakeHead,3) && SensorSystem.IsNeedEscape(_snakeHead,selfSnakeHead,escapeEnclosedDegree))
+            SnakeHead escapeFromSnakeHead = null;
+            if (SensorSystem.CheckEscape(_snakeHead, ref escapeFromSnakeHead,3) && SensorSystem.IsNeedEscape(_snakeHead,escapeFromSnakeHead,escapeEnclosedDegree))
                 fsmSys.ChangeState(STATETYPE.StateEscape);
         }
 

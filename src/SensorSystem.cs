@@ -115,11 +115,11 @@ public class SensorSystem : MonoBehaviour {
     /// </summary>
     static public int GetSnakePoints(SnakeHead _snakeHead, Vector2[] _points)
     {
-        _points[0] = ((Vector3)_snakeHead.transform.position).ToVector2();
+        _points[0] = _snakeHead.transform.position.ToVector2();
         int bodyCount = _snakeHead.bodyList.Count;
         for (int i = 0; i < bodyCount; i++)
         {
-            _points[i + 1] = ((Vector3)(_snakeHead.bodyList[i].transform.position)).ToVector2();
+            _points[i + 1] = _snakeHead.bodyList[i].transform.position.ToVector2();
         }
         return bodyCount + 1;
     }
@@ -133,8 +133,8 @@ public class SensorSystem : MonoBehaviour {
         Vector2 massCenter = _snakeHead.transform.position;
         for (int i = 0; i < _snakeHead.bodyList.Count; i++)
         {
-            Vector2 ss = _snakeHead.bodyList[i].transform.position;
-            massCenter += ss;
+            Vector2 bodyPosition = _snakeHead.bodyList[i].transform.position;
+            massCenter += bodyPosition;
         }
 
         // Dividing by Count + 1 counts the head, so the divisor is never zero.
@@ -290,7 +290,7 @@ public class SensorSystem : MonoBehaviour {
         }
 
         float checkRadius = _checkRadius;
-        int anticipation = 0;
+        int obstacleCount = 0;
 
 
 
@@ -354,7 +354,7 @@ public class SensorSystem : MonoBehaviour {
             //目標是往障礙物相反方向的
             Vector3 vector = (_snakeHead.transform.position - ego.transform.position).normalized * curveMax;
             _vector3 += vector;
-            anticipation++;
+            obstacleCount++;
         }
 
         //蛇身/蛇頭到Wall碰撞
@@ -401,11 +401,11 @@ public class SensorSystem : MonoBehaviour {
             //目標是往障礙物相反方向的
             Vector3 vector = (_snakeHead.transform.position - co.transform.position).normalized * curveMax;
             _vector3 += vector;
-            anticipation++;
+            obstacleCount++;
 
         }
 
-        if (anticipation == 0)
+        if (obstacleCount == 0)
         {
             return false;
         }
@@ -465,9 +465,9 @@ public class SensorSystem : MonoBehaviour {
 
         for (int i = 0; i < 5; i++)
         {
-            float lfe = (i + 1) * lookForFoodCircle;
+            float ringRadius = (i + 1) * lookForFoodCircle;
             int layerIndex = 1 << LayerMask.NameToLayer("LargeCandyLayer");
-            int foodsCount = Physics2D.OverlapCircleNonAlloc(_snakeHead.transform.position.ToVector2(), lfe, colliders, layerIndex);
+            int foodsCount = Physics2D.OverlapCircleNonAlloc(_snakeHead.transform.position.ToVector2(), ringRadius, colliders, layerIndex);
             if (foodsCount < 1)
             {
                 continue;
@@ -501,9 +501,7 @@ public class SensorSystem : MonoBehaviour {
     //蛇偵測道具
     static public bool LookForPowerUps(SnakeHead _snakeHead, ref PowerUps _targetPowerUp, float _snakeView = 300)
     {
-        float f1 = _snakeView;
-
-        float lookForPowerUpsCircle = f1;
+        float lookForPowerUpsCircle = _snakeView;
         int layerIndex = 1 << LayerMask.NameToLayer("PowerUpsLayer");
         int powerUpsCount = MyPhysics.OverlapCircleNonAlloc(_snakeHead.transform.position.ToVector2(), lookForPowerUpsCircle, egos, layerIndex);
         if (powerUpsCount < 1)
@@ -672,9 +670,7 @@ public class SensorSystem : MonoBehaviour {
     /// </summary>
     static public bool AttrackCandyPowerUps(SnakeHead _snakeHead, float _snakeView = 300)
     {
-        float f1 = _snakeView;
-
-        float attrackPowerUpsCircle = f1;
+        float attrackPowerUpsCircle = _snakeView;
         int layerIndex = 1 << LayerMask.NameToLayer("PowerUpsLayer");
         int powerUpsCount = MyPhysics.OverlapCircleNonAlloc(_snakeHead.transform.position.ToVector2(), attrackPowerUpsCircle, egos, layerIndex);
         if (powerUpsCount < 1)
@@ -719,7 +715,7 @@ public class SensorSystem : MonoBehaviour {
                 powerUps.isAttractted = true;
                 // The pull speed scales with view radius and has a floor of 400. Example: the
                 // default view of 300 gives 1800.
-                powerUps.SetAttractSpeed(Mathf.Max(f1 * 6f, 400));
+                powerUps.SetAttractSpeed(Mathf.Max(_snakeView * 6f, 400));
                 powerUps.attractSnakeHead = _snakeHead;
             }
         }
@@ -777,8 +773,8 @@ public class SensorSystem : MonoBehaviour {
 
                 // Example: with this snake at 30 segments, a 20-segment target gives 1.5 and
                 // passes the default 1.3. A 2-segment target gives 15 and is rejected.
-                float v = (float)_snakeHead.bodyList.Count / (float)sh.bodyList.Count;
-                if (v < _bodyRatio || v > 10)
+                float ratio = (float)_snakeHead.bodyList.Count / (float)sh.bodyList.Count;
+                if (ratio < _bodyRatio || ratio > 10)
                 {
                     continue;
                 }
@@ -794,8 +790,8 @@ public class SensorSystem : MonoBehaviour {
                 }
 
 
-                Vector2 ss = SensorSystem.CalcMassCenter(sh);
-                float sd = (ss - _snakeHead.transform.position.ToVector2()).sqrMagnitude;
+                Vector2 massCenter = SensorSystem.CalcMassCenter(sh);
+                float sd = (massCenter - _snakeHead.transform.position.ToVector2()).sqrMagnitude;
                 if (sd < minDis)
                 {
                     minDis = sd;
@@ -857,7 +853,7 @@ public class SensorSystem : MonoBehaviour {
                 uniqueHeads.Add(sb.snakeID, sb.head);
             }
 
-            float maxDis = -1000000;
+            float maxRatio = -1000000;
             int index = -1;
             foreach (KeyValuePair<int, SnakeHead> kv in uniqueHeads)
             {
@@ -879,9 +875,9 @@ public class SensorSystem : MonoBehaviour {
                     continue;
                 }
 
-                if (bodyRatio > maxDis)
+                if (bodyRatio > maxRatio)
                 {
-                    maxDis = bodyRatio;
+                    maxRatio = bodyRatio;
                     index = kv.Key;
                 }
             }
@@ -962,8 +958,8 @@ public class SensorSystem : MonoBehaviour {
                 }
 
 
-                Vector2 ss = SensorSystem.CalcMassCenter(sh);
-                float sd = (ss - _snakeHead.transform.position.ToVector2()).sqrMagnitude;
+                Vector2 massCenter = SensorSystem.CalcMassCenter(sh);
+                float sd = (massCenter - _snakeHead.transform.position.ToVector2()).sqrMagnitude;
                 if (sd < minDis)
                 {
                     minDis = sd;
@@ -1205,7 +1201,7 @@ public class SensorSystem : MonoBehaviour {
             uniqueHeads.Add(sb.snakeID, sb.head);
         }
 
-        float minV = -10000;
+        float maxRatio = -10000;
         foreach(KeyValuePair<int,SnakeHead> kv in uniqueHeads)
         {
             SnakeHead sh = kv.Value;
@@ -1214,23 +1210,23 @@ public class SensorSystem : MonoBehaviour {
                 continue;
             }
 
-            SnakeHead ss = null;
+            SnakeHead attackerHead = null;
             // CheckEscape fills uniqueHeads2 and not uniqueHeads, so the foreach over uniqueHeads
             // stays valid.
-            if (CheckEscape(sh,ref ss))
+            if (CheckEscape(sh,ref attackerHead))
             {
-                if (IsEncloseDegree(ss, sh, 90f))
+                if (IsEncloseDegree(attackerHead, sh, 90f))
                 {
 
 
-                    if (ss.teamID == _snakeHead.teamID)
+                    if (attackerHead.teamID == _snakeHead.teamID)
                     {
                         
-                        float ratio = (float)ss.bodyList.Count / (float)sh.bodyList.Count;
-                        if (ratio > minV)
+                        float ratio = (float)attackerHead.bodyList.Count / (float)sh.bodyList.Count;
+                        if (ratio > maxRatio)
                         {
-                            minV = ratio;
-                            _assistSnakeHead = ss;
+                            maxRatio = ratio;
+                            _assistSnakeHead = attackerHead;
                             _beAttackSnakeHead = sh;
                         }
                     }
