@@ -674,9 +674,9 @@ public static class GameLogic
         float _scale = 0.5f + (_snakehead.bodyList.Count - 9) * 0.0122f;
         // Vertical offset above the head: half the sprite width scaled by the head, plus 41 per
         // unit of indicator scale, plus a 25 margin.
-        float sW = _snakehead.sr.sprite.rect.width / 2f * _snakehead.transform.localScale.x + _scale * 41f + 25f;
+        float indicatorOffsetY = _snakehead.sr.sprite.rect.width / 2f * _snakehead.transform.localScale.x + _scale * 41f + 25f;
         //  第一个节点
-        _snakehead.emitIndicatorEffect.transform.position = Camera.main.WorldToScreenPoint(new Vector3(_snakehead.transform.position.x, _snakehead.transform.position.y + sW, _snakehead.transform.position.z));
+        _snakehead.emitIndicatorEffect.transform.position = Camera.main.WorldToScreenPoint(new Vector3(_snakehead.transform.position.x, _snakehead.transform.position.y + indicatorOffsetY, _snakehead.transform.position.z));
         //  特效需要缩放
         _snakehead.emitIndicatorEffect.transform.localScale = new Vector3(_scale, _scale, 1f);
         // The indicator's position comes from WorldToScreenPoint, so it must live under the UI
