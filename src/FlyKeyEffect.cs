@@ -25,14 +25,14 @@ public class FlyKeyEffect : MonoBehaviour
     // Update is called once per frame
     void Update ()
     {
-        if(isFly == true)
+        if(isFly)
         {
             Movement();
         }
 	}
     public void Movement()
     {
-        if (LevelManager.Instance.isPaused == true)
+        if (LevelManager.Instance.isPaused)
         {
             return;
         }

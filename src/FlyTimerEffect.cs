@@ -18,7 +18,7 @@ public class FlyTimerEffect : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
-        if(isFly == true)
+        if(isFly)
         {
             Movement();
         }
@@ -26,7 +26,7 @@ public class FlyTimerEffect : MonoBehaviour
     public void Movement()
     {
         // Paused games freeze the pickup in place.
-        if(LevelManager.Instance.isPaused == true)
+        if(LevelManager.Instance.isPaused)
         {
             return;
         }
