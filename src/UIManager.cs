@@ -789,7 +789,7 @@ public class UIManager : UnitySingletonPersistent<UIManager>
 
             // A fraction of the time goal left. At 30 of 120 seconds the ratio is 0.25. At zero or
             // below the clock shows its complete state instead of a bar.
-            ratio = PlayerManager.Instance.currentLeftTime / (float)LevelManager.Instance.successData.Time;
+            ratio = PlayerManager.Instance.currentLeftTime / LevelManager.Instance.successData.Time;
             if (ratio <= 0)
             {
                 SetToolBarIconComplete(ToolBarIconType.CLOCK);
@@ -799,7 +799,7 @@ public class UIManager : UnitySingletonPersistent<UIManager>
                 SetToolBarIconProgress(ToolBarIconType.CLOCK, ratio);
                 // The display rounds up, so 9.2 seconds left shows "0:10" and the clock reads 0:00
                 // only once time has fully run out.
-                SetToolBarIconText(ToolBarIconType.CLOCK, SecondsToMin((int)Mathf.CeilToInt(PlayerManager.Instance.currentLeftTime)));
+                SetToolBarIconText(ToolBarIconType.CLOCK, SecondsToMin(Mathf.CeilToInt(PlayerManager.Instance.currentLeftTime)));
                 // Under 10 seconds the text turns red. It ticks and pulses once each time the
                 // whole-second part changes, not every frame.
                 if (PlayerManager.Instance.currentLeftTime < 10.0f)
@@ -1147,8 +1147,8 @@ public class UIManager : UnitySingletonPersistent<UIManager>
     public string SecondsToMin(int _seconds)
     {
         strTemp.Length = 0;
-        int min = (int)(_seconds / 60);
-        int seconds = (int)(_seconds % 60);
+        int min = _seconds / 60;
+        int seconds = _seconds % 60;
         strTemp.AppendFormat("{0}:{1:00}", min, seconds);
         return strTemp.ToString();
     }
