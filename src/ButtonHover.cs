@@ -497,7 +497,7 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
         // check, because "as" would yield null in any other state.
         if (StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStateCreatePlayer)
         {
-            ((StateManager.Instance.GetGameStateSystem().CurrentState as GameStateCreatePlayer)).RefreshDialog();           
+            (StateManager.Instance.GetGameStateSystem().CurrentState as GameStateCreatePlayer).RefreshDialog();           
         }
 
         SoundManager.Instance.PlayUIDeleteUser();
