@@ -384,7 +384,7 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
         {
             // When showMarketVideo is set, the video state runs instead of starting the level
             // directly.
-            if (PlayerManager.Instance.showMarketVideo == true)
+            if (PlayerManager.Instance.showMarketVideo)
             {
                 StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateShowVideo);
             }
@@ -397,7 +397,7 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     public void MainMenuButtonTimeTrial()
     {
         // God mode opens Time Trial even while it is locked.
-        if (PlayerManager.Instance.timeTrialUnlock == true || ConfigManager.Instance.GetGodMode() == true)
+        if (PlayerManager.Instance.timeTrialUnlock || ConfigManager.Instance.GetGodMode())
         {
             SoundManager.Instance.PlayUIButtonWoodClick();
             PlayerManager.Instance.gameMode = GameMode.TimeTrial;
@@ -416,7 +416,7 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     public void MainMenuButtonChallenge()
     {
         // God mode opens Challenge even while it is locked.
-        if (PlayerManager.Instance.challengeModeUnlock == true || ConfigManager.Instance.GetGodMode() == true)
+        if (PlayerManager.Instance.challengeModeUnlock || ConfigManager.Instance.GetGodMode())
         {
             SoundManager.Instance.PlayUIButtonWoodClick();
             PlayerManager.Instance.gameMode = GameMode.Challenge;
@@ -557,7 +557,7 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
                 PlayerManager.Instance.CreateNewPlayer(playerName);
             }
 
-            if (PlayerManager.Instance.showMarketVideo == true)
+            if (PlayerManager.Instance.showMarketVideo)
             {
                 StateManager.Instance.GetGameStateSystem().ChangeState(GAMESTATETYPE.GameStateShowVideo); 
             }
@@ -702,7 +702,7 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
             evtParam.Add("coins", PlayerManager.Instance.totalCoins);
             Analytics.CustomEvent(evtName, evtParam);
 
-            if (AnalyticsManager.Instance.selfAnalytics == true)
+            if (AnalyticsManager.Instance.selfAnalytics)
             {
             }
 
@@ -769,7 +769,7 @@ public class ButtonHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
 
         // The first branch moves to level 61, records it in singleLevelID and opens it. Otherwise
         // the level id is set to 0, saved, and play returns to the main menu.
-        if (PlayerManager.Instance.challengeModeUnlock == false)
+        if (!PlayerManager.Instance.challengeModeUnlock)
         {
             PlayerManager.Instance.currentLevelID = 61;
             PlayerManager.Instance.singleLevelID = PlayerManager.Instance.currentLevelID;
