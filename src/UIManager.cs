@@ -1606,28 +1606,28 @@ public class UIManager : UnitySingletonPersistent<UIManager>
     public void ShowMiniGameButton(bool _visible)
     {
         RectTransform MenuFramework = dialogMainMenu.transform.Find("MenuFramework").GetComponent<RectTransform>();
-        RectTransform Button6 = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnChallenge").GetComponent<RectTransform>();
-        RectTransform Button4 = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnOption").GetComponent<RectTransform>();
-        RectTransform Button5 = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnRanking").GetComponent<RectTransform>();
-        RectTransform Button7 = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnExit").GetComponent<RectTransform>();
+        RectTransform ButtonChallenge = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnChallenge").GetComponent<RectTransform>();
+        RectTransform ButtonOption = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnOption").GetComponent<RectTransform>();
+        RectTransform ButtonRanking = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnRanking").GetComponent<RectTransform>();
+        RectTransform ButtonExit = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnExit").GetComponent<RectTransform>();
 
         if (_visible)
         {
             MenuFramework.anchoredPosition = new Vector2(-150.0f, -30.0f);
-            Button6.gameObject.SetActive(true);
-            Button6.anchoredPosition = new Vector2(0.0f, 260.0f);
-            Button4.anchoredPosition = new Vector2(0.0f, 190.0f);
-            Button5.anchoredPosition = new Vector2(0.0f, 120.0f);
-            Button7.anchoredPosition = new Vector2(0.0f, 50.0f);
+            ButtonChallenge.gameObject.SetActive(true);
+            ButtonChallenge.anchoredPosition = new Vector2(0.0f, 260.0f);
+            ButtonOption.anchoredPosition = new Vector2(0.0f, 190.0f);
+            ButtonRanking.anchoredPosition = new Vector2(0.0f, 120.0f);
+            ButtonExit.anchoredPosition = new Vector2(0.0f, 50.0f);
         }
         else
         {
             MenuFramework.anchoredPosition = new Vector2(-150.0f, -100.0f);
-            Button6.gameObject.SetActive(false);
-            Button6.anchoredPosition = new Vector2(0.0f, 260.0f);
-            Button4.anchoredPosition = new Vector2(0.0f, 260.0f);
-            Button5.anchoredPosition = new Vector2(0.0f, 190.0f);
-            Button7.anchoredPosition = new Vector2(0.0f, 120.0f);
+            ButtonChallenge.gameObject.SetActive(false);
+            ButtonChallenge.anchoredPosition = new Vector2(0.0f, 260.0f);
+            ButtonOption.anchoredPosition = new Vector2(0.0f, 260.0f);
+            ButtonRanking.anchoredPosition = new Vector2(0.0f, 190.0f);
+            ButtonExit.anchoredPosition = new Vector2(0.0f, 120.0f);
         }
     }
 
