@@ -1731,24 +1731,24 @@ public class UIManager : UnitySingletonPersistent<UIManager>
         Color32 unFocus = Color.white;
         Color32 focus = new Color32(165, 165, 165, 255);
 
-        Transform unTrans = UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnAdventure");
+        Transform adTrans = UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnAdventure");
         Transform ttTrans = UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnTimeTrial");
         Transform chTrans = UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnChallenge");
         Transform psTrans = UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnPersonal");
 
-        Image unImage = unTrans.GetComponent<Image>();
+        Image adImage = adTrans.GetComponent<Image>();
         Image ttImage = ttTrans.GetComponent<Image>();
         Image chImage = chTrans.GetComponent<Image>();
         Image psImage = psTrans.GetComponent<Image>();
 
-        unImage.color = unFocus;
+        adImage.color = unFocus;
         ttImage.color = unFocus;
         chImage.color = unFocus;
         psImage.color = unFocus;
 
         if (_buttonName == "Ranking_BtnAdventure")
         {
-            unImage.color = focus;
+            adImage.color = focus;
         }
         else if (_buttonName == "Ranking_BtnTimeTrial")
         {
