@@ -789,7 +789,7 @@ public class UIManager : UnitySingletonPersistent<UIManager>
 
             // A fraction of the time goal left. At 30 of 120 seconds the ratio is 0.25. At zero or
             // below the clock shows its complete state instead of a bar.
-            ratio = PlayerManager.Instance.currentLeftTime / (float)LevelManager.Instance.successData.Time;
+            ratio = PlayerManager.Instance.currentLeftTime / LevelManager.Instance.successData.Time;
             if (ratio <= 0)
             {
                 SetToolBarIconComplete(ToolBarIconType.CLOCK);
@@ -799,7 +799,7 @@ public class UIManager : UnitySingletonPersistent<UIManager>
                 SetToolBarIconProgress(ToolBarIconType.CLOCK, ratio);
                 // The display rounds up, so 9.2 seconds left shows "0:10" and the clock reads 0:00
                 // only once time has fully run out.
-                SetToolBarIconText(ToolBarIconType.CLOCK, SecondsToMin((int)Mathf.CeilToInt(PlayerManager.Instance.currentLeftTime)));
+                SetToolBarIconText(ToolBarIconType.CLOCK, SecondsToMin(Mathf.CeilToInt(PlayerManager.Instance.currentLeftTime)));
                 // Under 10 seconds the text turns red. It ticks and pulses once each time the
                 // whole-second part changes, not every frame.
                 if (PlayerManager.Instance.currentLeftTime < 10.0f)
@@ -1147,8 +1147,8 @@ public class UIManager : UnitySingletonPersistent<UIManager>
     public string SecondsToMin(int _seconds)
     {
         strTemp.Length = 0;
-        int min = (int)(_seconds / 60);
-        int seconds = (int)(_seconds % 60);
+        int min = _seconds / 60;
+        int seconds = _seconds % 60;
         strTemp.AppendFormat("{0}:{1:00}", min, seconds);
         return strTemp.ToString();
     }
@@ -1606,28 +1606,28 @@ public class UIManager : UnitySingletonPersistent<UIManager>
     public void ShowMiniGameButton(bool _visible)
     {
         RectTransform MenuFramework = dialogMainMenu.transform.Find("MenuFramework").GetComponent<RectTransform>();
-        RectTransform Button6 = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnChallenge").GetComponent<RectTransform>();
-        RectTransform Button4 = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnOption").GetComponent<RectTransform>();
-        RectTransform Button5 = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnRanking").GetComponent<RectTransform>();
-        RectTransform Button7 = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnExit").GetComponent<RectTransform>();
+        RectTransform ButtonChallenge = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnChallenge").GetComponent<RectTransform>();
+        RectTransform ButtonOption = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnOption").GetComponent<RectTransform>();
+        RectTransform ButtonRanking = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnRanking").GetComponent<RectTransform>();
+        RectTransform ButtonExit = dialogMainMenu.transform.Find("MenuFramework/MainMenu_BtnExit").GetComponent<RectTransform>();
 
         if (_visible)
         {
             MenuFramework.anchoredPosition = new Vector2(-150.0f, -30.0f);
-            Button6.gameObject.SetActive(true);
-            Button6.anchoredPosition = new Vector2(0.0f, 260.0f);
-            Button4.anchoredPosition = new Vector2(0.0f, 190.0f);
-            Button5.anchoredPosition = new Vector2(0.0f, 120.0f);
-            Button7.anchoredPosition = new Vector2(0.0f, 50.0f);
+            ButtonChallenge.gameObject.SetActive(true);
+            ButtonChallenge.anchoredPosition = new Vector2(0.0f, 260.0f);
+            ButtonOption.anchoredPosition = new Vector2(0.0f, 190.0f);
+            ButtonRanking.anchoredPosition = new Vector2(0.0f, 120.0f);
+            ButtonExit.anchoredPosition = new Vector2(0.0f, 50.0f);
         }
         else
         {
             MenuFramework.anchoredPosition = new Vector2(-150.0f, -100.0f);
-            Button6.gameObject.SetActive(false);
-            Button6.anchoredPosition = new Vector2(0.0f, 260.0f);
-            Button4.anchoredPosition = new Vector2(0.0f, 260.0f);
-            Button5.anchoredPosition = new Vector2(0.0f, 190.0f);
-            Button7.anchoredPosition = new Vector2(0.0f, 120.0f);
+            ButtonChallenge.gameObject.SetActive(false);
+            ButtonChallenge.anchoredPosition = new Vector2(0.0f, 260.0f);
+            ButtonOption.anchoredPosition = new Vector2(0.0f, 260.0f);
+            ButtonRanking.anchoredPosition = new Vector2(0.0f, 190.0f);
+            ButtonExit.anchoredPosition = new Vector2(0.0f, 120.0f);
         }
     }
 
@@ -1731,24 +1731,24 @@ public class UIManager : UnitySingletonPersistent<UIManager>
         Color32 unFocus = Color.white;
         Color32 focus = new Color32(165, 165, 165, 255);
 
-        Transform unTrans = UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnAdventure");
+        Transform adTrans = UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnAdventure");
         Transform ttTrans = UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnTimeTrial");
         Transform chTrans = UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnChallenge");
         Transform psTrans = UIManager.Instance.dialogRanking.transform.Find("Ranking_BtnPersonal");
 
-        Image unImage = unTrans.GetComponent<Image>();
+        Image adImage = adTrans.GetComponent<Image>();
         Image ttImage = ttTrans.GetComponent<Image>();
         Image chImage = chTrans.GetComponent<Image>();
         Image psImage = psTrans.GetComponent<Image>();
 
-        unImage.color = unFocus;
+        adImage.color = unFocus;
         ttImage.color = unFocus;
         chImage.color = unFocus;
         psImage.color = unFocus;
 
         if (_buttonName == "Ranking_BtnAdventure")
         {
-            unImage.color = focus;
+            adImage.color = focus;
         }
         else if (_buttonName == "Ranking_BtnTimeTrial")
         {
