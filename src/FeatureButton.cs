@@ -24,13 +24,13 @@ public class FeatureButton : MonoBehaviour
 
         // The level number is the text after the first seven characters of the object's name. A
         // shorter or non-numeric name throws.
-        int crrentLevel = System.Convert.ToInt32(name.Substring(7, name.Length - 7));
+        int currentLevel = System.Convert.ToInt32(name.Substring(7, name.Length - 7));
 
         // Only levels below the player's current level open a showcase.
-        if (crrentLevel >= PlayerManager.Instance.currentLevelID)
+        if (currentLevel >= PlayerManager.Instance.currentLevelID)
             return;
 
-        UIManager.Instance.ClickFeatureButton(crrentLevel);
+        UIManager.Instance.ClickFeatureButton(currentLevel);
 
     }
 }
