@@ -152,15 +152,15 @@ public class SkinManager : UnitySingletonPersistent<SkinManager>
 				// and a missing resource is stored as null.
 				if (!skinSpriteDict.ContainsKey (_key1)) 
 				{
-					Sprite _spriteMid = Resources.Load<Sprite> (_key1);
-					skinSpriteDict.Add (_key1, _spriteMid);
+					Sprite _spriteSmall = Resources.Load<Sprite> (_key1);
+					skinSpriteDict.Add (_key1, _spriteSmall);
 				}
 				//middle
 				string _key2 = _data.Trim () + "_m";
 				if (!skinSpriteDict.ContainsKey (_key2)) 
 				{
-					Sprite _spriteLarge = Resources.Load<Sprite> (_key2);
-					skinSpriteDict.Add (_key2, _spriteLarge);
+					Sprite _spriteMiddle = Resources.Load<Sprite> (_key2);
+					skinSpriteDict.Add (_key2, _spriteMiddle);
 				}
 				//large
 				string _key3 = _data.Trim () + "_l";
@@ -202,15 +202,15 @@ public class SkinManager : UnitySingletonPersistent<SkinManager>
 				string _key1 = _data.Trim () + "_s";
 				if (!skinSpriteDict.ContainsKey (_key1)) 
 				{
-					Sprite _spriteMid = Resources.Load<Sprite> (_key1);
-					skinSpriteDict.Add (_key1, _spriteMid);
+					Sprite _spriteSmall = Resources.Load<Sprite> (_key1);
+					skinSpriteDict.Add (_key1, _spriteSmall);
 				}
 				//middle
 				string _key2 = _data.Trim () + "_m";
 				if (!skinSpriteDict.ContainsKey (_key2)) 
 				{
-					Sprite _spriteLarge = Resources.Load<Sprite> (_key2);
-					skinSpriteDict.Add (_key2, _spriteLarge);
+					Sprite _spriteMiddle = Resources.Load<Sprite> (_key2);
+					skinSpriteDict.Add (_key2, _spriteMiddle);
 				}
 				//large
 				string _key3 = _data.Trim () + "_l";
