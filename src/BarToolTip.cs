@@ -17,7 +17,6 @@ public class BarToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     private Vector3 mousePosition = Vector3.zero;
     private bool showingToolTip;
     private ExtendGameObject ego;
-    private static Dictionary<string, int> p;
     
     
     private void Start()
