@@ -180,23 +180,23 @@ public class GameStateNewFeature : FSMGameState
 		for (int i = 1; i <= 20; ++i)
 		{
 			string name = "Feature" + i.ToString();
-			Transform featureBack = UIManager.Instance.dialogNewFeature.transform.Find(name);
-			featureBack.gameObject.SetActive(true);
-			Transform featureUnlock = featureBack.Find("Unlock");
-			Transform featureBlack = featureBack.Find("Back");
-			Transform featureIcon = featureBack.Find("Icon");
+			Transform feature = UIManager.Instance.dialogNewFeature.transform.Find(name);
+			feature.gameObject.SetActive(true);
+			Transform featureUnlock = feature.Find("Unlock");
+			Transform featureBack = feature.Find("Back");
+			Transform featureIcon = feature.Find("Icon");
 			// Features below currentLevelID - 1 show as already unlocked; the one at that index
 			// stays locked until its animation plays.
 			if (i < PlayerManager.Instance.currentLevelID - 1)
 			{
 				featureUnlock.gameObject.SetActive(false);
-				featureBlack.gameObject.SetActive(true);
+				featureBack.gameObject.SetActive(true);
 				featureIcon.gameObject.SetActive(true);
 			}
 			else
 			{
 				featureUnlock.gameObject.SetActive(true);
-				featureBlack.gameObject.SetActive(false);
+				featureBack.gameObject.SetActive(false);
 				featureIcon.gameObject.SetActive(false);
 			}
 		}
