@@ -113,7 +113,7 @@ public class GameStateNewFeature : FSMGameState
 	{
 		// Alpha rises from 0 to 1 over the 2 seconds; e.g. 1 s gives 0.5.
 		float alpha = unlockAnimationTimer.GetTime() / unlockAnimationTimer.GetDuration();
-		Image icon = UIManager.Instance.dialogNewFeature.transform.Find("Feature" + (PlayerManager.Instance.currentLevelID - 1).ToString() + "/Icon").GetComponent<Image>();;
+		Image icon = UIManager.Instance.dialogNewFeature.transform.Find("Feature" + (PlayerManager.Instance.currentLevelID - 1).ToString() + "/Icon").GetComponent<Image>();
 		if (alpha > 1.0f)
 		{
 			alpha = 1.0f;
