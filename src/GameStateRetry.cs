@@ -69,8 +69,8 @@ public class GameStateRetry : FSMGameState
 
   public void WindowPopup()
   {
-    float pass = 9f;
-    float animationSpeed = pass * windowAnimationTimer.GetDuration();
+    float speed = 9f;
+    float animationSpeed = speed * windowAnimationTimer.GetDuration();
 
     UIManager.Instance.dialogRetry.transform.localScale = new Vector3(
       UIManager.Instance.dialogRetry.transform.localScale.x + animationSpeed,
