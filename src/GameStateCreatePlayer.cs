@@ -67,7 +67,7 @@ public class GameStateCreatePlayer : FSMGameState
         // One row per user, in userList order, parented to the scroll view content.
         foreach (string playerName in ConfigManager.Instance.userList)
         {
-            prefabPlayerName = GameObject.Instantiate(ObjectManager.Instance.prefabUIPlayerName) as GameObject;
+            prefabPlayerName = GameObject.Instantiate(ObjectManager.Instance.prefabUIPlayerName);
             prefabPlayerName.transform.Find("Text").GetComponent<Text>().text = playerName;
             prefabPlayerName.transform.SetParent(content);
         }
