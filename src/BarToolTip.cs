@@ -26,10 +26,10 @@ public class BarToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     private void Update()
     {
         //WaitTimer
-        if (waitTimer.GetActive() == true)
+        if (waitTimer.GetActive())
         {
             waitTimer.AddTime();
-            if (waitTimer.IsTimeUp() == true)
+            if (waitTimer.IsTimeUp())
             {
                 waitTimer.Reset();
                 ProcessToolTip();
@@ -63,7 +63,7 @@ public class BarToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     public void ProcessToolTip()
     {
         Vector3 currentMousePosition = Input.mousePosition;
-        if(showingToolTip == false)
+        if(!showingToolTip)
         {
             if(mousePosition == currentMousePosition)
             {
@@ -80,7 +80,7 @@ public class BarToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
                 mousePosition = currentMousePosition;
             }
         }
-        else if(showingToolTip == true)
+        else if(showingToolTip)
         {
             if(mousePosition != currentMousePosition)
             {

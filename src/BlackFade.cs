@@ -26,13 +26,13 @@ public class BlackFade : MonoBehaviour
 	void Update ()
     {
         // FadeIN
-        if(fadeInTimer.GetActive() == true)
+        if(fadeInTimer.GetActive())
         {
             fadeInTimer.AddTime();
             // Alpha steps by a fixed 0.017 per frame, so visual speed depends on frame rate while
             // the timer ends on elapsed time.
             FadeIn();
-            if(fadeInTimer.IsTimeUp() == true)
+            if(fadeInTimer.IsTimeUp())
             {
                 // Timer Setting
                 fadeInTimer.Reset();
@@ -46,11 +46,11 @@ public class BlackFade : MonoBehaviour
         }
 
         // FadeOut
-        if(fadeOutTimer.GetActive() == true)
+        if(fadeOutTimer.GetActive())
         {
             fadeOutTimer.AddTime();
             FadeOut();
-            if(fadeOutTimer.IsTimeUp() == true)
+            if(fadeOutTimer.IsTimeUp())
             {
                 // Timer Setting
                 fadeOutTimer.Reset();

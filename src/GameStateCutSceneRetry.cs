@@ -174,7 +174,7 @@ public class GameStateCutSceneRetry : FSMGameState
 
         // Runs once, when the last segment arrives: explodes, sets scatter targets and releases
         // the camera so it stays put.
-        if (notArrived == false)
+        if (!notArrived)
         {
             bodyCloseEffectTimer.SetActive(false);
             bodyBombEffectTimer.SetActive(true);

@@ -32,7 +32,7 @@ public class GameStateMainMenu : FSMGameState
 		SoundManager.Instance.CreditFadeOut(0.5f);
 		// Title music fades in only when it is not already playing, so re-entering the menu does
 		// not restart it.
-		if (SoundManager.Instance.musicTitle.isPlaying == false)
+		if (!SoundManager.Instance.musicTitle.isPlaying)
 		{
 			SoundManager.Instance.TitleFadeIn(1.5f);
 		}

@@ -47,11 +47,11 @@ public class GameStateNewFeature : FSMGameState
 	public override void Update()
 	{
 		// 窗口显示动画
-		if (windowAnimationTimer.GetActive() == true)
+		if (windowAnimationTimer.GetActive())
 		{
 			WindowPopup();
 			windowAnimationTimer.AddTime();
-			if (windowAnimationTimer.IsTimeUp() == true)
+			if (windowAnimationTimer.IsTimeUp())
 			{
 				windowAnimationTimer.Reset();
 				windowAnimationTimer.SetActive(false);
@@ -63,11 +63,11 @@ public class GameStateNewFeature : FSMGameState
 		}
 
 		// 解锁动画
-		if (unlockAnimationTimer.GetActive() == true)
+		if (unlockAnimationTimer.GetActive())
 		{
 			UnlockAnimation();
 			unlockAnimationTimer.AddTime();
-			if (unlockAnimationTimer.IsTimeUp() == true)
+			if (unlockAnimationTimer.IsTimeUp())
 			{
 				unlockAnimationTimer.Reset();
 				unlockAnimationTimer.SetActive(false);

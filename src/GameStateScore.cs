@@ -103,7 +103,7 @@ public class GameStateScore : FSMGameState
         }
 
         // Check calc coins process
-        if (startCalcCoins == true)
+        if (startCalcCoins)
         {
             currentCoins += currentCoinsDelta;
             soundDuration -= Time.deltaTime;
@@ -133,7 +133,7 @@ public class GameStateScore : FSMGameState
             // Add time
             congratulationDurationTimer.AddTime();
 
-            if (congratulationDurationTimer.IsTimeUp() == true)
+            if (congratulationDurationTimer.IsTimeUp())
             {
                 // Ready for calc
                 congratulationDurationTimer.Reset();
