@@ -17,7 +17,6 @@ public class BarToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     private Vector3 mousePosition = Vector3.zero;
     private bool showingToolTip;
     private ExtendGameObject ego;
-    private static Dictionary<string, int> p;
     
     
     private void Start()
@@ -27,10 +26,10 @@ public class BarToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     private void Update()
     {
         //WaitTimer
-        if (waitTimer.GetActive() == true)
+        if (waitTimer.GetActive())
         {
             waitTimer.AddTime();
-            if (waitTimer.IsTimeUp() == true)
+            if (waitTimer.IsTimeUp())
             {
                 waitTimer.Reset();
                 ProcessToolTip();
@@ -64,7 +63,7 @@ public class BarToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     public void ProcessToolTip()
     {
         Vector3 currentMousePosition = Input.mousePosition;
-        if(showingToolTip == false)
+        if(!showingToolTip)
         {
             if(mousePosition == currentMousePosition)
             {
@@ -81,7 +80,7 @@ public class BarToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
                 mousePosition = currentMousePosition;
             }
         }
-        else if(showingToolTip == true)
+        else if(showingToolTip)
         {
             if(mousePosition != currentMousePosition)
             {

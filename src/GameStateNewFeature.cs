@@ -47,11 +47,11 @@ public class GameStateNewFeature : FSMGameState
 	public override void Update()
 	{
 		// 窗口显示动画
-		if (windowAnimationTimer.GetActive() == true)
+		if (windowAnimationTimer.GetActive())
 		{
 			WindowPopup();
 			windowAnimationTimer.AddTime();
-			if (windowAnimationTimer.IsTimeUp() == true)
+			if (windowAnimationTimer.IsTimeUp())
 			{
 				windowAnimationTimer.Reset();
 				windowAnimationTimer.SetActive(false);
@@ -63,11 +63,11 @@ public class GameStateNewFeature : FSMGameState
 		}
 
 		// 解锁动画
-		if (unlockAnimationTimer.GetActive() == true)
+		if (unlockAnimationTimer.GetActive())
 		{
 			UnlockAnimation();
 			unlockAnimationTimer.AddTime();
-			if (unlockAnimationTimer.IsTimeUp() == true)
+			if (unlockAnimationTimer.IsTimeUp())
 			{
 				unlockAnimationTimer.Reset();
 				unlockAnimationTimer.SetActive(false);
@@ -113,7 +113,7 @@ public class GameStateNewFeature : FSMGameState
 	{
 		// Alpha rises from 0 to 1 over the 2 seconds; e.g. 1 s gives 0.5.
 		float alpha = unlockAnimationTimer.GetTime() / unlockAnimationTimer.GetDuration();
-		Image icon = UIManager.Instance.dialogNewFeature.transform.Find("Feature" + (PlayerManager.Instance.currentLevelID - 1).ToString() + "/Icon").GetComponent<Image>();;
+		Image icon = UIManager.Instance.dialogNewFeature.transform.Find("Feature" + (PlayerManager.Instance.currentLevelID - 1).ToString() + "/Icon").GetComponent<Image>();
 		if (alpha > 1.0f)
 		{
 			alpha = 1.0f;
@@ -180,23 +180,23 @@ public class GameStateNewFeature : FSMGameState
 		for (int i = 1; i <= 20; ++i)
 		{
 			string name = "Feature" + i.ToString();
-			Transform featureBack = UIManager.Instance.dialogNewFeature.transform.Find(name);
-			featureBack.gameObject.SetActive(true);
-			Transform featureUnlock = featureBack.Find("Unlock");
-			Transform featureBlack = featureBack.Find("Back");
-			Transform featureIcon = featureBack.Find("Icon");
+			Transform feature = UIManager.Instance.dialogNewFeature.transform.Find(name);
+			feature.gameObject.SetActive(true);
+			Transform featureUnlock = feature.Find("Unlock");
+			Transform featureBack = feature.Find("Back");
+			Transform featureIcon = feature.Find("Icon");
 			// Features below currentLevelID - 1 show as already unlocked; the one at that index
 			// stays locked until its animation plays.
 			if (i < PlayerManager.Instance.currentLevelID - 1)
 			{
 				featureUnlock.gameObject.SetActive(false);
-				featureBlack.gameObject.SetActive(true);
+				featureBack.gameObject.SetActive(true);
 				featureIcon.gameObject.SetActive(true);
 			}
 			else
 			{
 				featureUnlock.gameObject.SetActive(true);
-				featureBlack.gameObject.SetActive(false);
+				featureBack.gameObject.SetActive(false);
 				featureIcon.gameObject.SetActive(false);
 			}
 		}
