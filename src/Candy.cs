@@ -128,7 +128,7 @@ public class Candy : MonoBehaviour
         // Lifetime counts down only during play and not while paused.
         if (StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
         { 
-            if (false == LevelManager.Instance.isPaused)
+            if (!LevelManager.Instance.isPaused)
             {
                 CandyDuration();
             }            

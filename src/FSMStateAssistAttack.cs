@@ -101,7 +101,7 @@ public class FSMStateAssistAttack : FSMState
         if (fsmSys.HasState(STATETYPE.StateToEat))
         {
             // Leaves the assist once the pair no longer encloses the target by 120 degrees.
-            if (SensorSystem.IsEncloseDegree(assistAttackerSnakeHead,beAttackedSnakeHead, 120) == false)
+            if (!SensorSystem.IsEncloseDegree(assistAttackerSnakeHead,beAttackedSnakeHead, 120))
             {
                 fsmSys.ChangeState(STATETYPE.StateToEat);
             }

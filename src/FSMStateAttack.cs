@@ -242,7 +242,7 @@ public class FSMStateAttack : FSMState
         TryAttack();
 
         // 返程巡航
-        if (IsFullEnclosed == false)
+        if (!IsFullEnclosed)
         {
             // Once enclosure is complete, the bot drops to normal speed once for this attack.
             if (SensorSystem.IsFullEnclosed(snakeHead, enemyHead))

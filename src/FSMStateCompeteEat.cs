@@ -125,7 +125,7 @@ public class FSMStateCompeteEat : FSMState
     public override void OnEnter()
     {
         // Speed is left alone for the player's snake so the player keeps control of it.
-        if (isPlayer == false)
+        if (!isPlayer)
         {
             if (snakeHead.bodyList.Count > 5)
             {
@@ -137,7 +137,7 @@ public class FSMStateCompeteEat : FSMState
     }
     public override void OnExit()
     {
-        if (isPlayer == false)
+        if (!isPlayer)
         {
             snakeHead.lineSpeed = ConfigManager.Instance.lineSpeed;
             snakeHead.angleSpeed = ConfigManager.Instance.angleSpeed;

@@ -403,7 +403,7 @@ public class SnakeHead : MonoBehaviour
 		}
 		else
 		{
-	        if (isStop == false)
+	        if (!isStop)
 	        {
 	            this.Movement();
 	            this.CalcBodyPosition();
@@ -451,7 +451,7 @@ public class SnakeHead : MonoBehaviour
 		}
 
 		// A bubbled snake attracts no candy or power-ups.
-		if (bubbleTimer.GetActive() == false)
+		if (!bubbleTimer.GetActive())
 		{
             this.AttractCandy();
         	this.AttractPowerUps();
@@ -536,7 +536,7 @@ public class SnakeHead : MonoBehaviour
 		// Boosting costs 0.012 energy every 0.1 s, but only for growable snakes with more than 6
 		// segments, and not while the speed-up power-up is active. Note the single '&': every
 		// operand is evaluated.
-		if (this.lineSpeed == ConfigManager.Instance.lineSpeedHigh & this.hasPowerUpsSpeedUp == false &
+		if (this.lineSpeed == ConfigManager.Instance.lineSpeedHigh & !this.hasPowerUpsSpeedUp &
 			canGrow && growDownTimer.GetActive())
 		{
 			growDownTimer.AddTime();
@@ -571,7 +571,7 @@ public class SnakeHead : MonoBehaviour
 	{
 		// In market-video mode the player's destination is not taken from the mouse, so another
 		// source can drive it.
-		if (isPlayer && ConfigManager.Instance.isMarketVideoMode == false &&
+		if (isPlayer && !ConfigManager.Instance.isMarketVideoMode &&
             StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
 		{
 			destination = Camera.main.ScreenToWorldPoint(Input.mousePosition);
@@ -587,7 +587,7 @@ public class SnakeHead : MonoBehaviour
         float turnAngle = 0;
         // While allSnakeSpeedDown is set, AI snakes use the config speeds instead of their own.
         // The player is never slowed by it.
-        if (LevelManager.Instance.allSnakeSpeedDown && this.isPlayer == false)
+        if (LevelManager.Instance.allSnakeSpeedDown && !this.isPlayer)
         {
         	turnAngle = cross * Time.deltaTime * ConfigManager.Instance.angleSpeed;
         }
@@ -608,7 +608,7 @@ public class SnakeHead : MonoBehaviour
         this.transform.Rotate(Vector3.forward, turnAngle);
 
         Vector3 velocity = Vector3.zero;
-        if (LevelManager.Instance.allSnakeSpeedDown && this.isPlayer == false)
+        if (LevelManager.Instance.allSnakeSpeedDown && !this.isPlayer)
         {
         	velocity = this.headDirection.normalized * (Time.deltaTime * ConfigManager.Instance.lineSpeed);
         }
@@ -646,7 +646,7 @@ public class SnakeHead : MonoBehaviour
 
     public void HighSpeed()
     {
-    	if (isPlayer && ConfigManager.Instance.isMarketVideoMode == false && StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
+    	if (isPlayer && !ConfigManager.Instance.isMarketVideoMode && StateManager.Instance.GetGameStateSystem().CurrentStateType == GAMESTATETYPE.GameStatePlayLevel)
     	{
 			lineSpeed = ConfigManager.Instance.lineSpeedHigh;
 			angleSpeed = ConfigManager.Instance.angleSpeedHigh;
@@ -700,7 +700,7 @@ public class SnakeHead : MonoBehaviour
 
     public void AttractPowerUps()
     {
-    	if (this.hasStrongMagnet == false)
+    	if (!this.hasStrongMagnet)
     	{
     		return;
     	}
@@ -814,7 +814,7 @@ public class SnakeHead : MonoBehaviour
 		// by 0.2%, and each player growth adds a little speed.
 		this.SetScaleTo(this.snakeScaleTo * 1.025f);
 		this.GrowLength(true);
-		if (this.oneGrowScaleAnimation == false)
+		if (!this.oneGrowScaleAnimation)
 		{
 			this.StartGrowScaleAnimation();
 		}
@@ -1828,7 +1828,7 @@ public class SnakeHead : MonoBehaviour
 				{
 					continue;
 				}
-				if (powerUps.isHitting == false)
+				if (!powerUps.isHitting)
 				{
 					if ((powerUps.transform.position - position).sqrMagnitude <
 					Mathf.Pow(distance + powerUps.colliderRadius, 2))
@@ -1958,7 +1958,7 @@ public class SnakeHead : MonoBehaviour
 
     public void PlayerLightFade()
     {
-    	if (isPlayer == false || this.light == null)
+    	if (!isPlayer || this.light == null)
     	{
     		return;
     	}
