@@ -44,7 +44,7 @@ public class CandyPointsNumber : MonoBehaviour
     {
         // Quarter-cosine fade: alpha is cos(t/d · π/2), so it is 1 at the start, about 0.71 at
         // halfway and 0 at the end.
-        float multi = (durationTimer.GetTime() / durationTimer.GetDuration()) * 1.5707964f;
+        float multi = (durationTimer.GetTime() / durationTimer.GetDuration()) * (Mathf.PI / 2f);
         float alpha = Mathf.Cos(multi);
         this.SetAlpha(alpha);
     }
