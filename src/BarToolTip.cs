@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using TMPro;
-using System.Collections.Generic;
 
 /// <summary>
 /// Shows a toolbar tooltip once the pointer rests still over this element, and removes it on exit
